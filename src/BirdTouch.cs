@@ -1,0 +1,29 @@
+using System;
+using UnityEngine;
+using Boo.Lang.Runtime;
+using UnityScript.Lang;
+using Boo.Lang;
+
+[Serializable]
+public class BirdTouch : MonoBehaviour {
+
+    public BirdTouch() {
+    }
+	
+    public virtual void Start () {
+    }
+	
+    public virtual void Update () {
+    }
+
+    public virtual void Capture (InventoryBird type) {
+        // Toggles pause: 1 becomes 0, and any other scale, paused or not, is reset to 1.
+        if (Time.timeScale == 1) {
+            Time.timeScale = (float)0;
+        } else {
+            Time.timeScale = (float)1;
+        }
+    }
+    public virtual void Main () {
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+
+/// <summary>
+/// Vertical placement options.
+/// </summary>
+[Serializable]
+public enum VerticalPos
+{
+	Top,
+	Middle,
+	Bottom
+}

@@ -1,0 +1,458 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityScript.Lang;
+
+public partial class ViewController : MonoBehaviour
+{
+    public IEnumerator activeAutoWatch()
+    {
+        var diff = gameController.getFeedCount();
+        if (!(diff <= 0)) gameController.setFeedCount(this.diff * -0.02f); else yield break;
+        // The game is paused while the watch session runs.
+        Time.timeScale = 0f;
+        ViewState = "AutoWatch";
+        GameObject[] watchBirds = null;
+        enabledButtons(false);
+        var autoWatch = 0;
+        var maxBirdCount = PlayerPrefs.GetInt("maxBird");
+        var autoWatchCount = Mathf.FloorToInt(this.diff / 100L * (diff / 100f));
+        // The number of birds is capped at maxBird plus ten. For example, with maxBird 5, any
+        // count above 14 becomes 15.
+        if (autoWatchCount > (maxBirdCount + 9)) {
+            autoWatchCount = maxBirdCount + 10;
+        }
+        var notBirdingPetList = new UnityScript.Lang.Array();
+        var watchBirdsTmp = new UnityScript.Lang.Array();
+        // Only indices 1 to 70 are checked. Bird i pairs with preloadBirds[i - 1], so the two
+        // arrays stay index-aligned.
+        for (var i = 1; i < 71; i++) {
+            if (birds[i] > 0) {
+                notBirdingPetList.Push(i);
+                watchBirdsTmp.Push(preloadBirds[i - 1]);
+            }
+        }
+        var notBirdingPet = (InventoryBird[]) notBirdingPetList.ToBuiltin(typeof(InventoryBird));
+        watchBirds = (GameObject[]) watchBirdsTmp.ToBuiltin(typeof(GameObject));
+        var currentFeed = gameController.getCurrentFeed();
+        var birdPositionCount = 0;
+        GameObject grid = null;
+        Transform birdBackground = null;
+        for (; autoWatch < autoWatchCount; autoWatch++)
+        {
+            var num = default(int);
+            // Up to six random picks look for a bird whose feed needs are met and whose spawn roll
+            // succeeds. After that the first bird in the list is used, so the loop always ends
+            // with a valid index.
+            for (var numCount = 0; ; ++numCount)
+            {
+				if (numCount > 5)
+				{
+					num = 0;
+					break;
+				}
+				num = UnityEngine.Random.Range(0, watchBirds.Length);
+                var watchingBirdSource = watchBirds[num];
+                var bird = (BirdStatus) watchingBirdSource.transform.GetComponent(typeof(BirdStatus));
+                var feeds = bird.getFeeds();
+                var currentFeedLength = gameController.getCurrentFeedLength();
+                
+				{
+					// This counts how many of the bird's feed needs the current feed satisfies. A
+					// count equal to the number of needs means the bird can appear.
+					var conut = 0.0f;
+					// This holds the index of the last feed slot that matched. The same slot
+					// cannot satisfy two needs in a row, so a bird needing two of one feed needs
+					// it in two slots.
+					var diffCheck = -1;
+					for (var birdFeedIndex = 0; birdFeedIndex < feeds.Length; birdFeedIndex++)
+					{
+						// A DEBUG_ACTION need makes any feed setup count as satisfying this bird.
+						if (feeds[birdFeedIndex] == "DEBUG_ACTION") {
+							conut = 1;
+							break;
+						}
+
+						// A bird needing BIRD_CAKE is satisfied whenever at least two feeds are
+						// set, whatever they are.
+						if (feeds[birdFeedIndex] == "BIRD_CAKE" && currentFeedLength >= 2) {
+							conut = 1;
+							break;
+						}
+
+						for (var feedIndex = 0; feedIndex < currentFeed.Length; feedIndex++)
+						{
+							if (feeds[birdFeedIndex] == currentFeed[feedIndex] && (feedIndex != diffCheck))
+							{
+								conut += 1;
+								diffCheck = feedIndex;
+								break;
+							}
+						}
+					}
+					// A bird with an empty needs list passes here, since a count of zero is not
+					// less than zero.
+					if (conut >= feeds.Length)
+					{
+						var respawnProbability = UnityEngine.Random.Range(0, 1f);
+						var birdsSpeciesCount = bird.getSpawnRate(birdFactory.getBirdsList());
+						// A spawn rate of zero never lets the bird through. Otherwise the rate is
+						// the chance of passing. For example, a rate of 0.3 passes when the roll
+						// falls below 0.3.
+						if (birdsSpeciesCount != 0 && birdsSpeciesCount > respawnProbability)
+						{
+							break;
+						}
+					}
+				}
+            }
+            var waiting = (GameObject) GameObject.Instantiate(watchBirds[num], Vector3.zero, Quaternion.identity);
+            var waitingBird = (BirdStatus) waiting.transform.GetComponent(typeof(BirdStatus));
+            GameObject waitingBirdBody = null;
+            var skinnedMeshRenderers = waiting.GetComponentsInChildren(typeof(SkinnedMeshRenderer));
+			var i2 = 0;
+            for (var size = skinnedMeshRenderers.Length; i2 < size; i2++) {
+                if (((SkinnedMeshRenderer)skinnedMeshRenderers[i2]).gameObject.name == "Body") waitingBirdBody = ((SkinnedMeshRenderer)skinnedMeshRenderers[i2]).gameObject;
+            }
+            // The first maxBird birds go into the 3D scene. The rest are laid out on the results
+            // panel, two to a row.
+            if (autoWatch < maxBirdCount) {
+                waiting.transform.position = new Vector3(UnityEngine.Random.Range(-3, 3), UnityEngine.Random.Range(2, 5), UnityEngine.Random.Range(-1, 4));
+                birdFactory.spawnBirds(waiting);
+                if (bi.getBirdValue(waitingBird.birdType) < 2) {
+                    waitingBird.setUnknown();
+                }
+            } else {
+                // Slot 0 is the left half of a row and slot 1 the right. A new row is created only
+                // when a slot 0 bird arrives.
+                var gridIndex = birdPositionCount % 2;
+                if ((birdPositionCount % 2) == 0) {
+                    grid = (GameObject) GameObject.Instantiate(Resources.Load("GUI/AutoWatchRow"), Vector3.zero, Quaternion.identity);
+                    grid.transform.parent = autoWatchGrid.transform;
+                    grid.transform.localScale = new Vector3(1f, 1f, 1f);
+                }
+				// Layer 16 is used for both the bird and its body, so the whole model moves to the
+				// panel's layer.
+				waiting.layer = 16;
+                waitingBirdBody.layer = 16;
+                waiting.transform.parent = autoWatchPanel.transform;
+                waiting.transform.localScale = new Vector3(50f, 50f, 50f);
+                waiting.transform.localEulerAngles = new Vector3(5, 240, 10);
+                waiting.animation.Play("Idle");
+                // The movement components are removed, so the panel copy stays put while it plays
+                // Idle.
+                GameObject.Destroy((CharacterController) waiting.GetComponent(typeof(CharacterController)));
+                if (waiting.GetComponent(typeof(BirdController))) GameObject.Destroy((BirdController) waiting.GetComponent(typeof(BirdController)));
+                var enumerator43 = UnityRuntimeServices.GetEnumerator(grid.transform);
+                while (enumerator43.MoveNext()) {
+                    var transform2 = (Transform) enumerator43.Current;
+                    if (transform2.name == ("BirdPoint_" + gridIndex)) {
+                        ((UILabel)transform2.GetComponent(typeof(UILabel))).text = waitingBird.wp.ToString();
+                        UnityRuntimeServices.Update(enumerator43, transform2);
+                    } else if (transform2.name == ("BirdBG_" + gridIndex)) {
+                        birdBackground = transform2;
+                        UnityRuntimeServices.Update(enumerator43, transform2);
+                    }
+                }
+                // Only birds seen more than once show their name, in the language chosen. Others
+                // get a placeholder and a black body texture.
+                if (birds[(int)waitingBird.birdType] > 1) if (language == 0) ((UILabel)grid.transform.FindChild("BirdName_" + gridIndex).GetComponent(typeof(UILabel))).text = waitingBird.birdName; else ((UILabel)grid.transform.FindChild("BirdName_" + gridIndex).GetComponent(typeof(UILabel))).text = waitingBird.engName; else {
+                    ((UILabel)grid.transform.FindChild("BirdName_" + gridIndex).GetComponent(typeof(UILabel))).text = "?????";
+                    waitingBirdBody.renderer.material.mainTexture = blackTexture;
+                }
+                waiting.transform.parent = grid.transform;
+                // The bird is placed on its slot's background, then moved to z -80 so it draws in
+                // front of it.
+                waiting.transform.localPosition = birdBackground.localPosition;
+                var vector = waiting.transform.localPosition;
+                vector.z = -80;
+                waiting.transform.localPosition = vector;
+                birdPositionCount++;
+            }
+            // When an odd number of birds lands on the panel, the last row holds only a slot 0
+            // bird. For example, with maxBird 5 and 8 birds, 3 go on the panel, so the empty
+            // right-hand slot of the last row is hidden.
+            if (((autoWatch == (autoWatchCount - 1)) && ((autoWatchCount - maxBirdCount) % 2) == 1)) {
+                var enumerator36 = UnityRuntimeServices.GetEnumerator(grid.transform);
+                while (enumerator36.MoveNext()) {
+                    var transform = (Transform) enumerator36.Current;
+                    if ((((((transform.name == "BirdBG_1") || (transform.name == "BirdName_1")) || (transform.name == "BirdPoint_1")) || (transform.name == "WP_1")) || (transform.name == "Background_1")))
+                    {
+                        transform.gameObject.SetActive(false);
+                        UnityRuntimeServices.Update(enumerator36, transform);
+                    }
+                }
+            }
+            gameController.setWatchPoint(waitingBird.wp);
+            gameController.countUpTotalBird(1, waitingBird.birdType);
+            // One bird is handled per frame. Time.timeScale is 0 here, so yield return null still
+            // advances while WaitForSeconds would not.
+            yield return null;
+        }
+        // The panel opens only when some birds were laid out on it. Otherwise the view goes
+        // straight back to the previous screen.
+        if (autoWatchCount > maxBirdCount) autoWatchPanel.SetActive(true); else OnCloseAutoWatch();	// 新マップ追加で、表示キャラ数が超えないなら自動で元の画面に戻る。
+        yield return null;
+    }
+
+    public IEnumerator openItemShop()
+    {
+        Time.timeScale = 0;
+        clickedPanel.SetActive(false);
+        itemShopPanel.SetActive(true);
+        yield return StartCoroutine_Auto(setItemTable());
+    }
+
+    public IEnumerator setItemTable()
+    {
+        // One row is made per item, with item index 0 left out. Row r shows item r + 1.
+        itemRows = new GameObject[items.Length - 1];
+        UISprite labelSprite = null;
+        Transform feedLabel = null;
+        Transform itemLabel = null;
+        Transform sceneryLabel = null;
+        var enumerator44 = UnityRuntimeServices.GetEnumerator(itemShopPanel.transform);
+        while (enumerator44.MoveNext()) {
+            var obj = (Transform) enumerator44.Current;
+            if (obj.name == "hFEED") {
+                feedLabel = obj;
+                UnityRuntimeServices.Update(enumerator44, obj);
+                labelSprite = (UISprite)feedLabel.GetComponent(typeof(UISprite));
+                if (language == 0)
+                    labelSprite.spriteName = "heading_item_FEED";
+                else
+                    labelSprite.spriteName = "heading_item_FEED_eng";
+            } else if (obj.name == "hITEM") {
+                itemLabel = obj;
+                UnityRuntimeServices.Update(enumerator44, obj);
+                labelSprite = (UISprite)itemLabel.GetComponent(typeof(UISprite));
+                if (language == 0)
+                    labelSprite.spriteName = "heading-item-ITEM";
+                else
+                    labelSprite.spriteName = "heading-item-ITEM_eng";
+            } else if (obj.name == "hSCENERY") {
+                sceneryLabel = obj;
+                UnityRuntimeServices.Update(enumerator44, obj);
+                labelSprite = (UISprite) sceneryLabel.GetComponent(typeof(UISprite));
+                if (language == 0)
+                    labelSprite.spriteName = "heading-item-SCENERY";
+                else
+                    labelSprite.spriteName = "heading-item-SCENERY_eng";
+            }
+        }
+    
+        ItemCat itemCategory = default(ItemCat);
+        print(itemCategory);
+		
+        for (var itemIndex = 0; itemIndex < itemRows.Length;)
+        {
+            var item = itemController.getItem((InventoryItem)(itemIndex + 1));
+            var cat = (ItemCat) item["Cat"];
+            // A heading is moved into the grid just before the first item of each category, so
+            // items must come grouped by category for each heading to appear once.
+            if (cat != itemCategory)
+            {
+                {
+                    if (cat == ItemCat.FEED)
+                    {
+                        feedLabel.parent = itemShopGrid.transform;
+                        feedLabel.gameObject.SetActive(true);
+                    }
+                    else if (cat == ItemCat.ITEM)
+                    {
+                        itemLabel.parent = itemShopGrid.transform;
+                        itemLabel.gameObject.SetActive(true);
+                    }
+                    else if (cat == ItemCat.SCENERY)
+                    {
+                        sceneryLabel.parent = itemShopGrid.transform;
+                        sceneryLabel.gameObject.SetActive(true);
+                    }
+                    itemCategory = cat;
+                }
+            }
+            
+            itemRows[itemIndex] = (GameObject)GameObject.Instantiate(Resources.Load("GUI/ItemRow"), Vector3.zero, Quaternion.identity);
+            itemRows[itemIndex].transform.parent = itemShopGrid.transform;
+            itemRows[itemIndex].transform.localScale = new Vector3(1f, 1f, 1f);
+            var enumerator45 = UnityRuntimeServices.GetEnumerator(itemRows[itemIndex].transform);
+            while (enumerator45.MoveNext())
+            {
+                var obj = (Transform) enumerator45.Current;
+                if (obj.name == "ItemExp")
+                {
+                    ((UILabel)obj.GetComponent(typeof(UILabel))).text = (string) item["Exp"];
+                    UnityRuntimeServices.Update(enumerator45, obj);
+                }
+                else if (obj.name == "ItemCost")
+                {
+                    ((UILabel)obj.GetComponent(typeof(UILabel))).text = item["Cost"].ToString();
+                    UnityRuntimeServices.Update(enumerator45, obj);
+                }
+                else if (obj.name == "ItemIcon")
+                {
+                    // The row is named after the item type, and the icon sprite name is built from
+                    // that name.
+                    itemRows[itemIndex].name = item["Type"].ToString();
+                    ((UISprite)obj.GetComponent(typeof(UISprite))).spriteName = "item_" + itemRows[itemIndex].name;
+                    UnityRuntimeServices.Update(enumerator45, obj);
+                }
+            }
+            itemIndex++;
+        }
+        yield return null;
+    }
+
+    public IEnumerator updateItemCost()
+    {
+        var point = gameController.getWatchPoint();
+        for (var itemIndex = 0; itemIndex < itemRows.Length; itemIndex++)
+        {
+            var obj = itemRows[itemIndex];
+            var item = itemController.getItem((InventoryItem)(itemIndex + 1));
+            var transform = obj.transform.FindChild("PurchaseButton");
+            var lockIcon = (UISprite)obj.transform.FindChild("LockIcon").GetComponent(typeof(UISprite));
+            var button = (BoxCollider) transform.GetComponent(typeof(BoxCollider));
+            // The purchase button and lock icon start disabled, then each state below turns on
+            // only what it needs.
+            button.enabled = false;
+            lockIcon.enabled = false;
+            var itemHelpButton = obj.transform.FindChild("HelpButton");
+            if (!object.Equals(item["Dtl"], ""))
+            {
+				((UIButtonMessage) itemHelpButton.GetComponent(typeof(UIButtonMessage))).target = gameObject;
+                ((ItemHelpMessage) itemHelpButton.GetComponent(typeof(ItemHelpMessage))).SetItemHelp((string) item["Dtl"]);
+                itemHelpButton.gameObject.SetActive(true);
+            }
+            else
+                itemHelpButton.gameObject.SetActive(false);
+            
+            // State 0 means locked, 1 means buyable and 2 means bought. The buy button is enabled
+            // only when the player has enough watch points for the cost.
+            if (items[itemIndex + 1] == 0)
+            {
+                lockIcon.enabled = true;
+                itemHelpButton.gameObject.SetActive(false);
+            }
+            else if (items[itemIndex + 1] == 1)
+            {
+                ((UIButtonMessage) transform.GetComponent(typeof(UIButtonMessage))).target = gameObject;
+                int cost = Convert.ToInt32(item["Cost"]);
+                if (point >= cost)
+                    button.enabled = true;
+            }
+            else if (items[itemIndex + 1] == 2)
+            {
+                ((UIButton)transform.GetComponent(typeof(UIButton))).disabledColor = new Color32(255, 255, 255, byte.MaxValue);
+                var buttonSprite = (UISprite)transform.GetComponentInChildren(typeof(UISprite));
+                buttonSprite.spriteName = "btn_bought";
+            }
+            // The row is turned off and on again so its changed widgets are redrawn.
+            obj.SetActive(false);
+            obj.SetActive(true);
+            // One row is refreshed per frame.
+            yield return null;
+        }
+        yield return null;
+    }
+
+    public IEnumerator openTrophy()
+    {
+        Time.timeScale = 0;
+        clickedPanel.SetActive(false);
+        trophyPanel.SetActive(true);
+        yield return StartCoroutine_Auto(setTrophyTable());
+    }
+
+    public IEnumerator setTrophyTable()
+    {
+        var achtTotal = 0f;
+        var confirmTotal = 0f;
+        for (var i = 0; i < trophyRows.Length; i++)
+        {
+            var obj = trophyRows[i];
+            // The table entry names the trophy, and its enum value is the index into trophies.
+            int trophyIndex = (int) Enum.Parse(typeof(InventoryTrophy), ti.trophyIndex[i]);
+            var trophy = trophyController.getTrophy((InventoryTrophy)trophyIndex);
+            // State 1 shows only the title. State 3 adds the check mark, the share buttons and a
+            // white background, and it alone counts toward completion. Any state above 1 also
+            // shows the act text.
+            if (trophies[trophyIndex] == 1) {
+                ((UILabel)obj.transform.FindChild("Title").GetComponent(typeof(UILabel))).text = (string)trophy["Title"];
+            } else if (trophies[trophyIndex] == 3) {
+                if (language == 0) {
+                    obj.transform.FindChild("Checked_JP").gameObject.SetActive(true);
+                } else {
+                    obj.transform.FindChild("Checked_EN").gameObject.SetActive(true);
+                }
+                var sns_f = obj.transform.FindChild("ButtonFacebook").gameObject;
+                var sns_t = obj.transform.FindChild("ButtonTwitter").gameObject;
+                var sns_l = obj.transform.FindChild("ButtonLine").gameObject;
+
+                sns_f.SetActive(true);
+                sns_t.SetActive(true);
+                sns_l.SetActive(true);
+
+                ((UIButtonMessage) sns_f.GetComponent(typeof(UIButtonMessage))).target = gameObject;
+                ((UIButtonMessage) sns_t.GetComponent(typeof(UIButtonMessage))).target = gameObject;
+                ((UIButtonMessage) sns_l.GetComponent(typeof(UIButtonMessage))).target = gameObject;
+
+                ((UISprite)obj.transform.FindChild("Background").GetComponent(typeof(UISprite))).spriteName = "white_round_bg";
+                confirmTotal += 1;
+            }
+            if (trophies[trophyIndex] > 1)
+            {
+                ((UILabel)obj.transform.FindChild("Title").GetComponent(typeof(UILabel))).text = (string)trophy["Title"];
+                ((UILabel)obj.transform.FindChild("Act").GetComponent(typeof(UILabel))).text = (string)trophy["Act"];
+            }
+            achtTotal += 1;
+        }
+        ((UILabel)trophyCompRate.GetComponent(typeof(UILabel))).text = Mathf.FloorToInt(confirmTotal / achtTotal * 100).ToString() + "%";
+        trophyPanel.SetActive(false);
+        trophyPanel.SetActive(true);
+        yield return null;
+    }
+
+    public IEnumerator trophyAchievedPop(InventoryTrophy trop)
+    {
+        StartCoroutine_Auto(ssc.DataSave());
+        // The pop-up waits until no other pop-up is showing and the view is back on the game, so
+        // trophies won at the same time are shown one by one.
+        while (trophyAchievePanel.activeInHierarchy || ViewState != "Game")
+        {
+            yield return null;
+        }
+        gameObject.SendMessage("PlayTrophyAchieveSE");
+        var trophy2 = trophyController.getTrophy(trop);
+        trophyAchievePanel.SetActive(true);
+        if (language == 0)
+            trophyAchievePanelLabel.text = "観察記録：" + trophy2["Title"];
+        else
+            trophyAchievePanelLabel.text = "Achieved：" + trophy2["Title"];
+        // WaitForSeconds runs on scaled time, so this wait only ends while the game is not paused.
+        yield return new WaitForSeconds(5f);
+        trophyAchievePanel.SetActive(false);
+        CheckWallpaper();
+        // Checking again after closing lets the next earned trophy show its own pop-up.
+        trophyController.checkTrophyAchieve();
+    }
+
+    public IEnumerator openBirdBook()
+    {
+        Time.timeScale = 0;
+        clickedPanel.SetActive(false);
+        delta = Time.deltaTime;
+        // The book is built on its first opening and only re-shown after that.
+        if (bookCreation)
+        {
+            print("+++++++++++++++++");
+            yield return StartCoroutine_Auto(createBirdBook());
+        }
+        else
+        {
+            yield return StartCoroutine_Auto(activeBirdBook());
+        }
+        yield return null;
+    }
+}
