@@ -207,4 +207,6 @@ public class BirdThumbController : MonoBehaviour {
     public virtual void Main () {
     }
 
+    public virtual void ShapeToIdle() { }
+
 }

@@ -28,7 +28,7 @@ public class HelpMessage : MonoBehaviour
     {
         var num=0;
         var s=helpText;
-        int num2=((Array)(object)s).Length;
+        int num2=((System.Array)(object)s).Length;
         while (num<num2)
         {
             // Each note gets one extra newline, so notes are separated by a blank line, and text

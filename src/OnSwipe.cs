@@ -56,11 +56,11 @@ public class OnSwipe : MonoBehaviour
         {
             // Before the ending, pages kept for extra birds are hidden, eight birds per page
             // rounded up: 20 pages and 9 extra birds give 20 - 2 = 18.
-            maxPage = (int)((float)((Array)(object)viewController.bookPages).Length - Mathf.Ceil((float)viewController.getExtraBirdNum() / 8f));
+            maxPage = (int)((float)((System.Array)(object)viewController.bookPages).Length - Mathf.Ceil((float)viewController.getExtraBirdNum() / 8f));
         }
         else
         {
-            maxPage = ((Array)(object)viewController.bookPages).Length;
+            maxPage = ((System.Array)(object)viewController.bookPages).Length;
         }
     }
 

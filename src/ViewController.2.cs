@@ -5,8 +5,6 @@ using System;
 
 public partial class ViewController : MonoBehaviour {
 
-	private long diff;
-	private int language;
 
 	public IEnumerator AutoWatcher () {
 		GameObject row = null;

@@ -9,6 +9,15 @@ public partial class ViewController : MonoBehaviour
 	{
 		internal sealed partial class lg : Boo.Lang.GenericGeneratorEnumerator<UnityEngine.Coroutine>, System.Collections.IEnumerator
 		{
+			internal ViewController ank;
+			internal string anc;
+			internal string ane;
+			internal long anf;
+			internal long ang;
+			internal IEnumerator ani;
+			internal Transform anh;
+			internal int anj;
+
 			/// <summary>
 			/// Start-up sequence. It reads settings, caches components, wires the detail labels and
 			/// sets the third tray's lock, then runs OnSetCurtain, then loadViewData, then loads

@@ -9,6 +9,8 @@ public partial class ViewController : UnityEngine.MonoBehaviour
 {
 	internal sealed partial class ml : Boo.Lang.GenericGenerator<object>, IEnumerable
 	{
+		internal ViewController asc;
+
 		/// <summary>
 		/// Each enumeration starts a fresh pass over the book from state 0, so reopening the book
 		/// recounts from scratch.
