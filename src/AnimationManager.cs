@@ -1,0 +1,6 @@
+/// <summary>
+/// Only the type of an unused field (BirdThumbController.am).
+/// </summary>
+public class AnimationManager
+{
+}

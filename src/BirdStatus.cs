@@ -1,0 +1,187 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// The data of one bird type (set on each bird prefab from Data/birds.tsv) and the state of one
+/// bird on stage: shaken ("!" icon), not yet identified ("?" icon), where it came in. The icons
+/// are GUI objects that follow the bird on screen. A copy tagged "BirdBookBird" (capture panel,
+/// book, thumbnails) shows no icons.
+/// </summary>
+public class BirdStatus : MonoBehaviour
+{
+	public InventoryBird birdType;
+	public string birdName;
+	public string engName;
+	public string sciName;
+	public int wp;
+	public int rareLevel;
+	public Seasons season;
+	public InventoryFeed[] feeds;
+	public InventoryTrophy[] trophies;
+	public float tweetRate;
+	public float groundRate;
+	public float bodySize;
+	public float spawnRate;
+	public Vector3 birdBookPos;
+
+	private bool shaked;
+	private bool unknown;
+	private bool hasSpawnPoint;
+	private Vector3 spawnPoint;
+	private GameObject excIcon;
+	private GameObject unknownIcon;
+
+	// アイコンを鳥の頭の上に出す
+	private Vector3 iconOffset = new Vector3(0, 0.6f, 0);
+
+	public void Awake () {
+		// A new instance owns no icons, even when copied from a bird that has them.
+		shaked = false;
+		unknown = false;
+		hasSpawnPoint = false;
+		excIcon = null;
+		unknownIcon = null;
+	}
+
+	public void Start () {
+		spawnPoint = transform.position;
+		hasSpawnPoint = true;
+	}
+
+	public void LateUpdate () {
+		if (excIcon == null && unknownIcon == null) return;
+		if (isBookBird()) {
+			deleteIcons();
+			return;
+		}
+		Camera cam = Camera.main;
+		if (cam == null) return;
+		// Viewport (0..1) to the UI root's local coordinates (pixels from the screen centre).
+		Vector3 v = cam.WorldToViewportPoint(transform.position + iconOffset * bodySize);
+		Vector3 pos = new Vector3((v.x - 0.5f) * Screen.width, (v.y - 0.5f) * Screen.height, 0);
+		if (excIcon != null)
+			excIcon.transform.localPosition = pos;
+		if (unknownIcon != null)
+			unknownIcon.transform.localPosition = excIcon != null ? pos + new Vector3(0, 30, 0) : pos;
+	}
+
+	public void OnDestroy () {
+		deleteIcons();
+	}
+
+	public string[] getFeeds () {
+		string[] names = new string[feeds.Length];
+		for (int i = 0; i < feeds.Length; i++)
+			names[i] = feeds[i].ToString();
+		return names;
+	}
+
+	// 同じ種類の鳥がステージにいるほど来にくくなる。0 は来ない
+	public float getSpawnRate (GameObject[] birds) {
+		if (spawnRate <= 0) return 0;
+		int same = 0;
+		if (birds != null) {
+			for (int i = 0; i < birds.Length; i++) {
+				if (birds[i] == null) continue;
+				BirdStatus s = (BirdStatus)birds[i].GetComponent(typeof(BirdStatus));
+				if (s != null && s.birdType == birdType) same++;
+			}
+		}
+		return spawnRate / (1 + same);
+	}
+
+	public SexTypes getBirdSex () {
+		string n = birdType.ToString();
+		if (n.EndsWith("_M")) return SexTypes.M;
+		if (n.EndsWith("_F")) return SexTypes.F;
+		return SexTypes.C;
+	}
+
+	public Vector3 getSpawnPoint () {
+		return hasSpawnPoint ? spawnPoint : transform.position;
+	}
+
+	// BirdFactory のリストの何番目か（いなければ -1）
+	public int getBirdIndex () {
+		GameObject gc = GameObject.Find("GameController");
+		if (gc == null) return -1;
+		BirdFactory bf = (BirdFactory)gc.GetComponent(typeof(BirdFactory));
+		if (bf == null) return -1;
+		GameObject[] list = bf.getBirdsList();
+		if (list == null) return -1;
+		for (int i = 0; i < list.Length; i++)
+			if (list[i] == gameObject) return i;
+		return -1;
+	}
+
+	public bool getShaked () {
+		return shaked;
+	}
+
+	public void setShaked (bool b) {
+		shaked = b;
+		if (!b) {
+			deleteExc();
+			return;
+		}
+		if (excIcon == null && !isBookBird())
+			excIcon = makeIcon("GUI/IconExc");
+	}
+
+	public void deleteExc () {
+		if (excIcon != null) Destroy(excIcon);
+		excIcon = null;
+	}
+
+	// まだ識別していない鳥：オプションがオンなら「？」を出す
+	public void setUnknown () {
+		unknown = true;
+		GameObject gc = GameObject.Find("GameController");
+		OptionController oc = gc != null ? (OptionController)gc.GetComponent(typeof(OptionController)) : null;
+		setUnknownOption(oc != null ? oc.GetOptionUBM() : 0);
+	}
+
+	public void setUnknownOption (int option) {
+		if (unknown && option > 0) {
+			if (unknownIcon == null && !isBookBird())
+				unknownIcon = makeIcon("GUI/IconUnknown");
+		} else {
+			if (unknownIcon != null) Destroy(unknownIcon);
+			unknownIcon = null;
+		}
+	}
+
+	public void deleteUnknown () {
+		unknown = false;
+		setUnknownOption(0);
+	}
+
+	// 捕獲した鳥のトロフィーを見えるようにする
+	public void unlockTrophy () {
+		GameObject gc = GameObject.Find("GameController");
+		if (gc == null || trophies == null) return;
+		TrophyInventory ti = (TrophyInventory)gc.GetComponent(typeof(TrophyInventory));
+		if (ti == null) return;
+		for (int i = 0; i < trophies.Length; i++) {
+			if (trophies[i] == InventoryTrophy.DEBUG_ACTION) continue;
+			ti.trophyAwake(trophies[i]);
+			ti.trophyUnlock(trophies[i]);
+		}
+	}
+
+	private bool isBookBird () {
+		return gameObject.tag == "BirdBookBird";
+	}
+
+	private GameObject makeIcon (string path) {
+		Object prefab = Resources.Load(path);
+		if (prefab == null) return null;
+		return (GameObject)Instantiate(prefab, Vector3.zero, Quaternion.identity);
+	}
+
+	private void deleteIcons () {
+		deleteExc();
+		if (unknownIcon != null) Destroy(unknownIcon);
+		unknownIcon = null;
+	}
+}

@@ -1,0 +1,18 @@
+// Stand-in for NGUI 2.x UIWidget, UILabel, UISprite: widgets hold their state; nothing is drawn.
+using UnityEngine;
+
+public abstract class UIWidget : MonoBehaviour
+{
+	public float alpha { get; set; } = 1f;
+	public virtual void MakePixelPerfect() { }
+}
+
+public class UILabel : UIWidget
+{
+	public string text { get; set; } = "";
+}
+
+public class UISprite : UIWidget
+{
+	public string spriteName { get; set; } = "";
+}
