@@ -1,5 +1,4 @@
-// Stand-in for the SocialConnector share plugin: the share sheet is a host service, so the post is printed and recorded.
-using System;
+// Stand-in for the SocialConnector share plugin: the share sheet is a host service, so the post is recorded (the player prints it).
 using UnityEngine;
 
 public static class SocialConnector
@@ -8,8 +7,6 @@ public static class SocialConnector
 
 	public static void PostMessage(ServiceType type, string message, string url)
 	{
-		string line = "share " + type + ": " + message + " " + url;
-		Console.WriteLine(line);
-		Host.Events.Add(line);
+		Host.Events.Add("share " + type + ": " + message + " " + url);
 	}
 }

@@ -252,6 +252,7 @@ public static class Host {
 
 	static void KillComp(Component c) {
 		if (c.notified) { c.notified = false; Call(c, "OnDisable"); }
+		if (c.awoken) Call(c, "OnDestroy");
 		c.destroyed = true;
 		StopRoutines(o => ReferenceEquals(o, c));
 	}
