@@ -1,5 +1,6 @@
 // The host's asset store: every prefab, texture and clip the game loads with Resources.Load,
-// each with just the children and components the code looks up. Art is a blank placeholder.
+// each with just the children and components the code looks up. Art is a blank placeholder:
+// sprite names only where the code sets or reads them, or where they show a state.
 using System;
 using System.Globalization;
 using System.IO;
@@ -41,7 +42,7 @@ namespace Player
 			Resources.Register("GUI/IconUnknown", unknown);
 
 			Resources.Register("GUI/IconNew", Sprite(null, "IconNew", "icon_new").gameObject);
-			Resources.Register("GUI/BirdThumbBG", Sprite(null, "BirdThumbBG", "bird_thumb_bg").gameObject);
+			Resources.Register("GUI/BirdThumbBG", Sprite(null, "BirdThumbBG", "").gameObject);
 			Resources.Register("GUI/BirdLabel", Label(null, "BirdLabel", "").gameObject);
 			Resources.Register("GUI/NameLabel", Label(null, "NameLabel", "").gameObject);
 
@@ -50,14 +51,14 @@ namespace Player
 			page.AddComponent<UIButtonMessage>();
 			Resources.Register("GUI/BookPage", page);
 
-			GameObject indicate = Button(null, "IndicateButton", "OnClickIndicator", "indicator");
+			GameObject indicate = Button(null, "IndicateButton", "OnClickIndicator", "");
 			Label(indicate, "Label", "");
 			Resources.Register("GUI/IndicateButton", indicate);
 
 			GameObject row = new GameObject("AutoWatchRow");
 			for (int i = 0; i < 2; i++) {
-				Sprite(row, "Background_" + i, "white_round_bg");
-				Sprite(row, "BirdBG_" + i, "bird_thumb_bg").transform.localPosition = new Vector3(i * 160 - 80, 0, 0);
+				Sprite(row, "Background_" + i, "");
+				Sprite(row, "BirdBG_" + i, "").transform.localPosition = new Vector3(i * 160 - 80, 0, 0);
 				Label(row, "BirdName_" + i, "");
 				Label(row, "BirdPoint_" + i, "");
 				Label(row, "WP_" + i, "WP");
@@ -72,20 +73,20 @@ namespace Player
 			GameObject purchase = Button(row, "PurchaseButton", "purchaseItem", null);
 			purchase.AddComponent<UIButton>();
 			Sprite(purchase, "Background", "btn_purchase");
-			GameObject help = Button(row, "HelpButton", "OnOpenItemHelpPanel", "btn_help");
+			GameObject help = Button(row, "HelpButton", "OnOpenItemHelpPanel", "");
 			help.AddComponent<ItemHelpMessage>();
 			help.SetActive(false);
 			Resources.Register("GUI/ItemRow", row);
 
 			row = new GameObject("TrophyRow");
-			Sprite(row, "Background", "gray_round_bg");
+			Sprite(row, "Background", "");
 			Label(row, "Num", "");
 			Label(row, "Title", "");
 			Label(row, "Act", "");
 			Sprite(row, "Checked_JP", "icon_checked").gameObject.SetActive(false);
 			Sprite(row, "Checked_EN", "icon_checked_eng").gameObject.SetActive(false);
 			foreach (string sns in new[] { "ButtonFacebook", "ButtonTwitter", "ButtonLine" })
-				Button(row, sns, "OnSNS", "btn_" + sns.Substring(6).ToLowerInvariant()).SetActive(false);
+				Button(row, sns, "OnSNS", "").SetActive(false);
 			Resources.Register("GUI/TrophyRow", row);
 		}
 
@@ -121,7 +122,7 @@ namespace Player
 
 				Type controller = typeof(GameController).Assembly.GetType(species);
 				if (controller == null || !controller.IsSubclassOf(typeof(BirdController))) controller = typeof(BirdController);
-				bird.AddComponent(controller);
+				Component ctrl = bird.AddComponent(controller);
 				bird.AddComponent<CharacterController>();
 				Animation animation = bird.AddComponent<Animation>();
 				foreach (string clip in BirdClips) animation.AddClip(clip, clip == "Walk" ? 1.5f : 1f);
@@ -135,6 +136,12 @@ namespace Player
 				SkinnedMeshRenderer skin = body.AddComponent<SkinnedMeshRenderer>();
 				skin.material = new Material { name = type };
 				skin.material.mainTexture = new Texture2D { name = type };
+				// The armature's root bone, which the swift and the swallow bank in flight (an inspector field).
+				if (ctrl is Hirundo_rustica || ctrl is Apus_pacificus) {
+					GameObject bone = new GameObject("Root");
+					bone.transform.parent = bird.transform;
+					if (ctrl is Hirundo_rustica h) h.rootBone = bone; else ((Apus_pacificus)ctrl).rootBone = bone;
+				}
 				Resources.Register("Birds/" + species + "/" + type, bird);
 			}
 		}

@@ -43,7 +43,7 @@ namespace Player
 
 	public static class Commands
 	{
-		static GameObject GameControllerObject()
+		internal static GameObject GameControllerObject()
 		{
 			return Host.Objects().FirstOrDefault(g => g.name == "GameController" && g.tag == "GameController");
 		}
@@ -166,7 +166,7 @@ namespace Player
 		{
 			StringBuilder sb = new StringBuilder();
 			List<GameObject> all = Host.Objects();
-			GameObject gcObject = all.FirstOrDefault(g => g.name == "GameController" && g.tag == "GameController");
+			GameObject gcObject = Commands.GameControllerObject();
 			ViewController vc = gcObject == null ? null : gcObject.GetComponent<ViewController>();
 			GameController gc = gcObject == null ? null : gcObject.GetComponent<GameController>();
 			sb.AppendLine("view: " + (vc == null ? "-" : vc.getViewState()) + "  timeScale: " + F(Time.timeScale));
@@ -207,7 +207,10 @@ namespace Player
 			if (!g.activeInHierarchy) return;
 			string path = parentPath == "" ? g.name : parentPath + "/" + g.name;
 			Widget(g, path, sb, buttons);
-			foreach (Transform c in t) Walk(c, path, sb, buttons);
+			// A swiped grid (the book) holds its pages side by side: only the one in view is on screen.
+			bool paged = g.GetComponent<OnSwipe>() != null;
+			foreach (Transform c in t)
+				if (!paged || Math.Abs(c.localPosition.x + t.localPosition.x) < Screen.width / 2) Walk(c, path, sb, buttons);
 		}
 
 		static void Widget(GameObject g, string path, StringBuilder sb, List<GameObject> buttons)

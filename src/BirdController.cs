@@ -181,6 +181,9 @@ public class BirdController : MonoBehaviour {
 			}
 			if (targetObj) targetPos = targetObj.transform.position;
 			if (Vector3.Distance(targetPos, transform.position) < 0.3f || t > 15f) break;
+			// Held up on a branch box above a lower target: drop through it.
+			if (controller.isGrounded && targetPos.y < transform.position.y - 0.2f)
+				transform.position = transform.position + new Vector3(0, -0.15f, 0);
 			transform.LookAt(targetPos);
 			moveDir = transform.TransformDirection(Vector3.forward * flySpeed);
 			dropBirdShadow();
@@ -221,7 +224,7 @@ public class BirdController : MonoBehaviour {
 		actionStatus = "Landing";
 		gravity = 20;
 		moveDir = Vector3.zero;
-		transform.position = targetPos + new Vector3(0, 0.02f, 0);
+		transform.position = targetPos + new Vector3(0, 0.1f, 0);
 		play("Landing", WrapMode.Once);
 		// A branch with nothing to stand on below its target holds the bird at the target.
 		float t = 0;
