@@ -119,6 +119,7 @@ namespace Player
 				status.groundRate = num("groundRate");
 				status.bodySize = num("bodySize");
 				status.spawnRate = num("spawnRate");
+				status.sex = Parse<SexTypes>(col("sex"));
 
 				Type controller = typeof(GameController).Assembly.GetType(species);
 				if (controller == null || !controller.IsSubclassOf(typeof(BirdController))) controller = typeof(BirdController);

@@ -162,6 +162,8 @@ namespace Player
 	{
 		static string F(float f) { return f.ToString("0.#", CultureInfo.InvariantCulture); }
 
+		static readonly string[] ThumbClips = { "Idle", "Walk", "HabitAction", "HabitAction2", "Tweet" };
+
 		public static string Show()
 		{
 			StringBuilder sb = new StringBuilder();
@@ -191,6 +193,11 @@ namespace Player
 					sb.AppendLine("bird " + t.name + ": " + (bc == null ? "-" : bc.getActionStatus())
 						+ " (" + F(p.x) + ", " + F(p.y) + ", " + F(p.z) + ")");
 				}
+			// The book's detail bird (named "BirdThumb"): the clip it plays and where it faces (drag turns it).
+			foreach (BirdThumbController thumb in all.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<BirdThumbController>()).Where(c => c != null)) {
+				string clip = ThumbClips.FirstOrDefault(c => thumb.animation.IsPlaying(c)) ?? "-";
+				sb.AppendLine("detail bird " + thumb.GetComponent<BirdStatus>().birdType + ": " + clip + " (facing " + F(thumb.transform.eulerAngles.y) + ")");
+			}
 			foreach (string e in Host.Events) sb.AppendLine(e);
 			Host.Events.Clear();
 

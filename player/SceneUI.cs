@@ -43,7 +43,7 @@ namespace Player
 
 		static void Title()
 		{
-			GameObject p = Panel("StartPanel", true);
+			GameObject p = Panel("StartPanel", false);   // shown by the launch's curtain (OnBlackOut "START")
 			vc.startPanel = p;
 			Button("StartButton", p, 0, -80, gcObj, "OnViewChange");
 			Button("HelpButton", p, 0, -150, gcObj, "OnViewChange");
@@ -58,7 +58,7 @@ namespace Player
 			lsb.material = new Material();
 			lsb.material.name = "banner";
 			lsb.targetSp = banner.AddComponent<SpriteRenderer>();
-			lsb.admob = Obj("AdMob", ui.transform, new Vector3(0, -375, 0), false);
+			lsb.admob = Sprite("AdMob", ui, 0, -375, "ad", false).gameObject;   // the ad view (a plugin on a phone)
 			vc.lineBanner = banner;
 		}
 
@@ -67,12 +67,14 @@ namespace Player
 			GameObject p = Panel("HelpPanel", false);
 			vc.helpPanel = p;
 			UISprite bg = Sprite("Background", p, 0, 0);
-			bg.transform.localScale = new Vector3(440, 650, 1);
+			bg.transform.localScale = new Vector3(440, 600, 1);   // WidgetResize fits its height to the screen
 			bg.gameObject.AddComponent<WidgetResize>();
-			p.AddComponent<HelpMessage>().help = Label("HelpText", p, 0, 100);
+			// On the root, so the notes are in the label from launch on, while the panel is hidden.
+			ui.AddComponent<HelpMessage>().help = Label("HelpText", p, 0, 100);
 			p.AddComponent<OnHelpController>();
 			Button("LinkButton", p, 0, -250, p, "OnLinkButton1");
 			Button("BackTitleButton", p, 0, -330, gcObj, "OnViewChange");
+			Place(Button("CloseButton", p, 0, 0, gcObj, "OnCloseHelp"), HorizontalPos.Right, VerticalPos.Top, 60, 60);
 		}
 
 		// The game's HUD: watch points, feed gauge, name list, the trays and the menu buttons.
@@ -103,9 +105,9 @@ namespace Player
 			GameObject mix = Button("MixButton", p, -20, -360, gcObj, "OnActiveFeedDialog");
 			GameObject book = Button("BookButton", p, 60, -360, gcObj, "OnViewChange");
 			GameObject trophy = Button("TrophyButton", p, 130, -360, gcObj, "OnViewChange");
-			GameObject shop = Button("ItemShopButton", p, 200, -360, gcObj, "OnViewChange");
+			GameObject shop = Button("ItemShopButton", p, 0, 0, gcObj, "OnViewChange");
+			Place(shop, HorizontalPos.Right, VerticalPos.Bottom, 80, 80);
 			vc.guiButtons = new BoxCollider[] { Box(book), Box(trophy), Box(shop), Box(mix), Box(option) };
-			tut.feedButton = Box(vc.feedButton[0]);   // locked with the others while the tutorial speaks
 			tut.birdBookButton = Box(book);
 			tut.trophyButton = Box(trophy);
 			tut.itemShopButton = Box(shop);
@@ -123,6 +125,9 @@ namespace Player
 				vc.feedDialogButtons[i] = Button("Feed0" + (i + 1) + "Button", dialog, -120 + 120 * i, 60, gcObj, "OnOpenFeed", i == 0);
 				Sprite("Background", vc.feedDialogButtons[i], 0, 0, "feed_EMPTY");
 			}
+			// The tray the tutorial's arrow shows once the dialog is open: locked until then, and again
+			// once bread is on it, so that OK comes next.
+			tut.feedButton = Box(vc.feedDialogButtons[0]);
 			Label("Cost", dialog, 60, -40, "0");
 			Button("OkButton", dialog, 60, -120, gcObj, "OnCalcFeed");
 			Button("CloseFeedDialogButton", dialog, 180, 160, gcObj, "OnCloseFeedDialog");
@@ -170,7 +175,7 @@ namespace Player
 			GameObject p = Panel("BirdBook", false);
 			vc.birdBook = p;
 			vc.birdBookRoot = p;
-			Button("BackButton", p, -190, 370, gcObj, "OnViewChange");   // the first collider: the tutorial locks it
+			Place(Button("BackButton", p, 0, 0, gcObj, "OnViewChange"), HorizontalPos.Left, VerticalPos.Top, 100, 60);   // the first collider: the tutorial locks it
 			GameObject grid = Obj("BookGrid", p.transform, Vector3.zero);
 			GameObject indicator = Obj("Indicator", p.transform, new Vector3(0, 295, 0));
 			GameObject right = Button("ButtonRight", p, 210, 0, grid, "OnClickRightButton");
@@ -210,7 +215,7 @@ namespace Player
 		{
 			GameObject p = Panel("TrophyPanel", false);
 			vc.trophyPanel = p;
-			Button("BackButton", p, -190, 370, gcObj, "OnViewChange");
+			Place(Button("BackButton", p, 0, 0, gcObj, "OnViewChange"), HorizontalPos.Left, VerticalPos.Top, 100, 60);
 			vc.trophyGrid = Obj("TrophyGrid", p.transform, new Vector3(0, 300, 0));
 			vc.trophyCompRate = Label("CompRate", p, 170, 370, "0%").gameObject;
 
@@ -224,7 +229,7 @@ namespace Player
 		{
 			GameObject p = Panel("ItemShopPanel", false);
 			vc.itemShopPanel = p;
-			Button("BackButton", p, -190, 370, gcObj, "OnViewChange");
+			Place(Button("BackButton", p, 0, 0, gcObj, "OnViewChange"), HorizontalPos.Left, VerticalPos.Top, 100, 60);
 			Sprite("hFEED", p, 0, 0, "", false);
 			Sprite("hITEM", p, 0, 0, "", false);
 			Sprite("hSCENERY", p, 0, 0, "", false);
@@ -283,7 +288,7 @@ namespace Player
 		{
 			GameObject p = Panel("Wallpaper", false);
 			vc.wallpaper = p;
-			Button("BackButton", p, -190, 370, gcObj, "OnViewChange");
+			Place(Button("BackButton", p, 0, 0, gcObj, "OnViewChange"), HorizontalPos.Left, VerticalPos.Top, 100, 60);
 			Button("DownloadButton", p, 0, -330, gcObj, "DownloadWallpaper");
 			GameObject dialog = Obj("Dialog", p.transform, Vector3.zero, false);
 			Label("Label", dialog, 0, 20);

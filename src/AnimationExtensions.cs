@@ -20,8 +20,8 @@ public static class AnimationExtensions
 		if (useTimeScale) {
 			yield return new WaitForSeconds(length);
 		} else {
-			float end = Host.UnscaledTime + length;
-			while (Host.UnscaledTime < end)
+			float end = Time.realtimeSinceStartup + length;
+			while (Time.realtimeSinceStartup < end)
 				yield return null;
 		}
 		if (onComplete != null)

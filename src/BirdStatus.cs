@@ -22,6 +22,7 @@ public class BirdStatus : MonoBehaviour
 	public float groundRate;
 	public float bodySize;
 	public float spawnRate;
+	public SexTypes sex;   // the type's suffix, but M for the warbler's one entry (C): the singing male
 	public Vector3 birdBookPos;
 
 	private bool shaked;
@@ -91,10 +92,7 @@ public class BirdStatus : MonoBehaviour
 	}
 
 	public SexTypes getBirdSex () {
-		string n = birdType.ToString();
-		if (n.EndsWith("_M")) return SexTypes.M;
-		if (n.EndsWith("_F")) return SexTypes.F;
-		return SexTypes.C;
+		return sex;
 	}
 
 	public Vector3 getSpawnPoint () {

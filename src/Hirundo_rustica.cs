@@ -193,7 +193,7 @@ public class Hirundo_rustica : BirdController
 		butterfly = (GameObject)GameObject.Instantiate(Resources.Load("Others/ButterflyPrefab"),
 		                                                             new Vector3(x, y, 0),
 		                                                             Quaternion.identity);
-		butterfly.transform.parent = this.transform.parent;
+		butterfly.transform.parent = ((GameController)this.gameController.GetComponent(typeof(GameController))).butterflyFolder.transform;
 		butterflyController = (ButterflyController)butterfly.GetComponent(typeof(ButterflyController));
 		butterflyController.transform.LookAt(cameraPos);
 		butterflyController.setTargetPos(cameraPos);

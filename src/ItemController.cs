@@ -97,6 +97,7 @@ public class ItemController : MonoBehaviour
 		this.ii.itemParchased (InventoryItem.BUSH);
 		this.gameObject.SendMessage ("feedUnlockInfo", "BUSH");
 		this.gameObject.SendMessage ("birdMaxIncrease", 1);
+		this.gameObject.SendMessage ("setButterflySpawn", true);
 		this.setBush();
 		// ROCK can only be bought after BUSH, because itemParchased only moves an item from 1 to
 		// 2.

@@ -31,6 +31,12 @@ public static class TestGame
 		}, seed);
 	}
 
+	// A new run of the player on the same save file, as when the app is launched again.
+	public static GameObject Restart(int seed = 1)
+	{
+		return Program.Start(seed);
+	}
+
 	// Runs player commands and returns the screen after them.
 	public static string Run(params string[] commands)
 	{

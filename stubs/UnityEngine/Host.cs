@@ -54,6 +54,7 @@ public static class Host {
 	}
 
 	public static void Frame() {
+		WWW.Pace(FrameTime);
 		inFrame = true;
 		frame++;
 		UnscaledDeltaTime = FrameTime;
@@ -264,5 +265,6 @@ public sealed class Time {
 	public static float deltaTime { get { return Host.dt; } }
 	public static float timeScale { get { return scale; } set { scale = Math.Max(0, value); } }
 	public static float timeSinceLevelLoad { get { return (float)Host.time; } }
+	public static float realtimeSinceStartup { get { return Host.UnscaledTime; } }
 }
 }

@@ -2,6 +2,7 @@
 // task (http(s) through HttpClient, file:// from disk). WWW_HOST=host:port sends http(s) requests
 // to that host instead of the one in the URL.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net.Http;
 using System.Text;
@@ -17,7 +18,17 @@ public sealed class WWW : IDisposable {
 	byte[] data;
 	string err;
 
-	public WWW(string url) { Task.Run(() => Fetch(url)); }
+	static readonly List<Task> running = new List<Task>();
+
+	public WWW(string url) { var t = Task.Run(() => Fetch(url)); lock (running) running.Add(t); }
+
+	// The network runs in real time: while downloads are under way, the host lets a frame last up
+	// to its own length of real time, so a timeout in game time is a timeout in real time.
+	internal static void Pace(float seconds) {
+		Task[] ts;
+		lock (running) { running.RemoveAll(t => t.IsCompleted); ts = running.ToArray(); }
+		if (ts.Length > 0) Task.WaitAll(ts, (int)(seconds * 1000));
+	}
 
 	async Task Fetch(string url) {
 		try {

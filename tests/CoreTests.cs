@@ -1,0 +1,262 @@
+// The base (issues 2-5): the start, the birds' life, the factory's rules, the inventories and the
+// own helper classes, driven through the real scene.
+using System;
+using System.Collections;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+public class CoreTests
+{
+	// A saved game after the tutorial: these birds unlocked, `feed` on tray 1, the gauge at `gauge`.
+	static void Garden(string feed, float gauge, params InventoryBird[] birds)
+	{
+		TestGame.StartAfterTutorial(() => {
+			foreach (InventoryBird b in birds) PlayerPrefs.SetInt("bird_" + b, 1);
+			PlayerPrefs.SetString("currentFeed_0", feed);
+			PlayerPrefs.SetFloat("feedGage", gauge);
+		});
+		TestGame.Run("tap StartButton");
+	}
+
+	// Runs frames until `done` holds (at most `seconds` of game time); each frame calls `check`.
+	static void Until(Func<bool> done, float seconds, Action check = null)
+	{
+		for (float t = 0; t < seconds && !done(); t += Host.FrameTime) {
+			Host.Frame();
+			if (check != null) check();
+		}
+	}
+
+	static BirdController Ctrl(GameObject bird) { return bird.GetComponent<BirdController>(); }
+
+	static bool Landed(GameObject bird) { return Ctrl(bird).getHitTarget() != ""; }
+
+	[Fact]
+	public void FreshSaveShowsTheTitleAndHelp_StartTapsIntoTheTutorialsFirstSpeech()
+	{
+		TestGame.Start();
+		Assert.Contains("label StartPanel/VersionLabel: version 1.2.0", TestGame.Run("show"));
+		Assert.Contains("label HelpPanel/HelpText: ▼このゲームは、すべて無料でプレイできます。", TestGame.Run("tap HelpButton"));
+		TestGame.Run("back", "tap StartButton", "wait 5");
+		Assert.StartsWith("やあ、よく来たね。", TestGame.Find("TutorialPanel/SpeechLabel").GetComponent<UILabel>().text);
+	}
+
+	[Fact]
+	public void ABirdLandsOnItsReservedPerch_LaterLeavesAndIsDestroyed()
+	{
+		Garden("BREAD_CRUMB", 100, InventoryBird.Passer_montanus_C);
+		GameObject bird = null;
+		Until(() => (bird = TestGame.Birds().FirstOrDefault()) != null, 20);
+		Until(() => Landed(bird), 20);
+		string perch = Ctrl(bird).getHitTarget();
+		Assert.Matches("^(bt[0-5]|gt[0-8])$", perch);
+		Assert.Equal(perch.StartsWith("bt") ? "Branch" : "Ground", Ctrl(bird).getStandPos());
+		Assert.True(Vector3.Distance(bird.transform.position, TestGame.Find(perch).transform.position) < 0.3f);
+		Until(() => bird == null, 120);
+		Assert.True(bird == null);
+		Assert.DoesNotContain(TestGame.Get<BirdFactory>().getBirdsList(), b => ReferenceEquals(b, bird));
+	}
+
+	[Fact]
+	public void AShakenBirdFleesAtOnceWithItsMark_AndIsGone()
+	{
+		Garden("BREAD_CRUMB", 100, InventoryBird.Passer_montanus_C, InventoryBird.Sturnus_cineraceus_M);
+		Until(() => TestGame.Birds().Count(Landed) >= 2, 60);
+		GameObject[] landed = TestGame.Birds().Where(Landed).ToArray();
+		string screen = TestGame.Run("shake");   // three frames and one second
+		Assert.All(landed, b => Assert.Equal("FlyAway", Ctrl(b).getActionStatus()));
+		Assert.Contains("sprite IconExc(Clone): icon_exc", screen);
+		screen = TestGame.Run("wait 10");
+		Assert.All(landed, b => Assert.True(b == null));
+		Assert.DoesNotContain("icon_exc", screen);
+	}
+
+	// The bulbul's scream (its special song, the only way to its record) achieves the record, and
+	// the pop-up tells of it.
+	[Fact]
+	public void TheBulbulsScreamAchievesItsRecord_WithThePopUp()
+	{
+		Garden("NUTS", 100, InventoryBird.Hypsipetes_amaurotis_C);
+		TrophyInventory ti = TestGame.Get<TrophyInventory>();
+		TrophyController tc = TestGame.Get<TrophyController>();
+		Until(() => ti.getTrophyValue(InventoryTrophy.Hypsipetes_amaurotis) == 3, 180);
+		Assert.Equal(3, ti.getTrophyValue(InventoryTrophy.Hypsipetes_amaurotis));
+		Assert.Equal(1, tc.playedSEInventory[(int)PlayedSE.Hypsipetes_amaurotis]);   // its song is now in the book
+		string title = (string)tc.getTrophy(InventoryTrophy.Hypsipetes_amaurotis)["Title"];
+		UILabel pop = null;
+		Until(() => (pop = TestGame.Find("TrophyAchievePanel/Label")?.GetComponent<UILabel>()) != null && pop.text.EndsWith(title), 30);
+		Assert.Equal("観察記録：" + title, pop.text);
+	}
+
+	// The swallow's butterfly flies in the butterfly folder: the birds folder holds birds only
+	// (the records and the options read a BirdStatus from each), and a catch achieves the record.
+	[Fact]
+	public void TheSwallowCatchesAButterflyForItsRecord_ButterfliesStayOutOfTheBirdsFolder()
+	{
+		TestGame.StartAfterTutorial(() => {
+			PlayerPrefs.SetInt("bird_Hirundo_rustica_C", 1);
+			PlayerPrefs.SetString("currentFeed_0", "INSECT");
+			PlayerPrefs.SetString("currentFeed_1", "SMALL_FISH");
+			PlayerPrefs.SetFloat("feedGage", 100);
+		});
+		TestGame.Run("tap StartButton");
+		Transform folder = TestGame.Get<BirdFactory>().birdFolder.transform;
+		bool butterfly = false, strangers = false;
+		Until(() => TestGame.Get<TrophyInventory>().getTrophyValue(InventoryTrophy.Hirundo_rustica) == 3, 600, () => {
+			butterfly |= GameObject.FindGameObjectWithTag("Butterfly") != null;
+			strangers |= folder.Cast<Transform>().Any(t => t.GetComponent<BirdStatus>() == null);
+		});
+		Assert.Equal(3, TestGame.Get<TrophyInventory>().getTrophyValue(InventoryTrophy.Hirundo_rustica));
+		Assert.True(butterfly);
+		Assert.False(strangers);
+	}
+
+	[Fact]
+	public void OnlyBirdsThatEatTheTraysFeedCome_AndNoneOnceTheGaugeIsEmpty()
+	{
+		Garden("BREAD_CRUMB", 100, InventoryBird.Passer_montanus_C, InventoryBird.Sturnus_cineraceus_M,
+			InventoryBird.Passer_rutilans_F, InventoryBird.Hypsipetes_amaurotis_C);   // bread and grain; nuts
+		var seen = new System.Collections.Generic.HashSet<InventoryBird>();
+		Until(() => false, 90, () => { foreach (GameObject b in TestGame.Birds()) seen.Add(b.GetComponent<BirdStatus>().birdType); });
+		Assert.Equal(new[] { InventoryBird.Passer_montanus_C, InventoryBird.Sturnus_cineraceus_M }, seen.OrderBy(b => b));
+
+		GameController gc = TestGame.Get<GameController>();
+		gc.setFeedCount(-100);
+		int wp = gc.getWatchPoint();
+		TestGame.Run("wait 90");
+		Assert.Empty(TestGame.Birds());
+		Assert.Equal(wp, gc.getWatchPoint());
+	}
+
+	// Never more birds than the cap (4, then 5), and no two landed birds on one perch.
+	[Fact]
+	public void TheCapHoldsAndRisesWithBirdMaxIncrease_PerchesAreNeverShared()
+	{
+		Garden("BREAD_CRUMB", 100, InventoryBird.Passer_montanus_C, InventoryBird.Sturnus_cineraceus_F, InventoryBird.Sturnus_cineraceus_M);
+		BirdFactory factory = TestGame.Get<BirdFactory>();
+		int most = 0;
+		Action watch = () => {
+			most = Math.Max(most, factory.getBirdCount());
+			string[] perches = TestGame.Birds().Where(Landed).Select(b => Ctrl(b).getHitTarget()).ToArray();
+			Assert.Equal(perches.Length, perches.Distinct().Count());
+		};
+		Until(() => false, 120, watch);
+		Assert.Equal(4, most);
+		factory.gameObject.SendMessage("birdMaxIncrease", 1);   // as ItemController does for the bush
+		Until(() => false, 120, watch);
+		Assert.Equal(5, most);
+	}
+
+	// Each active perch is handed out once; a freed one comes back; "other than num" is kept.
+	[Fact]
+	public void AReservedPerchIsNotHandedOutTwiceUntilFreed()
+	{
+		TestGame.StartAfterTutorial();
+		TestGame.Run("tap StartButton", "wait 3");   // the garden shows; no feed, so no birds
+		BirdFactory factory = TestGame.Get<BirdFactory>();
+		Hashtable t;
+		var taken = new System.Collections.Generic.List<int>();
+		while ((t = factory.getBranchReservation(-1)) != null) taken.Add((int)t["num"]);
+		Assert.Equal(new[] { 0, 1, 2, 3, 4, 5 }, taken.OrderBy(n => n));   // bt6, bt7 wait for the rock
+		factory.setBranchReservation(3, false);
+		Assert.Null(factory.getBranchReservation(3));
+		t = factory.getBranchReservation(-1);
+		Assert.Equal(3, (int)t["num"]);
+		Assert.Equal("bt3", ((GameObject)t["target"]).name);
+		Assert.True((bool)t["branch"]);
+		Assert.Equal("gt", ((GameObject)factory.getGroundReservation(-1)["target"]).name.Substring(0, 2));
+	}
+
+	// What the inventories load is what DataSave wrote: a save, then a restart on the same file.
+	[Fact]
+	public void InventoriesSavedOnPauseAreLoadedAgainAtTheNextStart()
+	{
+		TestGame.StartAfterTutorial(() => {
+			PlayerPrefs.SetInt("bird_Passer_montanus_C", 3);
+			PlayerPrefs.SetInt("birdCount_Passer_montanus_C", 7);
+			PlayerPrefs.SetInt("feed_NUTS", 1);
+			PlayerPrefs.SetInt("trophy_Watch1", 3);
+		});
+		BirdInventory bi = TestGame.Get<BirdInventory>();
+		Assert.Equal(new[] { 3, 7 }, new[] { bi.getBirdValue(InventoryBird.Passer_montanus_C), bi.getBirdCount(InventoryBird.Passer_montanus_C) });
+		bi.birdCapture(InventoryBird.Parus_minor_M);
+		bi.setBirdCount(InventoryBird.Parus_minor_M);
+		TestGame.Get<TrophyInventory>().trophyUnlock(InventoryTrophy.Poecile);
+		TestGame.Run("tap StartButton", "wait 3", "pause");
+
+		TestGame.Restart();
+		bi = TestGame.Get<BirdInventory>();
+		FeedInventory fi = TestGame.Get<FeedInventory>();
+		TrophyInventory ti = TestGame.Get<TrophyInventory>();
+		Assert.Equal(new[] { 3, 7, 2, 1 }, new[] { bi.getBirdValue(InventoryBird.Passer_montanus_C), bi.getBirdCount(InventoryBird.Passer_montanus_C),
+			bi.getBirdValue(InventoryBird.Parus_minor_M), bi.getBirdCount(InventoryBird.Parus_minor_M) });
+		Assert.Equal(new[] { 1, 1, 0 }, new[] { fi.feedInventory[(int)InventoryFeed.BREAD_CRUMB], fi.feedInventory[(int)InventoryFeed.NUTS], fi.feedInventory[(int)InventoryFeed.GRAIN] });
+		Assert.Equal(new[] { 3, 2, 0 }, new[] { ti.getTrophyValue(InventoryTrophy.Watch1), ti.getTrophyValue(InventoryTrophy.Poecile), ti.getTrophyValue(InventoryTrophy.Emberiza) });
+	}
+
+	// Birds whose feeds are all usable are unlocked (the cake with two feeds); a fish eater waits
+	// for fish; the extra birds wait for the ending, and come with it.
+	[Fact]
+	public void UnlockCheckFollowsTheUsableFeeds_AndKeepsTheExtraBirdsForTheEnding()
+	{
+		TestGame.StartAfterTutorial(() => {
+			foreach (string f in new[] { "NUTS", "INSECT", "GRAIN", "WORM" }) PlayerPrefs.SetInt("feed_" + f, 1);
+		});
+		BirdInventory bi = TestGame.Get<BirdInventory>();
+		Func<InventoryBird, int> v = bi.getBirdValue;
+		TestGame.Get<UnlockContnroller>().birdUnlockCheck();
+		Assert.Equal(new[] { 1, 1, 1, 0, 0 }, new[] { v(InventoryBird.Passer_rutilans_F), v(InventoryBird.Parus_minor_M),
+			v(InventoryBird.Cyanopica_cyanus_C), v(InventoryBird.Alcedo_atthis_F), v(InventoryBird.Terpsiphone_atrocaudata_F) });
+		TestGame.Get<GameController>().setEnding(1);
+		TestGame.Run("wait 1");
+		Assert.Equal(new[] { 1, 1, 0 }, new[] { v(InventoryBird.Terpsiphone_atrocaudata_F), v(InventoryBird.Apus_pacificus_C), v(InventoryBird.Hirundo_rustica_C) });
+	}
+
+	// The wallpaper's download from a server on this machine (WWW_HOST): the file is saved in the
+	// data folder; a missing one prints the error and saves nothing.
+	[Fact]
+	public void DownloaderSavesTheFile_AndPrintsTheErrorWhenItFails()
+	{
+		string dir = Path.Combine(Path.GetTempPath(), "birdgarden-dl-" + Guid.NewGuid().ToString("N"));
+		var listener = new HttpListener();
+		int port = 0;
+		for (int p = 38100; port == 0; p++) {
+			try { listener.Prefixes.Clear(); listener.Prefixes.Add("http://127.0.0.1:" + p + "/"); listener.Start(); port = p; }
+			catch (HttpListenerException) { listener = new HttpListener(); }
+		}
+		new Thread(() => {
+			try {
+				while (true) {
+					HttpListenerContext c = listener.GetContext();
+					if (c.Request.Url.AbsolutePath == "/wallpaper.jpg") c.Response.OutputStream.Write(new byte[] { 1, 2, 3 }, 0, 3);
+					else c.Response.StatusCode = 404;
+					c.Response.Close();
+				}
+			} catch (Exception) { }
+		}) { IsBackground = true }.Start();
+		TextWriter stdout = Console.Out;
+		var output = new StringWriter();
+		try {
+			Environment.SetEnvironmentVariable("UNITY_DATA_DIR", dir);
+			Environment.SetEnvironmentVariable("WWW_HOST", "127.0.0.1:" + port);
+			TestGame.StartAfterTutorial();
+			ViewController vc = TestGame.Get<ViewController>();
+			vc.StartCoroutine(Downloader.Download("http://www.birdgame.example/wallpaper.jpg"));
+			Console.SetOut(output);
+			vc.StartCoroutine(Downloader.Download("http://www.birdgame.example/missing.jpg"));
+			TestGame.Run("wait 2");
+			Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(Path.Combine(dir, "wallpaper.jpg")));
+			Assert.False(File.Exists(Path.Combine(dir, "missing.jpg")));
+			Assert.Contains("Download error: 404", output.ToString());
+		} finally {
+			Console.SetOut(stdout);
+			Environment.SetEnvironmentVariable("UNITY_DATA_DIR", null);
+			Environment.SetEnvironmentVariable("WWW_HOST", null);
+			listener.Close();
+		}
+	}
+}

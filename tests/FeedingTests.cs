@@ -1,0 +1,286 @@
+// Feeding and the birds on stage (issue 8), driven through the player after the tutorial.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class FeedingTests
+{
+	// A saved garden: watch points (all earned), the birds' states, usable feeds, the trays and the gauge.
+	static Action Garden(int wp, string trays, float gauge, params string[] keys)
+	{
+		return () => {
+			PlayerPrefs.SetInt("watchPoint", wp);
+			PlayerPrefs.SetInt("totalWP", wp);
+			string[] t = trays.Split(',');
+			for (int i = 0; i < t.Length; i++) PlayerPrefs.SetString("currentFeed_" + i, t[i]);
+			PlayerPrefs.SetFloat("feedGage", gauge);
+			foreach (string k in keys) {
+				string[] kv = k.Split('=');
+				PlayerPrefs.SetInt(kv[0], int.Parse(kv[1]));
+			}
+		};
+	}
+
+	static readonly string[] SparrowsAndStarlings = { "bird_Passer_montanus_C=1", "bird_Sturnus_cineraceus_M=1" };
+
+	// Enters the garden and waits (at most two minutes) until n birds are on stage.
+	static void EnterWithBirds(int n)
+	{
+		TestGame.Run("tap StartButton", "wait 3");
+		for (int s = 0; s < 120 && TestGame.Birds().Length < n; s++) TestGame.Run("wait 1");
+		Assert.True(TestGame.Birds().Length >= n);
+	}
+
+	static string[] Buttons(string screen)
+	{
+		string line = screen.Split('\n').First(l => l.StartsWith("buttons: "));
+		return line.Substring(9).Trim().Split(", ");
+	}
+
+	static GameController Game { get { return TestGame.Get<GameController>(); } }
+
+	static BirdStatus Status(GameObject bird) { return bird.GetComponent<BirdStatus>(); }
+
+	[Fact]
+	public void MixingFeedChargesTheTraysAndRefillsTheGauge()
+	{
+		TestGame.StartAfterTutorial(Garden(50, "BREAD_CRUMB", 30, "feed_NUTS=1", "feed_WORM=1",
+			"bird_Passer_montanus_C=1", "bird_Sturnus_cineraceus_M=1"));
+		EnterWithBirds(2);
+
+		string s = TestGame.Run("tap MixButton");
+		Assert.Contains("sprite FeedDialogPanel/Feed01Button/Background: feed_BREAD_CRUMB", s);
+		Assert.Contains("label FeedDialogPanel/Cost: 0", s);
+
+		// Usable and affordable: NUTS (10). Usable but dearer than 50 WP: WORM (100). Not usable: GRAIN.
+		s = TestGame.Run("tap Feed02Button");
+		Assert.Contains("NUTS", Buttons(s));
+		Assert.DoesNotContain("WORM", Buttons(s));
+		Assert.DoesNotContain("sprite FeedPanel/WORM/FeedLock", s);
+		Assert.DoesNotContain("GRAIN", Buttons(s));
+		Assert.Contains("sprite FeedPanel/GRAIN/FeedLock: feed_lock_icon", s);
+
+		s = TestGame.Run("tap NUTS");
+		Assert.Contains("sprite FeedDialogPanel/Feed02Button/Background: feed_NUTS", s);
+		Assert.Contains("label FeedDialogPanel/Cost: 10", s);
+
+		TestGame.Run("tap OkButton");
+		Assert.Equal(10, Game.getTotalWatchPoint() - Game.getWatchPoint());   // resetFeed charged the cost
+		Assert.Equal(new[] { "BREAD_CRUMB", "NUTS", null }, Game.getCurrentFeed());
+		float f = Game.getFeedCount();
+		Host.Frame();
+		Assert.Equal(f + 1, Game.getFeedCount());
+		TestGame.Run("wait 3");
+		Assert.InRange(Game.getFeedCount(), 99.9f, 100f);
+	}
+
+	[Fact]
+	public void ClosingTheFeedDialogKeepsTheTraysAndTheThirdTrayWaitsForVat()
+	{
+		TestGame.StartAfterTutorial(Garden(100, "BREAD_CRUMB", 100, "feed_NUTS=1",
+			"bird_Passer_montanus_C=1", "bird_Sturnus_cineraceus_M=1"));
+		EnterWithBirds(2);
+		string s = TestGame.Run("tap MixButton");
+		Assert.Contains("sprite FeedDialogPanel/Feed03Button/Background: feed_lock", s);
+		Assert.DoesNotContain("Feed03Button", Buttons(s));
+
+		TestGame.Run("tap Feed02Button", "tap NUTS");
+		s = TestGame.Run("tap CloseFeedDialogButton");
+		Assert.Contains("view: Game  timeScale: 1", s);
+		Assert.Contains("trays: BREAD_CRUMB, -, -", s);
+		Assert.Equal(Game.getTotalWatchPoint(), Game.getWatchPoint());
+		s = TestGame.Run("tap MixButton");
+		Assert.Contains("sprite FeedDialogPanel/Feed02Button/Background: feed_EMPTY", s);
+
+		// With the VAT bought the third tray opens.
+		TestGame.StartAfterTutorial(Garden(100, "BREAD_CRUMB", 100, "item_VAT=2"));
+		s = TestGame.Run("tap StartButton", "wait 3", "tap MixButton");
+		Assert.Contains("sprite FeedDialogPanel/Feed03Button/Background: feed_EMPTY", s);
+		Assert.Contains("Feed03Button", Buttons(s));
+	}
+
+	// The mistake the code checks: trays (saved) that cost more than the watch points held.
+	[Fact]
+	public void TraysDearerThanTheWatchPointsKeepOkDisabled()
+	{
+		TestGame.StartAfterTutorial(Garden(20, "BREAD_CRUMB,WORM", 100, "feed_WORM=1",
+			"bird_Passer_montanus_C=1", "bird_Sturnus_cineraceus_M=1"));
+		EnterWithBirds(2);
+		string s = TestGame.Run("tap MixButton");
+		Assert.Contains("label FeedDialogPanel/Cost: 100", s);
+		Assert.DoesNotContain("OkButton", Buttons(s));
+		s = TestGame.Run("tap OkButton");
+		Assert.Contains("view: FeedDialog", s);
+		Assert.Equal(Game.getTotalWatchPoint(), Game.getWatchPoint());
+	}
+
+	[Fact]
+	public void TheGaugeDrainsPerBirdAndEmptyNoBirdComes()
+	{
+		TestGame.StartAfterTutorial(Garden(0, "BREAD_CRUMB", 0.4f, SparrowsAndStarlings));
+		EnterWithBirds(2);
+		int n = TestGame.Birds().Length;
+		float f = Game.getFeedCount();
+		TestGame.Run("wait 1");
+		Assert.Equal(n, TestGame.Birds().Length);
+		Assert.Equal(f - 0.02f * n, Game.getFeedCount(), 3);
+
+		TestGame.Run("wait 20");
+		Assert.Equal(0, Game.getFeedCount());
+		int total = Game.getTotalBird();
+		TestGame.Run("wait 120");
+		Assert.Equal(total, Game.getTotalBird());
+		Assert.Empty(TestGame.Birds());
+	}
+
+	[Fact]
+	public void BirdsComeByWhatTheyEatUpToTheCap()
+	{
+		// Sturnus_cineraceus_F eats crumbs but is locked; the bulbul is unlocked but eats nuts.
+		TestGame.StartAfterTutorial(Garden(0, "BREAD_CRUMB", 100,
+			"bird_Passer_montanus_C=1", "bird_Sturnus_cineraceus_M=1", "bird_Hypsipetes_amaurotis_C=1"));
+		TestGame.Run("tap StartButton");
+		HashSet<InventoryBird> seen = new HashSet<InventoryBird>();
+		int most = 0;
+		bool listClosedUp = false;
+		for (int t = 0; t < 180; t++) {
+			string s = TestGame.Run("wait 1");
+			GameObject[] birds = TestGame.Birds();
+			foreach (GameObject b in birds) seen.Add(Status(b).birdType);
+			most = Math.Max(most, birds.Length);
+			// One name a bird, in the list's first places, with its points and no name until recorded.
+			string[] names = s.Split('\n').Where(l => l.StartsWith("label HUDPanel/BirdNameList/")).ToArray();
+			Assert.Equal(birds.Length, names.Length);
+			for (int i = 0; i < names.Length; i++)
+				Assert.StartsWith("label HUDPanel/BirdNameList/NameLabel" + i + ": ?????・・・・・", names[i]);
+			if (most > birds.Length && birds.Length > 0) listClosedUp = true;
+		}
+		Assert.Equal(new[] { InventoryBird.Passer_montanus_C, InventoryBird.Sturnus_cineraceus_M }, seen.OrderBy(b => b));
+		Assert.Equal(4, most);
+		Assert.True(listClosedUp);
+
+		BirdInventory bi = TestGame.Get<BirdInventory>();
+		int sparrows = bi.getBirdCount(InventoryBird.Passer_montanus_C), starlings = bi.getBirdCount(InventoryBird.Sturnus_cineraceus_M);
+		Assert.Equal(sparrows + starlings, Game.getTotalBird());
+		Assert.Equal(5 * sparrows + 8 * starlings, Game.getWatchPoint());
+	}
+
+	[Fact]
+	public void BirdsFlyInPerchWalkSingTurnAndLeave()
+	{
+		TestGame.StartAfterTutorial(Garden(0, "BREAD_CRUMB", 100, SparrowsAndStarlings));
+		TestGame.Run("tap StartButton");
+		HashSet<string> acts = new HashSet<string>(), perches = new HashSet<string>(), clips = new HashSet<string>();
+		bool notes = false, sang = false;
+		string[] clipNames = { "Walk", "Tweet", "SpecialAction", "Habit", "Turn", "Landing" };
+		for (int frame = 0; frame < 30 * 150; frame++) {
+			Host.Frame();
+			foreach (GameObject b in TestGame.Birds()) {
+				BirdController bc = b.GetComponent<BirdController>();
+				acts.Add(bc.getActionStatus());
+				perches.Add(bc.getHitTarget());
+				foreach (string c in clipNames) if (b.animation.IsPlaying(c)) clips.Add(c);
+				notes |= b.GetComponentsInChildren(typeof(ParticleSystem)).Any(p => ((ParticleSystem)p).isPlaying);
+			}
+			sang |= Host.Events.Any(e => e.EndsWith("_call"));
+			Host.Events.Clear();
+		}
+		Assert.Subset(acts, new HashSet<string> { "Fly", "Landing", "Idle", "Walk", "Tweet", "FlyToLanding", "FlyAway" });
+		Assert.Contains(perches, p => p.StartsWith("bt"));
+		Assert.Contains(perches, p => p.StartsWith("gt"));
+		Assert.Equal(clipNames.OrderBy(c => c), clips.OrderBy(c => c));
+		Assert.True(notes);
+		Assert.True(sang);
+
+		// With the tweet option off they sing without their call.
+		TestGame.StartAfterTutorial(() => { Garden(0, "BREAD_CRUMB", 100, SparrowsAndStarlings)(); PlayerPrefs.SetFloat("option_tweet", 0); });
+		string screen = TestGame.Run("tap StartButton", "wait 120");
+		Assert.True(Game.getTotalBird() >= 2);
+		Assert.DoesNotContain("_call", screen);
+	}
+
+	[Fact]
+	public void TappingAnUnrecordedBirdRecordsIt()
+	{
+		// Nuts are usable, so the bulbul is unlocked once a capture checks the feeds.
+		TestGame.StartAfterTutorial(Garden(0, "BREAD_CRUMB", 100, "feed_NUTS=1",
+			"bird_Passer_montanus_C=1", "bird_Sturnus_cineraceus_M=3"));
+		TestGame.Run("tap StartButton");
+		for (int s = 0; s < 120 && !(TestGame.Birds().Length >= 2 && TestGame.Birds().Any(b =>
+			Status(b).birdType == InventoryBird.Passer_montanus_C && b.GetComponent<BirdController>().getActionStatus() == "Idle")); s++)
+			TestGame.Run("wait 1");
+
+		string screen = TestGame.Run("bird Passer_montanus_C");
+		Assert.Contains("view: Capture  timeScale: 0", screen);
+		Assert.Contains("label CapturePanel/BirdName: スズメ", screen);
+		Assert.Contains("sound: captureSE", screen);
+		BirdInventory bi = TestGame.Get<BirdInventory>();
+		Assert.Equal(2, bi.getBirdValue(InventoryBird.Passer_montanus_C));
+		Assert.Equal(1, bi.getBirdValue(InventoryBird.Hypsipetes_amaurotis_C));
+		TrophyInventory ti = TestGame.Get<TrophyInventory>();
+		Assert.Equal(2, ti.getTrophyValue(InventoryTrophy.Passer_montanus));
+		Assert.Equal(2, ti.getTrophyValue(InventoryTrophy.Passer_and_Sturnus));
+
+		screen = TestGame.Run("tap CapturePanel/OkButton");
+		Assert.Contains("view: Game  timeScale: 1", screen);
+		Assert.DoesNotContain("CapturePanel", screen);
+		Assert.Contains("スズメ・・・・・5WP", screen);
+	}
+
+	[Fact]
+	public void TappingRecordedBirdsOrShakingScaresThemAway()
+	{
+		TestGame.StartAfterTutorial(Garden(0, "BREAD_CRUMB", 100, "bird_Passer_montanus_C=3", "bird_Sturnus_cineraceus_M=3"));
+		EnterWithBirds(3);
+		GameObject[] birds = TestGame.Birds();
+		TestGame.Run("bird " + birds[0].name);
+		// That bird flies off (and may be gone already); the others stay.
+		Assert.Equal(1, birds.Count(b => b == null || b.GetComponent<BirdController>().getActionStatus() == "FlyAway"));
+		Assert.Equal(birds.Length - 1, birds.Count(b => b != null && !Status(b).getShaked()));
+		// A second tap within 3 s scares them all.
+		TestGame.Run("bird " + birds.First(b => b != null && !Status(b).getShaked()).name);
+		Assert.All(birds, b => Assert.True(b == null || Status(b).getShaked()));
+
+		EnterWithBirdsAgain(2);
+		birds = TestGame.Birds();
+		TestGame.Run("shake");
+		Assert.All(birds, b => Assert.True(b == null || Status(b).getShaked()));
+	}
+
+	static void EnterWithBirdsAgain(int n)
+	{
+		for (int s = 0; s < 120 && TestGame.Birds().Count(b => !Status(b).getShaked()) < n; s++) TestGame.Run("wait 1");
+		Assert.True(TestGame.Birds().Length >= n);
+	}
+
+	[Fact]
+	public void Explore()
+	{
+		var cfgs = new (string trays, string[] keys)[] {
+			("INSECT,WORM", new[] { "item_BUSH=2", "item_ROCK=2", "feed_WORM=1", "feed_INSECT=1", "bird_Cettia_diphone_C=1", "bird_Luscinia_akahige_M=1" }),
+			("INSECT,SMALL_FISH", new[] { "item_BUSH=2", "feed_INSECT=1", "feed_SMALL_FISH=1", "bird_Hirundo_rustica_C=1", "bird_Motacilla_cinerea_M=1" }),
+		};
+		foreach (var c in cfgs)
+		foreach (int seed in new[] { 1, 2 }) {
+			TestGame.StartAfterTutorial(Garden(0, c.trays, 100, c.keys), seed);
+			TestGame.Run("tap StartButton");
+			List<string> got = new List<string>();
+			TrophyInventory ti = TestGame.Get<TrophyInventory>();
+			int maxOnStage = 0, maxBranch = 0;
+			for (int t = 0; t < 600 * 3; t++) {
+				TestGame.Run("wait 0.33");
+				var bs = TestGame.Birds();
+				maxOnStage = Math.Max(maxOnStage, bs.Length);
+				int nb = bs.Count(b => b.GetComponent<BirdController>().getHitTarget().StartsWith("bt"));
+				if (nb >= 9) Console.WriteLine("FOUR " + t + " " + string.Join(" ", bs.Select(b => b.name + ":" + b.GetComponent<BirdController>().getHitTarget() + ":" + b.GetComponent<BirdController>().getActionStatus() + ":" + b.GetComponent<BirdController>().getStandPos())));
+				maxBranch = Math.Max(maxBranch, nb);
+				foreach (InventoryTrophy x in ti.trophyDataTypes.Take(ti.trophyInventory.Length))
+					if (ti.getTrophyValue(x) == 3 && !got.Any(g => g.StartsWith(x + "@"))) got.Add(x + "@" + t);
+			}
+			got.Add("max " + maxOnStage + " branch " + maxBranch);
+			Console.WriteLine(c.trays + " " + seed + ": " + Game.getTotalBird() + " " + string.Join(" ", got));
+		}
+	}
+}
