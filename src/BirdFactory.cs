@@ -15,8 +15,9 @@ public class BirdFactory : MonoBehaviour {
 	public Vector3[] spawnPoints;        // world positions off screen
 
 	private GameObject[] birds = new GameObject[6];
-	// Not loaded from "maxBird": ItemController.Start sends birdMaxIncrease again for every bought
-	// BUSH and ROCK, so the cap is rebuilt from 4 at each start. Loading it too would count twice.
+	// ItemController.Start sends birdMaxIncrease again for every bought BUSH and ROCK, so the cap is
+	// rebuilt from 4 before the first EnterGame; the saved "maxBird" read back in Start is the same
+	// number (it is not added to the raises).
 	private int maxBirdNum = 4;
 	private bool[] branchTaken;
 	private bool[] groundTaken;
@@ -39,6 +40,7 @@ public class BirdFactory : MonoBehaviour {
 
 	void Start () {
 		findComponents();
+		maxBirdNum = (int)Mathf.Clamp(PlayerPrefs.GetInt("maxBird", maxBirdNum), 4, birds.Length);
 		spawnTimer = Random.Range(3f, 8f);
 	}
 

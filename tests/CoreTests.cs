@@ -67,10 +67,12 @@ public class CoreTests
 		Garden("BREAD_CRUMB", 100, InventoryBird.Passer_montanus_C, InventoryBird.Sturnus_cineraceus_M);
 		Until(() => TestGame.Birds().Count(Landed) >= 2, 60);
 		GameObject[] landed = TestGame.Birds().Where(Landed).ToArray();
-		string screen = TestGame.Run("shake");   // three frames and one second
-		Assert.All(landed, b => Assert.Equal("FlyAway", Ctrl(b).getActionStatus()));
-		Assert.Contains("sprite IconExc(Clone): icon_exc", screen);
-		screen = TestGame.Run("wait 10");
+		Assert.Contains("sprite IconExc(Clone): icon_exc", TestGame.Run("shake"));   // three frames and one second
+		// Each leaves as its action ends: the sparrow's song, the longest, lasts two seconds.
+		Func<GameObject, bool> leaving = b => b == null || Ctrl(b).getActionStatus() == "FlyAway";
+		Until(() => landed.All(leaving), 1.5f);
+		Assert.All(landed, b => Assert.True(leaving(b)));
+		string screen = TestGame.Run("wait 10");
 		Assert.All(landed, b => Assert.True(b == null));
 		Assert.DoesNotContain("icon_exc", screen);
 	}

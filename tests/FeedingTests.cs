@@ -33,6 +33,13 @@ public class FeedingTests
 		Assert.True(TestGame.Birds().Length >= n);
 	}
 
+	// Waits (at most two minutes) until n birds that were not scared are on stage.
+	static void WaitForCalmBirds(int n)
+	{
+		for (int s = 0; s < 120 && TestGame.Birds().Count(b => !Status(b).getShaked()) < n; s++) TestGame.Run("wait 1");
+		Assert.True(TestGame.Birds().Count(b => !Status(b).getShaked()) >= n);
+	}
+
 	static string[] Buttons(string screen)
 	{
 		string line = screen.Split('\n').First(l => l.StartsWith("buttons: "));
@@ -79,20 +86,23 @@ public class FeedingTests
 	[Fact]
 	public void ClosingTheFeedDialogKeepsTheTraysAndTheThirdTrayWaitsForVat()
 	{
-		TestGame.StartAfterTutorial(Garden(100, "BREAD_CRUMB", 100, "feed_NUTS=1",
+		TestGame.StartAfterTutorial(Garden(100, "BREAD_CRUMB,NUTS", 100, "feed_NUTS=1",
 			"bird_Passer_montanus_C=1", "bird_Sturnus_cineraceus_M=1"));
 		EnterWithBirds(2);
 		string s = TestGame.Run("tap MixButton");
+		Assert.Contains("label FeedDialogPanel/Cost: 10", s);
 		Assert.Contains("sprite FeedDialogPanel/Feed03Button/Background: feed_lock", s);
 		Assert.DoesNotContain("Feed03Button", Buttons(s));
 
-		TestGame.Run("tap Feed02Button", "tap NUTS");
+		s = TestGame.Run("tap Feed02Button", "tap EMPTY");
+		Assert.Contains("sprite FeedDialogPanel/Feed02Button/Background: feed_EMPTY", s);
+		Assert.Contains("label FeedDialogPanel/Cost: 0", s);
 		s = TestGame.Run("tap CloseFeedDialogButton");
 		Assert.Contains("view: Game  timeScale: 1", s);
-		Assert.Contains("trays: BREAD_CRUMB, -, -", s);
+		Assert.Contains("trays: BREAD_CRUMB, NUTS, -", s);
 		Assert.Equal(Game.getTotalWatchPoint(), Game.getWatchPoint());
 		s = TestGame.Run("tap MixButton");
-		Assert.Contains("sprite FeedDialogPanel/Feed02Button/Background: feed_EMPTY", s);
+		Assert.Contains("sprite FeedDialogPanel/Feed02Button/Background: feed_NUTS", s);
 
 		// With the VAT bought the third tray opens.
 		TestGame.StartAfterTutorial(Garden(100, "BREAD_CRUMB", 100, "item_VAT=2"));
@@ -121,13 +131,18 @@ public class FeedingTests
 	{
 		TestGame.StartAfterTutorial(Garden(0, "BREAD_CRUMB", 0.4f, SparrowsAndStarlings));
 		EnterWithBirds(2);
-		int n = TestGame.Birds().Length;
-		float f = Game.getFeedCount();
-		TestGame.Run("wait 1");
+		// Over a second with the same birds on stage.
+		int n = 0;
+		float f = 0;
+		for (int i = 0; i < 5 && (i == 0 || n != TestGame.Birds().Length); i++) {
+			n = TestGame.Birds().Length;
+			f = Game.getFeedCount();
+			TestGame.Run("wait 1");
+		}
 		Assert.Equal(n, TestGame.Birds().Length);
 		Assert.Equal(f - 0.02f * n, Game.getFeedCount(), 3);
 
-		TestGame.Run("wait 20");
+		for (int i = 0; i < 60 && Game.getFeedCount() > 0; i++) TestGame.Run("wait 1");
 		Assert.Equal(0, Game.getFeedCount());
 		int total = Game.getTotalBird();
 		TestGame.Run("wait 120");
@@ -206,7 +221,7 @@ public class FeedingTests
 	{
 		// Nuts are usable, so the bulbul is unlocked once a capture checks the feeds.
 		TestGame.StartAfterTutorial(Garden(0, "BREAD_CRUMB", 100, "feed_NUTS=1",
-			"bird_Passer_montanus_C=1", "bird_Sturnus_cineraceus_M=3"));
+			"bird_Passer_montanus_C=1", "bird_Sturnus_cineraceus_M=3"));   // the starlings are recorded
 		TestGame.Run("tap StartButton");
 		for (int s = 0; s < 120 && !(TestGame.Birds().Length >= 2 && TestGame.Birds().Any(b =>
 			Status(b).birdType == InventoryBird.Passer_montanus_C && b.GetComponent<BirdController>().getActionStatus() == "Idle")); s++)
@@ -243,44 +258,79 @@ public class FeedingTests
 		TestGame.Run("bird " + birds.First(b => b != null && !Status(b).getShaked()).name);
 		Assert.All(birds, b => Assert.True(b == null || Status(b).getShaked()));
 
-		EnterWithBirdsAgain(2);
+		WaitForCalmBirds(2);
 		birds = TestGame.Birds();
 		TestGame.Run("shake");
 		Assert.All(birds, b => Assert.True(b == null || Status(b).getShaked()));
 	}
 
-	static void EnterWithBirdsAgain(int n)
+	// Runs the garden (at most ten minutes) until every record is achieved; returns the pop-ups shown.
+	static List<string> RunUntilAchieved(params InventoryTrophy[] records)
 	{
-		for (int s = 0; s < 120 && TestGame.Birds().Count(b => !Status(b).getShaked()) < n; s++) TestGame.Run("wait 1");
-		Assert.True(TestGame.Birds().Length >= n);
+		TrophyInventory ti = TestGame.Get<TrophyInventory>();
+		List<string> popups = new List<string>();
+		// The pop-ups come one at a time, five seconds each.
+		for (int t = 0, after = 0; t < 600 && after < 5 * records.Length + 5; t++) {
+			popups.AddRange(TestGame.Run("wait 1").Split('\n').Where(l => l.StartsWith("label TrophyAchievePanel/Label: ")));
+			if (records.All(r => ti.getTrophyValue(r) == 3)) after++;
+		}
+		Assert.All(records, r => Assert.Equal(3, ti.getTrophyValue(r)));
+		return popups.Select(l => l.Substring(l.IndexOf(": ") + 2)).Distinct().ToList();
 	}
 
 	[Fact]
-	public void Explore()
+	public void SpecialDisplaysAwardTheirRecordsAndMarkTheSongHeard()
 	{
-		var cfgs = new (string trays, string[] keys)[] {
-			("INSECT,WORM", new[] { "item_BUSH=2", "item_ROCK=2", "feed_WORM=1", "feed_INSECT=1", "bird_Cettia_diphone_C=1", "bird_Luscinia_akahige_M=1" }),
-			("INSECT,SMALL_FISH", new[] { "item_BUSH=2", "feed_INSECT=1", "feed_SMALL_FISH=1", "bird_Hirundo_rustica_C=1", "bird_Motacilla_cinerea_M=1" }),
-		};
-		foreach (var c in cfgs)
-		foreach (int seed in new[] { 1, 2 }) {
-			TestGame.StartAfterTutorial(Garden(0, c.trays, 100, c.keys), seed);
-			TestGame.Run("tap StartButton");
-			List<string> got = new List<string>();
-			TrophyInventory ti = TestGame.Get<TrophyInventory>();
-			int maxOnStage = 0, maxBranch = 0;
-			for (int t = 0; t < 600 * 3; t++) {
-				TestGame.Run("wait 0.33");
-				var bs = TestGame.Birds();
-				maxOnStage = Math.Max(maxOnStage, bs.Length);
-				int nb = bs.Count(b => b.GetComponent<BirdController>().getHitTarget().StartsWith("bt"));
-				if (nb >= 9) Console.WriteLine("FOUR " + t + " " + string.Join(" ", bs.Select(b => b.name + ":" + b.GetComponent<BirdController>().getHitTarget() + ":" + b.GetComponent<BirdController>().getActionStatus() + ":" + b.GetComponent<BirdController>().getStandPos())));
-				maxBranch = Math.Max(maxBranch, nb);
-				foreach (InventoryTrophy x in ti.trophyDataTypes.Take(ti.trophyInventory.Length))
-					if (ti.getTrophyValue(x) == 3 && !got.Any(g => g.StartsWith(x + "@"))) got.Add(x + "@" + t);
-			}
-			got.Add("max " + maxOnStage + " branch " + maxBranch);
-			Console.WriteLine(c.trays + " " + seed + ": " + Game.getTotalBird() + " " + string.Join(" ", got));
+		// The warbler displays (only a male does), the cuckoo only on a rock perch.
+		TestGame.StartAfterTutorial(Garden(0, "INSECT,WORM", 100, "item_BUSH=2", "item_ROCK=2", "feed_INSECT=1", "feed_WORM=1",
+			"bird_Cettia_diphone_C=1", "bird_Cuculus_poliocephalus_C=1"), 2);
+		TestGame.Run("tap StartButton");
+		List<string> popups = RunUntilAchieved(InventoryTrophy.Cettia_diphone, InventoryTrophy.Cuculus_poliocephalus);
+		Assert.Contains("観察記録：春の訪れ", popups);
+		Assert.Contains("観察記録：万葉の詩", popups);
+		int[] heard = TestGame.Get<TrophyController>().playedSEInventory;
+		Assert.Equal(1, heard[(int)PlayedSE.Cettia_diphone]);
+		Assert.Equal(1, heard[(int)PlayedSE.Cuculus_poliocephalus]);
+	}
+
+	[Fact]
+	public void FlockRecordsAreCheckedAsBirdsLandAndSing()
+	{
+		// Six places (bush and rock): a starling flock, then sparrows with starlings.
+		TestGame.StartAfterTutorial(Garden(0, "BREAD_CRUMB", 100, "item_BUSH=2", "item_ROCK=2",
+			"bird_Passer_montanus_C=1", "bird_Sturnus_cineraceus_M=1", "bird_Sturnus_cineraceus_F=1"), 2);
+		TestGame.Run("tap StartButton");
+		List<string> popups = RunUntilAchieved(InventoryTrophy.Sturnus_cineraceus, InventoryTrophy.Passer_and_Sturnus);
+		Assert.Contains("観察記録：押し寄せるムクドリ", popups);
+		Assert.Contains("観察記録：人里の仲良し鳥", popups);
+	}
+
+	// Butterflies under the garden's "Butterfly" folder (those the game sends now and then).
+	static GameObject[] Butterflies()
+	{
+		return Host.Objects().Where(g => g.activeInHierarchy && g.GetComponent<ButterflyController>() != null
+			&& g.transform.parent != null && g.transform.parent.name == "Butterfly").ToArray();
+	}
+
+	[Fact]
+	public void ButterfliesComeNowAndThenOnceTheBushIsBoughtAndFlyOff()
+	{
+		TestGame.StartAfterTutorial(Garden(0, "BREAD_CRUMB", 100, "item_BUSH=2", "bird_Passer_montanus_C=1", "bird_Sturnus_cineraceus_M=1"));
+		EnterWithBirds(2);
+		for (int i = 0; i < 600 && Butterflies().Length == 0; i++) TestGame.Run("wait 0.5");
+		GameObject butterfly = Butterflies().Single();
+		Vector3 start = butterfly.transform.position;
+		TestGame.Run("wait 1");
+		Assert.NotEqual(start, butterfly.transform.position);
+		TestGame.Run("wait 2");
+		Assert.True(butterfly == null);
+
+		// Without the bush none comes.
+		TestGame.StartAfterTutorial(Garden(0, "BREAD_CRUMB", 100, "bird_Passer_montanus_C=1", "bird_Sturnus_cineraceus_M=1"));
+		EnterWithBirds(2);
+		for (int i = 0; i < 600; i++) {
+			TestGame.Run("wait 0.5");
+			Assert.Empty(Butterflies());
 		}
 	}
 }
