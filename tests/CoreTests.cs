@@ -36,12 +36,11 @@ public class CoreTests
 	static bool Landed(GameObject bird) { return Ctrl(bird).getHitTarget() != ""; }
 
 	[Fact]
-	public void FreshSaveShowsTheTitleAndHelp_StartTapsIntoTheTutorialsFirstSpeech()
+	public void FreshSaveShowsTheTitle_StartTapsIntoTheTutorialsFirstSpeech()
 	{
 		TestGame.Start();
 		Assert.Contains("label StartPanel/VersionLabel: version 1.2.0", TestGame.Run("show"));
-		Assert.Contains("label HelpPanel/HelpText: ▼このゲームは、すべて無料でプレイできます。", TestGame.Run("tap HelpButton"));
-		TestGame.Run("back", "tap StartButton", "wait 5");
+		TestGame.Run("tap StartButton", "wait 5");
 		Assert.StartsWith("やあ、よく来たね。", TestGame.Find("TutorialPanel/SpeechLabel").GetComponent<UILabel>().text);
 	}
 

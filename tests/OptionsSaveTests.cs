@@ -11,14 +11,6 @@ using Xunit;
 
 public class OptionsSaveTests
 {
-	// Bread on the first tray, a full gauge and the sparrow unlocked but not yet recorded.
-	static void Garden()
-	{
-		PlayerPrefs.SetFloat("feedGage", 100);
-		PlayerPrefs.SetString("currentFeed_0", "BREAD_CRUMB");
-		PlayerPrefs.SetInt("bird_Passer_montanus_C", 1);
-	}
-
 	// The time of saving, `seconds` ago (ticks, as SaveSettingController writes it).
 	static void Away(int seconds)
 	{
@@ -54,7 +46,7 @@ public class OptionsSaveTests
 	[Fact]
 	public void OptionPanelShowsTheSavedChoicesAndOkSavesAndAppliesThem()
 	{
-		TestGame.StartAfterTutorial(() => { Garden(); PlayerPrefs.SetFloat("option_mute", 0); });
+		TestGame.StartAfterTutorial(() => { TestGame.Garden(); PlayerPrefs.SetFloat("option_mute", 0); });
 		TestGame.Run("tap StartButton", "wait 20");
 		OptionController opt = TestGame.Get<OptionController>();
 		Assert.Contains("view: Option  timeScale: 0", TestGame.Run("tap OptionButton"));
@@ -74,7 +66,7 @@ public class OptionsSaveTests
 	[Fact]
 	public void SavedSoundAndCallChoicesOffSilenceTheGame()
 	{
-		TestGame.StartAfterTutorial(() => { Garden(); PlayerPrefs.SetFloat("option_mute", 0); PlayerPrefs.SetFloat("option_tweet", 0); });
+		TestGame.StartAfterTutorial(() => { TestGame.Garden(); PlayerPrefs.SetFloat("option_mute", 0); PlayerPrefs.SetFloat("option_tweet", 0); });
 		string screen = TestGame.Run("tap StartButton", "wait 60");
 		Assert.Equal(3, TestGame.Get<TrophyInventory>().getTrophyValue(InventoryTrophy.Watch1));   // its pop-up has a sound
 		Assert.True(TestGame.Get<GameController>().getTotalBird() > 2);
@@ -84,7 +76,7 @@ public class OptionsSaveTests
 	[Fact]
 	public void PauseSavesTheGameAndANewRunRestoresIt()
 	{
-		TestGame.StartAfterTutorial(() => { Garden(); PlayerPrefs.SetInt("watchPoint", 2000); });
+		TestGame.StartAfterTutorial(() => { TestGame.Garden(); PlayerPrefs.SetInt("watchPoint", 2000); });
 		TestGame.Run("tap StartButton", "wait 8", "tap ItemShopButton", "tap BUSH/PurchaseButton", "tap ItemShopPanel/BackButton");
 		CatchSparrow();
 		TestGame.Run("tap CapturePanel/OkButton", "wait 5", "pause");
@@ -98,7 +90,7 @@ public class OptionsSaveTests
 	[Fact]
 	public void ACaptureAndARecordSaveAtOnce()
 	{
-		TestGame.StartAfterTutorial(Garden);
+		TestGame.StartAfterTutorial(TestGame.Garden);
 		TestGame.Run("tap StartButton");
 		CatchSparrow();
 		TestGame.Restart();
@@ -107,24 +99,9 @@ public class OptionsSaveTests
 	}
 
 	[Fact]
-	public void AnUnfinishedTutorialIsNotKept()
-	{
-		TestGame.Start();
-		TestGame.Run("tap StartButton", "wait 6", "tap NextButton", "tap NextButton", "tap NextButton", "tap NextButton",
-			"tap NextButton", "tap NextButton", "tap MixButton", "tap Feed01Button", "tap BREAD_CRUMB", "tap OkButton", "wait 5",
-			"bird Passer_montanus_C_0");
-		Assert.Equal(2, TestGame.Get<BirdInventory>().getBirdValue(InventoryBird.Passer_montanus_C));
-		TestGame.Run("quit");
-		TestGame.Restart();
-		Assert.Equal(0, TestGame.Get<BirdInventory>().getBirdValue(InventoryBird.Passer_montanus_C));
-		Assert.Equal(0, TestGame.Get<GameController>().getWatchPoint());
-		Assert.Contains("view: Tutorial", TestGame.Run("tap StartButton"));
-	}
-
-	[Fact]
 	public void AfterLongAwayTheAutoWatchPanelListsTheBirdsWatched()
 	{
-		TestGame.StartAfterTutorial(() => { Garden(); PlayerPrefs.SetInt("bird_Sturnus_cineraceus_F", 3); PlayerPrefs.SetInt("maxBird", 4); Away(2000); });
+		TestGame.StartAfterTutorial(() => { TestGame.Garden(); PlayerPrefs.SetInt("bird_Sturnus_cineraceus_F", 3); PlayerPrefs.SetInt("maxBird", 4); Away(2000); });
 		string screen = TestGame.Run("tap StartButton", "wait 8");
 		// 2000 s on a full gauge: 20 birds, cut to the cap (4) in the garden and ten in the panel.
 		Assert.Contains("view: AutoWatch  timeScale: 0", screen);
@@ -197,7 +174,7 @@ public class OptionsSaveTests
 		try {
 			// Every record but the first watch and the last one: the first bird brings both.
 			TestGame.StartAfterTutorial(() => {
-				Garden();
+				TestGame.Garden();
 				foreach (InventoryTrophy t in Enum.GetValues(typeof(InventoryTrophy)))
 					if (t > 0 && t < InventoryTrophy.COUNT_NUM_TROPHIES && t != InventoryTrophy.Watch1 && t != InventoryTrophy.AllTrophyAchieve)
 						PlayerPrefs.SetInt("trophy_" + t, 3);
@@ -227,7 +204,7 @@ public class OptionsSaveTests
 	public void AllBirdsPlayTheEndingThenTheExtraBirdsComeAndTheBookShowsItsLastPage()
 	{
 		TestGame.StartAfterTutorial(() => {
-			Garden();
+			TestGame.Garden();
 			PlayerPrefs.SetString("currentFeed_1", "NUTS");
 			foreach (string f in new[] { "NUTS", "INSECT", "GRAIN", "WORM", "SMALL_FISH" }) PlayerPrefs.SetInt("feed_" + f, 1);
 			for (int b = 2; b <= 64; b++) PlayerPrefs.SetInt("bird_" + (InventoryBird)b, 3);

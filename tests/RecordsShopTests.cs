@@ -7,14 +7,6 @@ using Xunit;
 
 public class RecordsShopTests
 {
-	// A running garden: feed in the gauge, bread on tray 1, the sparrow can come.
-	static void Garden()
-	{
-		PlayerPrefs.SetFloat("feedGage", 100);
-		PlayerPrefs.SetString("currentFeed_0", "BREAD_CRUMB");
-		PlayerPrefs.SetInt("bird_Passer_montanus_C", 1);
-	}
-
 	// Runs the game until a record pop-up other than `shown` is up; returns its text. The screens
 	// seen on the way are kept in `seen`.
 	static string seen;
@@ -74,7 +66,7 @@ public class RecordsShopTests
 	[Fact]
 	public void RecordAchievedInTheGame_IsSavedAndPopsUpForFiveSecondsWithItsSound()
 	{
-		TestGame.StartAfterTutorial(Garden);
+		TestGame.StartAfterTutorial(TestGame.Garden);
 		TestGame.Run("tap StartButton");
 		Assert.Equal("観察記録：最初の小鳥", PopUp());
 		Assert.Contains("sound: trophyAchieveSE", seen);
@@ -90,7 +82,7 @@ public class RecordsShopTests
 	public void WatchCountTiers_AreAchievedFromTheSavedTotals_OnePopUpAtATime()
 	{
 		TestGame.StartAfterTutorial(() => {
-			Garden();
+			TestGame.Garden();
 			PlayerPrefs.SetInt("totalBird", 4999);
 			PlayerPrefs.SetInt("birdCount_Passer_montanus_C", 499);
 		});
@@ -105,7 +97,7 @@ public class RecordsShopTests
 	public void RecordingTheLastNonExtraBird_AchievesAllBirds()
 	{
 		TestGame.StartAfterTutorial(() => {
-			Garden();
+			TestGame.Garden();
 			for (int b = 2; b <= 64; b++) PlayerPrefs.SetInt("bird_" + (InventoryBird)b, 2);
 		});
 		TestGame.Run("tap StartButton");
@@ -119,7 +111,7 @@ public class RecordsShopTests
 	public void OverallChecks_FollowTheRecords_Trophy20ThenAllRecordsThenTheWallpaper()
 	{
 		TestGame.StartAfterTutorial(() => {
-			Garden();
+			TestGame.Garden();
 			for (int t = 1; t < (int)InventoryTrophy.COUNT_NUM_TROPHIES; t++) PlayerPrefs.SetInt("trophy_" + (InventoryTrophy)t, 3);
 			foreach (InventoryTrophy t in new[] { InventoryTrophy.Watch1, InventoryTrophy.Trophy20, InventoryTrophy.AllTrophyAchieve })
 				PlayerPrefs.SetInt("trophy_" + t, 0);

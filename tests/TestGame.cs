@@ -37,6 +37,14 @@ public static class TestGame
 		return Program.Start(seed);
 	}
 
+	// Bread on the first tray, a full gauge and the sparrow unlocked but not yet recorded.
+	public static void Garden()
+	{
+		PlayerPrefs.SetFloat("feedGage", 100);
+		PlayerPrefs.SetString("currentFeed_0", "BREAD_CRUMB");
+		PlayerPrefs.SetInt("bird_Passer_montanus_C", 1);
+	}
+
 	// Runs player commands and returns the screen after them.
 	public static string Run(params string[] commands)
 	{
