@@ -174,8 +174,12 @@ namespace Player
 			sb.AppendLine("view: " + (vc == null ? "-" : vc.getViewState()) + "  timeScale: " + F(Time.timeScale));
 
 			List<GameObject> buttons = new List<GameObject>();
+			// While the curtain is down (a fade between views) it hides what is built behind it.
+			GameObject curtain = all.FirstOrDefault(g => g.name == "Curtain" && g.activeInHierarchy);
+			bool down = curtain != null && curtain.GetComponent<UIWidget>() != null && curtain.GetComponent<UIWidget>().alpha > 0.99f;
+			if (down) sb.AppendLine("curtain down");
 			// Paths start below the root object ("UI Root"): Panel/Child/...
-			foreach (GameObject root in all.Where(g => g.transform.parent == null && g.activeInHierarchy)) {
+			foreach (GameObject root in all.Where(g => !down && g.transform.parent == null && g.activeInHierarchy)) {
 				Widget(root, root.name, sb, buttons);
 				foreach (Transform c in root.transform) Walk(c, "", sb, buttons);
 			}

@@ -79,7 +79,7 @@ public class TitleTests : IDisposable
 			string screen = TestGame.Run("tap LineBanner");
 			string image = server.Requests.Last();
 			Assert.Contains("open URL: http://link.example/" + image.Substring(4, 1), screen);
-			Assert.Contains("sprite AdMob: ad", TestGame.Run("tap StartButton"));
+			Assert.Contains("sprite AdMob: ad", TestGame.Run("tap StartButton", "wait 5"));
 			Assert.False(View().lineBanner.activeSelf);
 		}
 	}
