@@ -380,38 +380,21 @@ public class BirdController : MonoBehaviour {
 		return FlyAway();
 	}
 
-	// Which side of fwd the target lies on: 1, -1, or 0 when straight ahead or behind.
+	// The gliding and body-shape steps are the flying species' own (Hirundo_rustica, Apus_pacificus).
 	public virtual float AngleDir (Vector3 fwd, Vector3 targetDir, Vector3 up) {
-		float dir = Vector3.Dot(Vector3.Cross(fwd, targetDir), up);
-		return dir > 0f ? 1f : (dir < 0f ? -1f : 0f);
+		return 0;
 	}
 
 	public virtual void SwitchGlide () {
-		if (animation.IsPlaying("Fly")) animation.Play("Glide");
-		else animation.Play("Fly");
 	}
 
 	public virtual void Glide () {
-		play("Glide", WrapMode.Loop);
-	}
-
-	SkinnedMeshRenderer bodySkin () {
-		Transform body = transform.FindChild("Body");
-		return body ? body.GetComponent<SkinnedMeshRenderer>() : null;
 	}
 
 	public virtual void ShapeToFly () {
-		SkinnedMeshRenderer skin = bodySkin();
-		if (skin == null) return;
-		skin.SetBlendShapeWeight(0, 100);
-		skin.SetBlendShapeWeight(1, 0);
 	}
 
 	public virtual void ShapeToIdle () {
-		SkinnedMeshRenderer skin = bodySkin();
-		if (skin == null) return;
-		skin.SetBlendShapeWeight(0, 0);
-		skin.SetBlendShapeWeight(1, 100);
 	}
 
 	public virtual void SpawnBatterfly () {

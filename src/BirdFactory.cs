@@ -84,7 +84,6 @@ public class BirdFactory : MonoBehaviour {
 	// The feed rule of ViewController.AutoWatcher: every feed of the bird must lie on a tray.
 	// DEBUG_ACTION, or BIRD_CAKE with two or more trays filled, passes at once; no feeds passes.
 	bool feedMatches(string[] feeds) {
-		if (feeds == null) return true;
 		string[] currentFeed = gameController.getCurrentFeed();
 		int feedCount = gameController.getCurrentFeedLength();
 		float feedBonus = 0;
@@ -115,7 +114,7 @@ public class BirdFactory : MonoBehaviour {
 		}
 		bird.tag = "Bird";
 		bird.layer = 10;
-		if (birdFolder != null) bird.transform.parent = birdFolder.transform;
+		bird.transform.parent = birdFolder.transform;
 		birds[slot] = bird;
 		BirdStatus status = (BirdStatus)bird.GetComponent(typeof(BirdStatus));
 		if (bi.getBirdValue(status.birdType) < 2)

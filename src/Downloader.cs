@@ -18,7 +18,6 @@ public static class Downloader
 			MonoBehaviour.print("Download error: " + www.error);
 		} else {
 			string file = Path.GetFileName(new Uri(url).AbsolutePath);
-			if (file == "") file = "download";
 			try {
 				File.WriteAllBytes(Path.Combine(Application.persistentDataPath, file), www.bytes);
 			} catch (Exception e) {

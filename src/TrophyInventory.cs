@@ -41,7 +41,6 @@ public class TrophyInventory : MonoBehaviour
 		if (trophyInventory[(int)trophy] >= 3) return;
 		trophyInventory[(int)trophy] = 3;
 		ViewController vc = (ViewController)GetComponent(typeof(ViewController));
-		if (vc != null)
-			vc.StartCoroutine(vc.trophyAchieveInfo(trophy));
+		vc.StartCoroutine(vc.trophyAchieveInfo(trophy));
 	}
 }

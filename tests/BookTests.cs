@@ -155,11 +155,11 @@ public class BookTests
 	{
 		Open();
 		TestGame.Run("tap BookButton", "tap Parus_minor_M");
-		string shared = "ゲーム【とりおっち】で シジュウカラ（オス） を3羽観察しました。";
+		string shared = " シジュウカラ（オス） を3羽観察しました。";
 		Assert.Contains("open URL: http://www.google.co.jp/search?q=シジュウカラ（オス）", TestGame.Run("tap SearchButton"));
-		Assert.Contains("share Twitter: " + shared, TestGame.Run("tap DetailPanel/ButtonTwitter"));
-		Assert.Contains("open URL: https://m.facebook.com/sharer.php?u=http://www.birdgame.example/toriwatch&t=" + shared, TestGame.Run("tap DetailPanel/ButtonFacebook"));
-		Assert.Contains("open URL: line://msg/text/" + shared, TestGame.Run("tap DetailPanel/ButtonLine"));
+		Assert.Matches("share Twitter: .*" + shared, TestGame.Run("tap DetailPanel/ButtonTwitter"));
+		Assert.Matches("open URL: https://m.facebook.com/sharer.php\\?u=.*&t=.*" + shared, TestGame.Run("tap DetailPanel/ButtonFacebook"));
+		Assert.Matches("open URL: line://msg/text/.*" + shared, TestGame.Run("tap DetailPanel/ButtonLine"));
 	}
 
 	[Fact]

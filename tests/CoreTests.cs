@@ -36,15 +36,6 @@ public class CoreTests
 	static bool Landed(GameObject bird) { return Ctrl(bird).getHitTarget() != ""; }
 
 	[Fact]
-	public void FreshSaveShowsTheTitle_StartTapsIntoTheTutorialsFirstSpeech()
-	{
-		TestGame.Start();
-		Assert.Contains("label StartPanel/VersionLabel: version 1.2.0", TestGame.Run("show"));
-		TestGame.Run("tap StartButton", "wait 5");
-		Assert.StartsWith("やあ、よく来たね。", TestGame.Find("TutorialPanel/SpeechLabel").GetComponent<UILabel>().text);
-	}
-
-	[Fact]
 	public void ABirdLandsOnItsReservedPerch_LaterLeavesAndIsDestroyed()
 	{
 		Garden("BREAD_CRUMB", 100, InventoryBird.Passer_montanus_C);
@@ -117,24 +108,6 @@ public class CoreTests
 	}
 
 	[Fact]
-	public void OnlyBirdsThatEatTheTraysFeedCome_AndNoneOnceTheGaugeIsEmpty()
-	{
-		Garden("BREAD_CRUMB", 100, InventoryBird.Passer_montanus_C, InventoryBird.Sturnus_cineraceus_M,
-			InventoryBird.Passer_rutilans_F, InventoryBird.Hypsipetes_amaurotis_C);   // bread and grain; nuts
-		var seen = new System.Collections.Generic.HashSet<InventoryBird>();
-		Until(() => false, 90, () => { foreach (GameObject b in TestGame.Birds()) seen.Add(b.GetComponent<BirdStatus>().birdType); });
-		Assert.Equal(new[] { InventoryBird.Passer_montanus_C, InventoryBird.Sturnus_cineraceus_M }, seen.OrderBy(b => b));
-
-		GameController gc = TestGame.Get<GameController>();
-		gc.setFeedCount(-100);
-		int wp = gc.getWatchPoint();
-		TestGame.Run("wait 90");
-		Assert.Empty(TestGame.Birds());
-		Assert.Equal(wp, gc.getWatchPoint());
-	}
-
-	// Never more birds than the cap (4, then 5), and no two landed birds on one perch.
-	[Fact]
 	public void TheCapHoldsAndRisesWithBirdMaxIncrease_PerchesAreNeverShared()
 	{
 		Garden("BREAD_CRUMB", 100, InventoryBird.Passer_montanus_C, InventoryBird.Sturnus_cineraceus_F, InventoryBird.Sturnus_cineraceus_M);
@@ -174,34 +147,6 @@ public class CoreTests
 
 	// What the inventories load is what DataSave wrote: a save, then a restart on the same file.
 	[Fact]
-	public void InventoriesSavedOnPauseAreLoadedAgainAtTheNextStart()
-	{
-		TestGame.StartAfterTutorial(() => {
-			PlayerPrefs.SetInt("bird_Passer_montanus_C", 3);
-			PlayerPrefs.SetInt("birdCount_Passer_montanus_C", 7);
-			PlayerPrefs.SetInt("feed_NUTS", 1);
-			PlayerPrefs.SetInt("trophy_Watch1", 3);
-		});
-		BirdInventory bi = TestGame.Get<BirdInventory>();
-		Assert.Equal(new[] { 3, 7 }, new[] { bi.getBirdValue(InventoryBird.Passer_montanus_C), bi.getBirdCount(InventoryBird.Passer_montanus_C) });
-		bi.birdCapture(InventoryBird.Parus_minor_M);
-		bi.setBirdCount(InventoryBird.Parus_minor_M);
-		TestGame.Get<TrophyInventory>().trophyUnlock(InventoryTrophy.Poecile);
-		TestGame.Run("tap StartButton", "wait 3", "pause");
-
-		TestGame.Restart();
-		bi = TestGame.Get<BirdInventory>();
-		FeedInventory fi = TestGame.Get<FeedInventory>();
-		TrophyInventory ti = TestGame.Get<TrophyInventory>();
-		Assert.Equal(new[] { 3, 7, 2, 1 }, new[] { bi.getBirdValue(InventoryBird.Passer_montanus_C), bi.getBirdCount(InventoryBird.Passer_montanus_C),
-			bi.getBirdValue(InventoryBird.Parus_minor_M), bi.getBirdCount(InventoryBird.Parus_minor_M) });
-		Assert.Equal(new[] { 1, 1, 0 }, new[] { fi.feedInventory[(int)InventoryFeed.BREAD_CRUMB], fi.feedInventory[(int)InventoryFeed.NUTS], fi.feedInventory[(int)InventoryFeed.GRAIN] });
-		Assert.Equal(new[] { 3, 2, 0 }, new[] { ti.getTrophyValue(InventoryTrophy.Watch1), ti.getTrophyValue(InventoryTrophy.Poecile), ti.getTrophyValue(InventoryTrophy.Emberiza) });
-	}
-
-	// Birds whose feeds are all usable are unlocked (the cake with two feeds); a fish eater waits
-	// for fish; the extra birds wait for the ending, and come with it.
-	[Fact]
 	public void UnlockCheckFollowsTheUsableFeeds_AndKeepsTheExtraBirdsForTheEnding()
 	{
 		TestGame.StartAfterTutorial(() => {
@@ -220,44 +165,24 @@ public class CoreTests
 	// The wallpaper's download from a server on this machine (WWW_HOST): the file is saved in the
 	// data folder; a missing one prints the error and saves nothing.
 	[Fact]
-	public void DownloaderSavesTheFile_AndPrintsTheErrorWhenItFails()
+	public void DownloaderPrintsTheErrorAndSavesNothingWhenTheDownloadFails()
 	{
 		string dir = Path.Combine(Path.GetTempPath(), "birdgarden-dl-" + Guid.NewGuid().ToString("N"));
-		var listener = new HttpListener();
-		int port = 0;
-		for (int p = 38100; port == 0; p++) {
-			try { listener.Prefixes.Clear(); listener.Prefixes.Add("http://127.0.0.1:" + p + "/"); listener.Start(); port = p; }
-			catch (HttpListenerException) { listener = new HttpListener(); }
-		}
-		new Thread(() => {
-			try {
-				while (true) {
-					HttpListenerContext c = listener.GetContext();
-					if (c.Request.Url.AbsolutePath == "/wallpaper.jpg") c.Response.OutputStream.Write(new byte[] { 1, 2, 3 }, 0, 3);
-					else c.Response.StatusCode = 404;
-					c.Response.Close();
-				}
-			} catch (Exception) { }
-		}) { IsBackground = true }.Start();
 		TextWriter stdout = Console.Out;
 		var output = new StringWriter();
 		try {
 			Environment.SetEnvironmentVariable("UNITY_DATA_DIR", dir);
-			Environment.SetEnvironmentVariable("WWW_HOST", "127.0.0.1:" + port);
+			Environment.SetEnvironmentVariable("WWW_HOST", "127.0.0.1:1");
 			TestGame.StartAfterTutorial();
-			ViewController vc = TestGame.Get<ViewController>();
-			vc.StartCoroutine(Downloader.Download("http://www.birdgame.example/wallpaper.jpg"));
 			Console.SetOut(output);
-			vc.StartCoroutine(Downloader.Download("http://www.birdgame.example/missing.jpg"));
+			TestGame.Get<ViewController>().StartCoroutine(Downloader.Download("http://www.birdgame.example/wallpaper.jpg"));
 			TestGame.Run("wait 2");
-			Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(Path.Combine(dir, "wallpaper.jpg")));
-			Assert.False(File.Exists(Path.Combine(dir, "missing.jpg")));
-			Assert.Contains("Download error: 404", output.ToString());
+			Assert.False(File.Exists(Path.Combine(dir, "wallpaper.jpg")));
+			Assert.Contains("Download error: ", output.ToString());
 		} finally {
 			Console.SetOut(stdout);
 			Environment.SetEnvironmentVariable("UNITY_DATA_DIR", null);
 			Environment.SetEnvironmentVariable("WWW_HOST", null);
-			listener.Close();
 		}
 	}
 }

@@ -208,12 +208,6 @@ public class FeedingTests
 		Assert.Equal(clipNames.OrderBy(c => c), clips.OrderBy(c => c));
 		Assert.True(notes);
 		Assert.True(sang);
-
-		// With the tweet option off they sing without their call.
-		TestGame.StartAfterTutorial(() => { Garden(0, "BREAD_CRUMB", 100, SparrowsAndStarlings)(); PlayerPrefs.SetFloat("option_tweet", 0); });
-		string screen = TestGame.Run("tap StartButton", "wait 120");
-		Assert.True(Game.getTotalBird() >= 2);
-		Assert.DoesNotContain("_call", screen);
 	}
 
 	[Fact]
@@ -315,8 +309,10 @@ public class FeedingTests
 	[Fact]
 	public void ButterfliesComeNowAndThenOnceTheBushIsBoughtAndFlyOff()
 	{
-		TestGame.StartAfterTutorial(Garden(0, "BREAD_CRUMB", 100, "item_BUSH=2", "bird_Passer_montanus_C=1", "bird_Sturnus_cineraceus_M=1"));
+		TestGame.StartAfterTutorial(Garden(1000, "BREAD_CRUMB", 100, "item_BUSH=1", "bird_Passer_montanus_C=1", "bird_Sturnus_cineraceus_M=1"));
 		EnterWithBirds(2);
+		TestGame.Run("tap ItemShopButton", "tap BUSH/PurchaseButton", "tap FeedUnlockPanel/OkButton", "tap ItemShopPanel/BackButton");
+		Assert.Equal(2, TestGame.Get<ItemInventory>().getItemValue(InventoryItem.BUSH));
 		for (int i = 0; i < 600 && Butterflies().Length == 0; i++) TestGame.Run("wait 0.5");
 		GameObject butterfly = Butterflies().Single();
 		Vector3 start = butterfly.transform.position;

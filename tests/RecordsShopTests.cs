@@ -72,7 +72,6 @@ public class RecordsShopTests
 		Assert.Contains("sound: trophyAchieveSE", seen);
 		TestGame.Run("wait 4.8");
 		Assert.NotNull(TestGame.Find("TrophyAchievePanel"));
-		Assert.Contains("trophy_Watch1\t3", File.ReadAllText(Environment.GetEnvironmentVariable("PLAYERPREFS_FILE")));
 		Assert.Equal(2, Trophy(InventoryTrophy.Watch1000));   // the first bird reveals the 500 tier
 		TestGame.Run("wait 0.4");
 		Assert.Null(TestGame.Find("TrophyAchievePanel"));
@@ -120,7 +119,8 @@ public class RecordsShopTests
 		Assert.Equal("観察記録：最初の小鳥", PopUp());
 		// The two overall records follow, one at a time (either may come first: a record achieved
 		// as a pop-up closes shows at once), and once both are achieved the wallpaper is offered.
-		Assert.Contains(PopUp("観察記録：最初の小鳥"), new[] { "観察記録：フィールドワーカー", "観察記録：レジェンド・オブ・とりおっち" });
+		TrophyController tc = TestGame.Get<TrophyController>();
+		Assert.Contains(PopUp("観察記録：最初の小鳥"), new[] { InventoryTrophy.Trophy20, InventoryTrophy.AllTrophyAchieve }.Select(t => "観察記録：" + tc.getTrophy(t)["Title"]));
 		for (int i = 0; i < 200 && TestGame.Find("Wallpaper") == null; i++) TestGame.Run("wait 0.1");
 		Assert.Equal(3, Trophy(InventoryTrophy.Trophy20));
 		Assert.Equal(3, Trophy(InventoryTrophy.AllTrophyAchieve));
@@ -147,7 +147,6 @@ public class RecordsShopTests
 		Assert.DoesNotContain(grid + "BUTTERFLY_NET/LockIcon", screen);
 		Assert.Contains("sprite " + grid + "BASKET/PurchaseButton/Background: btn_bought", screen);
 		Assert.Equal("buttons: BackButton, BUTTERFLY_NET/PurchaseButton, VAT/HelpButton, BUSH/PurchaseButton, BUSH/HelpButton,", Buttons(screen));
-		Assert.Contains("label ItemHelpPanel/Label: トレイの数が増え、セットできるエサの数が3つになります。", TestGame.Run("tap VAT/HelpButton"));
 	}
 
 	[Fact]

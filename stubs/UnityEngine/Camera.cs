@@ -1,16 +1,11 @@
-// Stand-in for UnityEngine (Unity 4), written for this project: Camera (perspective or
-// orthographic projection onto the 480 x 800 portrait screen; nothing is rendered).
+// Stand-in for UnityEngine (Unity 4), written for this project: Camera (a perspective projection,
+// field of view 60, onto the 480 x 800 portrait screen; nothing is rendered).
 using System;
 using System.Collections.Generic;
 
 namespace UnityEngine {
 
 public sealed class Camera : Behaviour {
-	// host-settable
-	public float fieldOfView = 60f;
-	public bool orthographic;
-	public float orthographicSize = 1f;
-
 	static IEnumerable<Camera> Cameras() {
 		foreach (var g in Host.scene)
 			if (g.Live) foreach (var c in g.comps) if (c is Camera cam && cam.enabled && !cam.destroyed) yield return cam;
@@ -20,9 +15,9 @@ public sealed class Camera : Behaviour {
 	public static Camera[] allCameras { get { return new List<Camera>(Cameras()).ToArray(); } }
 
 	static float Aspect { get { return Screen.width / (float)Screen.height; } }
-	float Tan { get { return (float)Math.Tan(fieldOfView * Math.PI / 360); } }
+	static float Tan { get { return (float)Math.Tan(60 * Math.PI / 360); } }
 	// half width and height of the view at distance z
-	Vector2 Half(float z) { float h = orthographic ? orthographicSize : z * Tan; return new Vector2(h * Aspect, h); }
+	static Vector2 Half(float z) { return new Vector2(z * Tan * Aspect, z * Tan); }
 
 	public Vector3 WorldToViewportPoint(Vector3 position) {
 		var l = Quaternion.Mul(Quaternion.Inverse(transform.rotation), position - transform.position);
@@ -36,7 +31,6 @@ public sealed class Camera : Behaviour {
 	}
 	public Ray ScreenPointToRay(Vector3 position) {
 		var v = new Vector3(position.x / Screen.width, position.y / Screen.height, 1);
-		if (orthographic) return new Ray(ViewportToWorldPoint(new Vector3(v.x, v.y, 0)), transform.forward);
 		return new Ray(transform.position, ViewportToWorldPoint(v) - transform.position);
 	}
 }

@@ -14,8 +14,8 @@ public interface IHostTween { void TweenUpdate(float unscaledDeltaTime); }
 // The host's part of the engine: not Unity API.
 public static class Host {
 	public static float FrameTime = 1f / 30f;
-	public static float UnscaledTime;
-	public static float UnscaledDeltaTime;
+	internal static float UnscaledTime;
+	internal static float UnscaledDeltaTime;
 	public static List<string> Events = new List<string>();
 	public static bool QuitRequested;
 

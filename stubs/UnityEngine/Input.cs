@@ -4,8 +4,8 @@ using System.Collections.Generic;
 
 namespace UnityEngine {
 
-public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-public enum KeyCode { None = 0, Escape = 27, Home = 278, Menu = 319 }
+public enum TouchPhase { Began, Moved, Ended }
+public enum KeyCode { Escape = 27, Home = 278, Menu = 319 }
 
 public struct Touch {
 	public Touch(TouchPhase phase, Vector2 position, Vector2 deltaPosition) { this.phase = phase; this.position = position; this.deltaPosition = deltaPosition; }

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine {
 
-public enum Space { World, Self }
+public enum Space { World }
 
 public class Transform : Component, IEnumerable {
 	internal Transform parentT;
@@ -62,9 +62,7 @@ public class Transform : Component, IEnumerable {
 		if (d.sqrMagnitude > 1e-12f) rotation = Quaternion.LookRotation(d);
 	}
 	public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo) {
-		var q = Quaternion.Euler(xAngle, yAngle, zAngle);
-		if (relativeTo == Space.World) rotation = Quaternion.Mul(q, rotation);
-		else lr = Quaternion.Mul(lr, q);
+		rotation = Quaternion.Mul(Quaternion.Euler(xAngle, yAngle, zAngle), rotation);
 	}
 
 	// Direct children by name (inactive ones too); "a/b" walks down.
