@@ -40,9 +40,7 @@ public class BirdController : MonoBehaviour {
 
 	// The note particle sits above the head and follows the bird.
 	void makeOnpu () {
-		Object prefab = Resources.Load("Particle/OnpuPrefab3");
-		if (prefab == null) return;
-		GameObject onpu = (GameObject)Instantiate(prefab, transform.position + new Vector3(0, 0.9f, 0.8f), Quaternion.Euler(270, 0, 0));
+		GameObject onpu = (GameObject)Instantiate(Resources.Load("Particle/OnpuPrefab3"), transform.position + new Vector3(0, 0.9f, 0.8f), Quaternion.Euler(270, 0, 0));
 		onpu.transform.parent = transform;
 		onpuParticle = onpu.GetComponent<ParticleSystem>();
 	}
@@ -50,7 +48,6 @@ public class BirdController : MonoBehaviour {
 	protected IEnumerator init () {
 		if (gameObject.tag == "BirdBookBird") yield break;
 		gameController = GameObject.FindGameObjectWithTag("GameController");
-		if (gameController == null) gameController = GameObject.Find("GameController");
 		gc = gameController.GetComponent<GameController>();
 		birdFactory = gameController.GetComponent<BirdFactory>();
 		trophyController = gameController.GetComponent<TrophyController>();
@@ -120,9 +117,7 @@ public class BirdController : MonoBehaviour {
 	// The shadow is made on first use (again if it was destroyed) and kept under the bird.
 	protected void dropBirdShadow () {
 		if (!dropShadow) {
-			Object prefab = Resources.Load("Shadow/DropShadow");
-			if (prefab == null) return;
-			dropShadow = (GameObject)Instantiate(prefab, new Vector3(transform.position.x, 0.01f, transform.position.z), Quaternion.identity);
+			dropShadow = (GameObject)Instantiate(Resources.Load("Shadow/DropShadow"), new Vector3(transform.position.x, 0.01f, transform.position.z), Quaternion.identity);
 		}
 		dropShadow.transform.position = new Vector3(transform.position.x, 0.01f, transform.position.z);
 	}
@@ -133,7 +128,7 @@ public class BirdController : MonoBehaviour {
 	}
 
 	void checkTrophies () {
-		if (status.trophies != null) trophyController.checkTrophy(status.trophies);
+		trophyController.checkTrophy(status.trophies);
 	}
 
 	// Stands still for s seconds of game time, or until the bird is shaken.
@@ -354,8 +349,7 @@ public class BirdController : MonoBehaviour {
 			}
 			moveDir = transform.TransformDirection(Vector3.forward * flyAwaySpeed);
 			t += Time.deltaTime;
-			Camera cam = Camera.main;
-			Vector3 vp = cam ? cam.WorldToViewportPoint(transform.position) : new Vector3(2, 0, 0);
+			Vector3 vp = Camera.main.WorldToViewportPoint(transform.position);
 			if (vp.x < -0.2f || vp.x > 1.2f || vp.y > 1.2f || t > 10f) {
 				leaveStage();
 				yield break;

@@ -101,12 +101,7 @@ public class BirdStatus : MonoBehaviour
 
 	// BirdFactory のリストの何番目か（いなければ -1）
 	public int getBirdIndex () {
-		GameObject gc = GameObject.Find("GameController");
-		if (gc == null) return -1;
-		BirdFactory bf = (BirdFactory)gc.GetComponent(typeof(BirdFactory));
-		if (bf == null) return -1;
-		GameObject[] list = bf.getBirdsList();
-		if (list == null) return -1;
+		GameObject[] list = ((BirdFactory)GameObject.Find("GameController").GetComponent(typeof(BirdFactory))).getBirdsList();
 		for (int i = 0; i < list.Length; i++)
 			if (list[i] == gameObject) return i;
 		return -1;
@@ -134,9 +129,7 @@ public class BirdStatus : MonoBehaviour
 	// まだ識別していない鳥：オプションがオンなら「？」を出す
 	public void setUnknown () {
 		unknown = true;
-		GameObject gc = GameObject.Find("GameController");
-		OptionController oc = gc != null ? (OptionController)gc.GetComponent(typeof(OptionController)) : null;
-		setUnknownOption(oc != null ? oc.GetOptionUBM() : 0);
+		setUnknownOption(((OptionController)GameObject.Find("GameController").GetComponent(typeof(OptionController))).GetOptionUBM());
 	}
 
 	public void setUnknownOption (int option) {
@@ -156,12 +149,8 @@ public class BirdStatus : MonoBehaviour
 
 	// 捕獲した鳥のトロフィーを見えるようにする
 	public void unlockTrophy () {
-		GameObject gc = GameObject.Find("GameController");
-		if (gc == null || trophies == null) return;
-		TrophyInventory ti = (TrophyInventory)gc.GetComponent(typeof(TrophyInventory));
-		if (ti == null) return;
+		TrophyInventory ti = (TrophyInventory)GameObject.Find("GameController").GetComponent(typeof(TrophyInventory));
 		for (int i = 0; i < trophies.Length; i++) {
-			if (trophies[i] == InventoryTrophy.DEBUG_ACTION) continue;
 			ti.trophyAwake(trophies[i]);
 			ti.trophyUnlock(trophies[i]);
 		}
@@ -172,9 +161,7 @@ public class BirdStatus : MonoBehaviour
 	}
 
 	private GameObject makeIcon (string path) {
-		Object prefab = Resources.Load(path);
-		if (prefab == null) return null;
-		return (GameObject)Instantiate(prefab, Vector3.zero, Quaternion.identity);
+		return (GameObject)Instantiate(Resources.Load(path), Vector3.zero, Quaternion.identity);
 	}
 
 	private void deleteIcons () {

@@ -14,7 +14,7 @@ public class UnlockContnroller : MonoBehaviour
 	public void Update () {
 		if (endingChecked) return;
 		GameController gc = (GameController)GetComponent(typeof(GameController));
-		if (gc == null || gc.getEnding() == 0) return;
+		if (gc.getEnding() == 0) return;
 		GameObject[] pre = gc.getPreloadBirds();
 		// Waits until the preloading (one prefab a frame) has finished.
 		if (pre == null || pre.Length == 0 || pre[pre.Length - 1] == null) return;
@@ -28,7 +28,6 @@ public class UnlockContnroller : MonoBehaviour
 		GameController gc = (GameController)GetComponent(typeof(GameController));
 		ViewController vc = (ViewController)GetComponent(typeof(ViewController));
 		GameObject[] pre = gc.getPreloadBirds();
-		if (pre == null) return;
 
 		int usable = 0;
 		for (int f = 0; f < fi.feedInventory.Length; f++)
@@ -39,7 +38,6 @@ public class UnlockContnroller : MonoBehaviour
 		for (int i = 1; i < last && i - 1 < pre.Length; i++) {
 			if (bi.birdInventory[i] != 0 || pre[i - 1] == null) continue;
 			BirdStatus status = (BirdStatus)pre[i - 1].GetComponent(typeof(BirdStatus));
-			if (status == null) continue;
 			bool ok = true;
 			for (int f = 0; f < status.feeds.Length && ok; f++) {
 				InventoryFeed feed = status.feeds[f];
