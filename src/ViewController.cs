@@ -416,6 +416,10 @@ public partial class ViewController : MonoBehaviour {
             break;
             case "Wallpaper":
             case "CompleteButton":
+            if (e.name == "CompleteButton") {
+                yield return StartCoroutine(createItemTable());
+                yield return StartCoroutine(createTrophyTable());
+            }
             ViewState = "Wallpaper";
             break;
             default:

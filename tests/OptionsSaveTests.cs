@@ -192,6 +192,9 @@ public class OptionsSaveTests
 			TestGame.Run("quit");
 			TestGame.Restart();
 			Assert.Contains("DownloadButton", TestGame.Run("tap CompleteButton"));
+			// Back from there, the shop and the records have their rows.
+			Assert.Contains("ItemShopGrid/BASKET/ItemCost: 100", TestGame.Run("tap Wallpaper/BackButton", "wait 3", "tap ItemShopButton"));
+			Assert.Contains("TrophyGrid/TrophyRow(Clone)/Title: 鈴なりスズメ", TestGame.Run("tap ItemShopPanel/BackButton", "tap TrophyButton"));
 		} finally {
 			Environment.SetEnvironmentVariable("WWW_HOST", null);
 			Environment.SetEnvironmentVariable("UNITY_DATA_DIR", null);
