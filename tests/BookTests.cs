@@ -128,13 +128,14 @@ public class BookTests
 	[Fact]
 	public void SongButtonPlaysTheCallOncePerPress()
 	{
-		Open();
+		Open(() => PlayerPrefs.SetInt("bird_Tarsiger_cyanurus_F", 2));
 		TestGame.Run("tap BookButton");
 		string s = TestGame.Run("tap Passer_montanus_C");
 		Assert.Contains("SongButton", Buttons(s));
 		Assert.Equal(1, Count(TestGame.Run("tap SongButton"), "sound: Passer_montanus_C_call"));
 		Assert.Equal(1, Count(TestGame.Run("tap SongButton"), "sound: Passer_montanus_C_call"));
-		Assert.DoesNotContain("SongButton", Buttons(TestGame.Run("tap CloseButton", "tap Parus_minor_M")));
+		// A bird opened next shows its own state, not the sparrow's.
+		Assert.DoesNotContain("SongButton", Buttons(TestGame.Run("tap CloseButton", "tap Tarsiger_cyanurus_F")));
 	}
 
 	[Fact]
