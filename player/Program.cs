@@ -197,6 +197,11 @@ namespace Player
 					sb.AppendLine("bird " + t.name + ": " + (bc == null ? "-" : bc.getActionStatus())
 						+ " (" + F(p.x) + ", " + F(p.y) + ", " + F(p.z) + ")");
 				}
+			// The butterflies on stage (the bush brings them; the swallow spawns its own).
+			if (gc != null)
+				foreach (Transform t in gc.butterflyFolder.transform)
+					if (t.gameObject.activeInHierarchy)
+						sb.AppendLine("butterfly " + t.name + " (" + F(t.position.x) + ", " + F(t.position.y) + ", " + F(t.position.z) + ")");
 			// The book's detail bird (named "BirdThumb"): the clip it plays and where it faces (drag turns it).
 			foreach (BirdThumbController thumb in all.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<BirdThumbController>()).Where(c => c != null)) {
 				string clip = ThumbClips.FirstOrDefault(c => thumb.animation.IsPlaying(c)) ?? "-";

@@ -235,7 +235,7 @@ namespace Player
 			Sprite("hSCENERY", p, 0, 0, "", false);
 			vc.itemShopGrid = Obj("ItemShopGrid", p.transform, new Vector3(0, 300, 0));
 
-			GameObject help = Panel("ItemHelpPanel", false);
+			GameObject help = Obj("ItemHelpPanel", p.transform, Vector3.zero, false);   // the shop's pop-up: hides with it
 			vc.itemHelpPanel = help;
 			vc.itemHelpLabel = Label("Label", help, 0, 40);
 			Button("CloseButton", help, 0, -80, gcObj, "OnCloseItemHelpPanel");

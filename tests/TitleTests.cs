@@ -136,8 +136,9 @@ public class TitleTests : IDisposable
 	{
 		TestGame.StartAfterTutorial(() => PlayerPrefs.SetInt("item_VAT", 1));
 		string screen = TestGame.Run("tap StartButton", "wait 3", "tap ItemShopButton", "tap VAT/HelpButton");
-		Assert.Contains("label ItemHelpPanel/Label: トレイの数が増え、セットできるエサの数が3つになります。", screen);
+		Assert.Contains("label ItemShopPanel/ItemHelpPanel/Label: トレイの数が増え、セットできるエサの数が3つになります。", screen);
 		Assert.DoesNotContain("ItemHelpPanel", TestGame.Run("tap ItemHelpPanel/CloseButton"));
+		Assert.DoesNotContain("ItemHelpPanel", TestGame.Run("tap VAT/HelpButton", "back"));   // it hides with the shop
 	}
 
 	[Fact]
