@@ -29,7 +29,8 @@ public class TitleTests : IDisposable
 		public readonly List<string> Requests = new List<string>();
 		public readonly int Port = FreePort();
 
-		public BannerServer(Func<int, string> list, int delayMs = 0)
+		// The list is answered once `answer` (if any) completes.
+		public BannerServer(Func<int, string> list, Task answer = null)
 		{
 			listener.Prefixes.Add("http://127.0.0.1:" + Port + "/");
 			listener.Start();
@@ -43,7 +44,7 @@ public class TitleTests : IDisposable
 						string path = c.Request.Url.AbsolutePath;
 						lock (Requests) Requests.Add(path);
 						try {
-							if (path == "/banner.txt") await Task.Delay(delayMs);
+							if (path == "/banner.txt" && answer != null) await answer;
 							byte[] body = path == "/banner.txt" ? text : new byte[] { 137, 80, 78, 71 };
 							await c.Response.OutputStream.WriteAsync(body, 0, body.Length);
 							c.Response.Close();
@@ -107,13 +108,16 @@ public class TitleTests : IDisposable
 		Assert.False(View().lineBanner.activeSelf);
 	}
 
-	// After 2.5 s the download is stopped: the list that comes later is never used.
+	// After 2.5 s of game time the download is stopped: the list that comes later is never used.
 	[Fact]
 	public void BannerTimeoutDropsALateList()
 	{
-		using (var server = new BannerServer(p => "http://127.0.0.1:" + p + "/img1.png,http://link.example/1", 4000)) {
+		var answer = new TaskCompletionSource<bool>();
+		using (var server = new BannerServer(p => "http://127.0.0.1:" + p + "/img1.png,http://link.example/1", answer.Task)) {
 			TestGame.Start();
-			string screen = TestGame.Run("wait 3");
+			TestGame.Run("wait 3");
+			answer.SetResult(true);
+			string screen = TestGame.Run("wait 1");
 			Assert.Equal(new[] { "/banner.txt" }, server.Requests);
 			Assert.DoesNotContain("LineBanner", screen);
 		}
