@@ -100,11 +100,13 @@ namespace Player
 			if (gc != null) gc.SendMessage(message, value);
 		}
 
-		// What the host does when the app ends: OnApplicationQuit to the game's scripts.
+		// What the host does when the app ends: OnApplicationQuit to the game's scripts, then the
+		// prefs are written, as Unity writes them at quit.
 		public static void Quit()
 		{
 			GameObject gc = GameControllerObject();
 			if (gc != null) gc.SendMessage("OnApplicationQuit");
+			PlayerPrefs.Save();
 		}
 
 		static void Tap(string path)

@@ -46,6 +46,7 @@ public class BirdController : MonoBehaviour {
 	}
 
 	protected IEnumerator init () {
+		status = GetComponent<BirdStatus>();
 		if (gameObject.tag == "BirdBookBird") yield break;
 		gameController = GameObject.FindGameObjectWithTag("GameController");
 		gc = gameController.GetComponent<GameController>();
@@ -53,7 +54,6 @@ public class BirdController : MonoBehaviour {
 		trophyController = gameController.GetComponent<TrophyController>();
 		viewController = gameController.GetComponent<ViewController>();
 		optionCtrl = gameController.GetComponent<OptionController>();
-		status = GetComponent<BirdStatus>();
 		controller = GetComponent<CharacterController>();
 		callSE = GetComponent<AudioSource>();
 		// Species classes whose Start makes their own particle still need the base's notes.
@@ -103,8 +103,6 @@ public class BirdController : MonoBehaviour {
 
 	public virtual void LateUpdate () {
 		if (gameObject.tag != "BirdBookBird") return;
-		// The shadow field of a copy still points at the original bird's shadow: it is left alone.
-		if (status == null) status = GetComponent<BirdStatus>();
 		gameObject.layer = 16;
 		transform.localPosition = status.birdBookPos;
 		AnimationState state = animation["Idle"];
@@ -114,7 +112,7 @@ public class BirdController : MonoBehaviour {
 		Destroy(this);
 	}
 
-	// The shadow is made on first use (again if it was destroyed) and kept under the bird.
+	// The shadow is made on first use and kept under the bird.
 	protected void dropBirdShadow () {
 		if (!dropShadow) {
 			dropShadow = (GameObject)Instantiate(Resources.Load("Shadow/DropShadow"), new Vector3(transform.position.x, 0.01f, transform.position.z), Quaternion.identity);

@@ -4,8 +4,7 @@ using System.Collections;
 /// <summary>
 /// The data of one bird type (set on each bird prefab from Data/birds.tsv) and the state of one
 /// bird on stage: shaken ("!" icon), not yet identified ("?" icon), where it came in. The icons
-/// are GUI objects that follow the bird on screen. A copy tagged "BirdBookBird" (capture panel,
-/// book, thumbnails) shows no icons.
+/// are GUI objects that follow the bird on screen.
 /// </summary>
 public class BirdStatus : MonoBehaviour
 {
@@ -35,15 +34,6 @@ public class BirdStatus : MonoBehaviour
 	// アイコンを鳥の頭の上に出す
 	private Vector3 iconOffset = new Vector3(0, 0.6f, 0);
 
-	public void Awake () {
-		// A new instance owns no icons, even when copied from a bird that has them.
-		shaked = false;
-		unknown = false;
-		hasSpawnPoint = false;
-		excIcon = null;
-		unknownIcon = null;
-	}
-
 	public void Start () {
 		spawnPoint = transform.position;
 		hasSpawnPoint = true;
@@ -51,10 +41,6 @@ public class BirdStatus : MonoBehaviour
 
 	public void LateUpdate () {
 		if (excIcon == null && unknownIcon == null) return;
-		if (isBookBird()) {
-			deleteIcons();
-			return;
-		}
 		Camera cam = Camera.main;
 		if (cam == null) return;
 		// Viewport (0..1) to the UI root's local coordinates (pixels from the screen centre).

@@ -86,7 +86,7 @@ public class TutorialTests
 	[Fact]
 	public void UnfinishedTutorialStartsAgainOnTheNextLaunch()
 	{
-		TestGame.Start();
+		TestGame.Start(() => PlayerPrefs.SetInt("watchPoint", 777));
 		TestGame.Run(Steps(ToMix, Mix, Capture, new[] { "tap CapturePanel/OkButton", "quit" }));
 		Program.Start(1);
 		Assert.Contains("SpeechLabel: やあ、よく来たね。", TestGame.Run("tap StartButton", "wait 6"));

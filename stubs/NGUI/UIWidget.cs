@@ -3,16 +3,16 @@ using UnityEngine;
 
 public abstract class UIWidget : MonoBehaviour
 {
-	public float alpha { get; set; } = 1f;
+	public float alpha = 1f;
 	public virtual void MakePixelPerfect() { }
 }
 
 public class UILabel : UIWidget
 {
-	public string text { get; set; } = "";
+	public string text = "";
 }
 
 public class UISprite : UIWidget
 {
-	public string spriteName { get; set; } = "";
+	public string spriteName = "";
 }

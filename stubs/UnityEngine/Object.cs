@@ -68,12 +68,14 @@ public class Object {
 	static readonly object Keep = new object();
 	static readonly HashSet<Type> engineBases = new HashSet<Type> { typeof(Object), typeof(Component), typeof(MonoBehaviour) };
 
-	// Copies the fields of a component the way a prefab's serialized values would be copied:
-	// references into the cloned tree point to the clones, arrays and lists are new copies, and
-	// other class instances keep what the clone's constructor made.
+	// Copies the fields of a component the way Unity copies serialized values: all of an engine
+	// component's state, and of a script's only its public fields not marked [NonSerialized] (the
+	// others keep what the clone's constructor made). References into the cloned tree point to the
+	// clones, arrays and lists are new copies, and other class instances are not copied.
 	internal static void CopyFields(Component src, Component dst, Dictionary<object, object> map) {
 		for (var t = src.GetType(); t != null && !engineBases.Contains(t); t = t.BaseType)
 			foreach (var f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)) {
+				if (t.Namespace != "UnityEngine" && (!f.IsPublic || f.IsNotSerialized)) continue;
 				var v = MapValue(f.GetValue(src), map);
 				if (v != Keep) f.SetValue(dst, v);
 			}
