@@ -42,14 +42,14 @@ namespace Player
 			gcObj.AddComponent<UnlockContnroller>();
 			OnTouchEvent touch = gcObj.AddComponent<OnTouchEvent>();
 			OnShakeEvent shake = gcObj.AddComponent<OnShakeEvent>();
-			SpawnCond spawnCond = gcObj.AddComponent<SpawnCond>();
+			gcObj.AddComponent<SpawnCond>();
 
 			sound.trophyAchieveSE = Audio("TrophyAchieveSE", "trophyAchieveSE");
 			sound.captureSE = Audio("CaptureSE", "captureSE");
 			sound.okeySE = Audio("OkeySE", "okeySE");
 			touch.viewController = vc;
 
-			Garden(factory, items, trophies, touch, shake, spawnCond);
+			Garden(factory, items, trophies, touch, shake);
 			BuildUI();
 			gcObj.SetActive(true);
 			return gcObj;
@@ -57,7 +57,7 @@ namespace Player
 
 		// The garden: cameras, folders, perches, spawn and fly-away points, scenery.
 		static void Garden(BirdFactory factory, ItemController items, TrophyController trophies,
-			OnTouchEvent touch, OnShakeEvent shake, SpawnCond spawnCond)
+			OnTouchEvent touch, OnShakeEvent shake)
 		{
 			GameObject cam = Obj("Main Camera", null, new Vector3(0, 3, -10));   // looks along +z
 			cam.tag = "MainCamera";
@@ -118,7 +118,6 @@ namespace Player
 			opt.birdsFolder = birds;
 			tut.birdsFolder = birds;
 			tut.spawnPoint = tutorialSpawn;
-			spawnCond.birdsDir = birds;
 			touch.flyAwayPos = flyAway;
 			shake.flyAwayPos = flyAway;
 			game.butterflyFolder = butterflies;

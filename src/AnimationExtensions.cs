@@ -5,18 +5,13 @@ using UnityEngine;
 /// <summary>
 /// Plays a clip and calls onComplete once it has run its length. Unless useTimeScale, the wait is
 /// on unscaled time, so it also runs while the game is paused (the book is open with timeScale 0).
-/// A missing clip plays nothing and completes at once.
 /// </summary>
 public static class AnimationExtensions
 {
 	public static IEnumerator Play(this Animation animation, string clipName, bool useTimeScale, Action onComplete)
 	{
-		float length = 0;
-		AnimationClip clip = animation.GetClip(clipName);
-		if (clip != null) {
-			animation.Play(clipName);
-			length = clip.length;
-		}
+		animation.Play(clipName);
+		float length = animation.GetClip(clipName).length;
 		if (useTimeScale) {
 			yield return new WaitForSeconds(length);
 		} else {
@@ -24,7 +19,6 @@ public static class AnimationExtensions
 			while (Time.realtimeSinceStartup < end)
 				yield return null;
 		}
-		if (onComplete != null)
-			onComplete();
+		onComplete();
 	}
 }

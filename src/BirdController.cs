@@ -95,7 +95,7 @@ public class BirdController : MonoBehaviour {
 	}
 
 	public void Update () {
-		if (controller == null || gameObject.tag == "BirdBookBird") return;
+		if (gameObject.tag == "BirdBookBird") return;
 		if (!controller.isGrounded) moveDir.y -= gravity * Time.deltaTime;
 		controller.Move(moveDir * Time.deltaTime);
 		if (dropShadow) dropShadow.transform.position = new Vector3(transform.position.x, 0.01f, transform.position.z);
@@ -105,8 +105,7 @@ public class BirdController : MonoBehaviour {
 		if (gameObject.tag != "BirdBookBird") return;
 		gameObject.layer = 16;
 		transform.localPosition = status.birdBookPos;
-		AnimationState state = animation["Idle"];
-		if (state != null) state.time = 1;
+		animation["Idle"].time = 1;
 		animation.wrapMode = WrapMode.Once;
 		animation.Play("Idle");
 		Destroy(this);
@@ -167,7 +166,6 @@ public class BirdController : MonoBehaviour {
 		play("Fly", WrapMode.Loop);
 		float t = 0;
 		while (true) {
-			if (!this) yield break;
 			if (status.getShaked()) {
 				yield return StartCoroutine(FlyAway());
 				yield break;
@@ -273,15 +271,12 @@ public class BirdController : MonoBehaviour {
 	public virtual IEnumerator TweetAction () {
 		actionStatus = "Tweet";
 		play("Tweet", WrapMode.Once);
-		if (onpuParticle) onpuParticle.Play();
-		float len = 1f;
-		if (callSE && callSE.clip) {
-			len = Mathf.Clamp(callSE.clip.length, 1f, 3f);
-			if (optionCtrl && optionCtrl.GetOptionTweet() > 0) callSE.PlayOneShot(callSE.clip);
-		}
+		onpuParticle.Play();
+		float len = Mathf.Clamp(callSE.clip.length, 1f, 3f);
+		if (optionCtrl.GetOptionTweet() > 0) callSE.PlayOneShot(callSE.clip);
 		checkTrophies();
 		yield return new WaitForSeconds(len);
-		if (onpuParticle) onpuParticle.Stop();
+		onpuParticle.Stop();
 	}
 
 	public virtual IEnumerator SpecialTweet () {

@@ -57,18 +57,17 @@ public class BirdFactory : MonoBehaviour {
 
 	void spawnRandomBird() {
 		GameObject[] preloads = gameController.getPreloadBirds();
-		if (preloads == null || spawnPoints == null || spawnPoints.Length == 0) return;
 		List<int> candidates = new List<int>();
 		for (int i = 1; i <= 70 && i - 1 < preloads.Length; i++) {
 			if (preloads[i - 1] == null || bi.getBirdValue((InventoryBird)i) < 1) continue;
 			BirdStatus s = (BirdStatus)preloads[i - 1].GetComponent(typeof(BirdStatus));
-			if (s != null && feedMatches(s.getFeeds())) candidates.Add(i);
+			if (feedMatches(s.getFeeds())) candidates.Add(i);
 		}
 		if (candidates.Count == 0) return;
 		int n = candidates[Random.Range(0, candidates.Count)];
 		GameObject prefab = preloads[n - 1];
 		BirdStatus status = (BirdStatus)prefab.GetComponent(typeof(BirdStatus));
-		if (spawnCond != null && !spawnCond.spawnJadgement(((InventoryBird)n).ToString())) return;
+		if (!spawnCond.spawnJadgement(((InventoryBird)n).ToString())) return;
 		// The rule of AutoWatcher: 0 never passes, a rate above 1 always does.
 		float rate = status.getSpawnRate(birds);
 		if (rate == 0 || !(rate > Random.Range(0f, 1f))) return;
@@ -108,10 +107,6 @@ public class BirdFactory : MonoBehaviour {
 		int slot = -1;
 		for (int i = 0; i < birds.Length; i++)
 			if (birds[i] == null) { slot = i; break; }
-		if (slot < 0) {
-			Destroy(bird);
-			return;
-		}
 		bird.tag = "Bird";
 		bird.layer = 10;
 		bird.transform.parent = birdFolder.transform;

@@ -41,10 +41,8 @@ public class BirdStatus : MonoBehaviour
 
 	public void LateUpdate () {
 		if (excIcon == null && unknownIcon == null) return;
-		Camera cam = Camera.main;
-		if (cam == null) return;
 		// Viewport (0..1) to the UI root's local coordinates (pixels from the screen centre).
-		Vector3 v = cam.WorldToViewportPoint(transform.position + iconOffset * bodySize);
+		Vector3 v = Camera.main.WorldToViewportPoint(transform.position + iconOffset * bodySize);
 		Vector3 pos = new Vector3((v.x - 0.5f) * Screen.width, (v.y - 0.5f) * Screen.height, 0);
 		if (excIcon != null)
 			excIcon.transform.localPosition = pos;
@@ -67,12 +65,10 @@ public class BirdStatus : MonoBehaviour
 	public float getSpawnRate (GameObject[] birds) {
 		if (spawnRate <= 0) return 0;
 		int same = 0;
-		if (birds != null) {
-			for (int i = 0; i < birds.Length; i++) {
-				if (birds[i] == null) continue;
-				BirdStatus s = (BirdStatus)birds[i].GetComponent(typeof(BirdStatus));
-				if (s != null && s.birdType == birdType) same++;
-			}
+		for (int i = 0; i < birds.Length; i++) {
+			if (birds[i] == null) continue;
+			BirdStatus s = (BirdStatus)birds[i].GetComponent(typeof(BirdStatus));
+			if (s.birdType == birdType) same++;
 		}
 		return spawnRate / (1 + same);
 	}
@@ -99,11 +95,7 @@ public class BirdStatus : MonoBehaviour
 
 	public void setShaked (bool b) {
 		shaked = b;
-		if (!b) {
-			deleteExc();
-			return;
-		}
-		if (excIcon == null && !isBookBird())
+		if (excIcon == null)
 			excIcon = makeIcon("GUI/IconExc");
 	}
 
@@ -120,7 +112,7 @@ public class BirdStatus : MonoBehaviour
 
 	public void setUnknownOption (int option) {
 		if (unknown && option > 0) {
-			if (unknownIcon == null && !isBookBird())
+			if (unknownIcon == null)
 				unknownIcon = makeIcon("GUI/IconUnknown");
 		} else {
 			if (unknownIcon != null) Destroy(unknownIcon);
@@ -140,10 +132,6 @@ public class BirdStatus : MonoBehaviour
 			ti.trophyAwake(trophies[i]);
 			ti.trophyUnlock(trophies[i]);
 		}
-	}
-
-	private bool isBookBird () {
-		return gameObject.tag == "BirdBookBird";
 	}
 
 	private GameObject makeIcon (string path) {

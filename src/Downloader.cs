@@ -18,11 +18,7 @@ public static class Downloader
 			MonoBehaviour.print("Download error: " + www.error);
 		} else {
 			string file = Path.GetFileName(new Uri(url).AbsolutePath);
-			try {
-				File.WriteAllBytes(Path.Combine(Application.persistentDataPath, file), www.bytes);
-			} catch (Exception e) {
-				MonoBehaviour.print("Download error: " + e.Message);
-			}
+			File.WriteAllBytes(Path.Combine(Application.persistentDataPath, file), www.bytes);
 		}
 		www.Dispose();
 	}

@@ -35,7 +35,7 @@ public class UnlockContnroller : MonoBehaviour
 
 		int last = bi.birdInventory.Length;
 		if (gc.getEnding() == 0) last -= vc.getExtraBirdNum();
-		for (int i = 1; i < last && i - 1 < pre.Length; i++) {
+		for (int i = 1; i < last; i++) {
 			if (bi.birdInventory[i] != 0 || pre[i - 1] == null) continue;
 			BirdStatus status = (BirdStatus)pre[i - 1].GetComponent(typeof(BirdStatus));
 			bool ok = true;

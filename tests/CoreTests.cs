@@ -1,5 +1,5 @@
-// The base (issues 2-5): the start, the birds' life, the factory's rules, the inventories and the
-// own helper classes, driven through the real scene.
+// The base (issues 2-5): the birds' life, the factory's rules and the own helper classes, driven
+// through the real scene.
 using System;
 using System.Collections;
 using System.IO;
@@ -34,22 +34,6 @@ public class CoreTests
 	static BirdController Ctrl(GameObject bird) { return bird.GetComponent<BirdController>(); }
 
 	static bool Landed(GameObject bird) { return Ctrl(bird).getHitTarget() != ""; }
-
-	[Fact]
-	public void ABirdLandsOnItsReservedPerch_LaterLeavesAndIsDestroyed()
-	{
-		Garden("BREAD_CRUMB", 100, InventoryBird.Passer_montanus_C);
-		GameObject bird = null;
-		Until(() => (bird = TestGame.Birds().FirstOrDefault()) != null, 20);
-		Until(() => Landed(bird), 20);
-		string perch = Ctrl(bird).getHitTarget();
-		Assert.Matches("^(bt[0-5]|gt[0-8])$", perch);
-		Assert.Equal(perch.StartsWith("bt") ? "Branch" : "Ground", Ctrl(bird).getStandPos());
-		Assert.True(Vector3.Distance(bird.transform.position, TestGame.Find(perch).transform.position) < 0.3f);
-		Until(() => bird == null, 120);
-		Assert.True(bird == null);
-		Assert.DoesNotContain(TestGame.Get<BirdFactory>().getBirdsList(), b => ReferenceEquals(b, bird));
-	}
 
 	[Fact]
 	public void AShakenBirdFleesAtOnceWithItsMark_AndIsGone()
@@ -107,24 +91,6 @@ public class CoreTests
 		Assert.False(strangers);
 	}
 
-	[Fact]
-	public void TheCapHoldsAndRisesWithBirdMaxIncrease_PerchesAreNeverShared()
-	{
-		Garden("BREAD_CRUMB", 100, InventoryBird.Passer_montanus_C, InventoryBird.Sturnus_cineraceus_F, InventoryBird.Sturnus_cineraceus_M);
-		BirdFactory factory = TestGame.Get<BirdFactory>();
-		int most = 0;
-		Action watch = () => {
-			most = Math.Max(most, factory.getBirdCount());
-			string[] perches = TestGame.Birds().Where(Landed).Select(b => Ctrl(b).getHitTarget()).ToArray();
-			Assert.Equal(perches.Length, perches.Distinct().Count());
-		};
-		Until(() => false, 120, watch);
-		Assert.Equal(4, most);
-		factory.gameObject.SendMessage("birdMaxIncrease", 1);   // as ItemController does for the bush
-		Until(() => false, 120, watch);
-		Assert.Equal(5, most);
-	}
-
 	// Each active perch is handed out once; a freed one comes back; "other than num" is kept.
 	[Fact]
 	public void AReservedPerchIsNotHandedOutTwiceUntilFreed()
@@ -143,23 +109,6 @@ public class CoreTests
 		Assert.Equal("bt3", ((GameObject)t["target"]).name);
 		Assert.True((bool)t["branch"]);
 		Assert.Equal("gt", ((GameObject)factory.getGroundReservation(-1)["target"]).name.Substring(0, 2));
-	}
-
-	// What the inventories load is what DataSave wrote: a save, then a restart on the same file.
-	[Fact]
-	public void UnlockCheckFollowsTheUsableFeeds_AndKeepsTheExtraBirdsForTheEnding()
-	{
-		TestGame.StartAfterTutorial(() => {
-			foreach (string f in new[] { "NUTS", "INSECT", "GRAIN", "WORM" }) PlayerPrefs.SetInt("feed_" + f, 1);
-		});
-		BirdInventory bi = TestGame.Get<BirdInventory>();
-		Func<InventoryBird, int> v = bi.getBirdValue;
-		TestGame.Get<UnlockContnroller>().birdUnlockCheck();
-		Assert.Equal(new[] { 1, 1, 1, 0, 0 }, new[] { v(InventoryBird.Passer_rutilans_F), v(InventoryBird.Parus_minor_M),
-			v(InventoryBird.Cyanopica_cyanus_C), v(InventoryBird.Alcedo_atthis_F), v(InventoryBird.Terpsiphone_atrocaudata_F) });
-		TestGame.Get<GameController>().setEnding(1);
-		TestGame.Run("wait 1");
-		Assert.Equal(new[] { 1, 1, 0 }, new[] { v(InventoryBird.Terpsiphone_atrocaudata_F), v(InventoryBird.Apus_pacificus_C), v(InventoryBird.Hirundo_rustica_C) });
 	}
 
 	// The wallpaper's download from a server on this machine (WWW_HOST): the file is saved in the

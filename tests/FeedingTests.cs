@@ -33,13 +33,6 @@ public class FeedingTests
 		Assert.True(TestGame.Birds().Length >= n);
 	}
 
-	// Waits (at most two minutes) until n birds that were not scared are on stage.
-	static void WaitForCalmBirds(int n)
-	{
-		for (int s = 0; s < 120 && TestGame.Birds().Count(b => !Status(b).getShaked()) < n; s++) TestGame.Run("wait 1");
-		Assert.True(TestGame.Birds().Count(b => !Status(b).getShaked()) >= n);
-	}
-
 	static string[] Buttons(string screen)
 	{
 		string line = screen.Split('\n').First(l => l.StartsWith("buttons: "));
@@ -165,6 +158,8 @@ public class FeedingTests
 			GameObject[] birds = TestGame.Birds();
 			foreach (GameObject b in birds) seen.Add(Status(b).birdType);
 			most = Math.Max(most, birds.Length);
+			string[] perches = birds.Select(b => b.GetComponent<BirdController>().getHitTarget()).Where(p => p != "").ToArray();
+			Assert.Equal(perches.Length, perches.Distinct().Count());   // a perch is never shared
 			// One name a bird, in the list's first places, with its points and no name until recorded.
 			string[] names = s.Split('\n').Where(l => l.StartsWith("label HUDPanel/BirdNameList/")).ToArray();
 			Assert.Equal(birds.Length, names.Length);
@@ -187,15 +182,23 @@ public class FeedingTests
 	{
 		TestGame.StartAfterTutorial(Garden(0, "BREAD_CRUMB", 100, SparrowsAndStarlings));
 		TestGame.Run("tap StartButton");
-		HashSet<string> acts = new HashSet<string>(), perches = new HashSet<string>(), clips = new HashSet<string>();
+		HashSet<string> acts = new HashSet<string>(), perches = new HashSet<string>(), clips = new HashSet<string>(), landings = new HashSet<string>();
 		bool notes = false, sang = false;
 		string[] clipNames = { "Walk", "Tweet", "SpecialAction", "Habit", "Turn", "Landing" };
+		GameObject first = null;
 		for (int frame = 0; frame < 30 * 150; frame++) {
 			Host.Frame();
 			foreach (GameObject b in TestGame.Birds()) {
 				BirdController bc = b.GetComponent<BirdController>();
 				acts.Add(bc.getActionStatus());
-				perches.Add(bc.getHitTarget());
+				string perch = bc.getHitTarget();
+				// Just landed: on the perch it reserved, standing on a branch or the ground as the perch is.
+				if (perch != "" && landings.Add(perch + b.GetHashCode())) {
+					Assert.True(Vector3.Distance(b.transform.position, TestGame.Find(perch).transform.position) < 0.3f);
+					Assert.Equal(perch.StartsWith("bt") ? "Branch" : "Ground", bc.getStandPos());
+				}
+				perches.Add(perch);
+				first = first ?? b;
 				foreach (string c in clipNames) if (b.animation.IsPlaying(c)) clips.Add(c);
 				notes |= b.GetComponentsInChildren(typeof(ParticleSystem)).Any(p => ((ParticleSystem)p).isPlaying);
 			}
@@ -208,6 +211,8 @@ public class FeedingTests
 		Assert.Equal(clipNames.OrderBy(c => c), clips.OrderBy(c => c));
 		Assert.True(notes);
 		Assert.True(sang);
+		Assert.True(first == null);   // gone, and out of the factory's list
+		Assert.DoesNotContain(TestGame.Get<BirdFactory>().getBirdsList(), b => ReferenceEquals(b, first));
 	}
 
 	[Fact]
@@ -239,7 +244,7 @@ public class FeedingTests
 	}
 
 	[Fact]
-	public void TappingRecordedBirdsOrShakingScaresThemAway()
+	public void TappingRecordedBirdsScaresThemAway()
 	{
 		TestGame.StartAfterTutorial(Garden(0, "BREAD_CRUMB", 100, "bird_Passer_montanus_C=3", "bird_Sturnus_cineraceus_M=3"));
 		EnterWithBirds(3);
@@ -250,11 +255,6 @@ public class FeedingTests
 		Assert.Equal(birds.Length - 1, birds.Count(b => b != null && !Status(b).getShaked()));
 		// A second tap within 3 s scares them all.
 		TestGame.Run("bird " + birds.First(b => b != null && !Status(b).getShaked()).name);
-		Assert.All(birds, b => Assert.True(b == null || Status(b).getShaked()));
-
-		WaitForCalmBirds(2);
-		birds = TestGame.Birds();
-		TestGame.Run("shake");
 		Assert.All(birds, b => Assert.True(b == null || Status(b).getShaked()));
 	}
 

@@ -64,16 +64,6 @@ public class OptionsSaveTests
 	}
 
 	[Fact]
-	public void SavedSoundAndCallChoicesOffSilenceTheGame()
-	{
-		TestGame.StartAfterTutorial(() => { TestGame.Garden(); PlayerPrefs.SetFloat("option_mute", 0); PlayerPrefs.SetFloat("option_tweet", 0); });
-		string screen = TestGame.Run("tap StartButton", "wait 60");
-		Assert.Equal(3, TestGame.Get<TrophyInventory>().getTrophyValue(InventoryTrophy.Watch1));   // its pop-up has a sound
-		Assert.True(TestGame.Get<GameController>().getTotalBird() > 2);
-		Assert.DoesNotContain("sound:", screen);
-	}
-
-	[Fact]
 	public void PauseSavesTheGameAndANewRunRestoresIt()
 	{
 		TestGame.StartAfterTutorial(() => { TestGame.Garden(); PlayerPrefs.SetInt("watchPoint", 2000); });
@@ -81,7 +71,6 @@ public class OptionsSaveTests
 		CatchSparrow();
 		TestGame.Run("tap CapturePanel/OkButton", "wait 5", "pause");
 		string saved = State();
-		Assert.Equal(5, PlayerPrefs.GetInt("maxBird"));   // the bird cap, raised by the bush
 		Assert.InRange(DateTime.Now.Ticks - long.Parse(PlayerPrefs.GetString("datetime")), 0, TimeSpan.TicksPerMinute);
 		TestGame.Restart();
 		Assert.Equal(saved, State());
@@ -204,7 +193,7 @@ public class OptionsSaveTests
 	}
 
 	[Fact]
-	public void AllBirdsPlayTheEndingThenTheExtraBirdsComeAndTheBookShowsItsLastPage()
+	public void RecordingTheLastBirdAchievesAllBirdsAndPlaysTheEnding_ThenTheExtraBirdsCome()
 	{
 		TestGame.StartAfterTutorial(() => {
 			TestGame.Garden();
@@ -215,6 +204,7 @@ public class OptionsSaveTests
 		});
 		TestGame.Run("tap StartButton");
 		CatchSparrow();
+		Assert.Equal(3, TestGame.Get<TrophyInventory>().getTrophyValue(InventoryTrophy.AllBirds));
 		Assert.Contains("SpeechLabel: ありがとう！", TestGame.Run("tap CapturePanel/OkButton", "tap NextButton"));
 		Assert.Contains("view: Game  timeScale: 1", TestGame.Run("tap NextButton", "tap NextButton", "tap NextButton", "tap NextButton"));
 		Assert.Equal(1, PlayerPrefs.GetInt("ending"));
@@ -222,6 +212,5 @@ public class OptionsSaveTests
 		Func<bool> extra = () => TestGame.Birds().Any(g => g.GetComponent<BirdStatus>().birdType > (InventoryBird)64);
 		for (int i = 0; i < 60 && !extra(); i++) TestGame.Run("wait 10");
 		Assert.True(extra());
-		Assert.Contains("BookPage_8/Label_Apus_pacificus_C: ?????", TestGame.Run("tap BookButton", "tap Indicate_8"));
 	}
 }

@@ -64,7 +64,7 @@ public class RecordsShopTests
 	}
 
 	[Fact]
-	public void RecordAchievedInTheGame_IsSavedAndPopsUpForFiveSecondsWithItsSound()
+	public void RecordAchievedInTheGame_PopsUpForFiveSecondsWithItsSound()
 	{
 		TestGame.StartAfterTutorial(TestGame.Garden);
 		TestGame.Run("tap StartButton");
@@ -90,20 +90,6 @@ public class RecordsShopTests
 		Assert.Equal(new[] { "観察記録：小鳥の友達", "観察記録：小鳥ウォッチャー", "観察記録：小鳥オタク", "観察記録：小鳥ストーカー" },
 			new[] { first, second, third, fourth });
 		Assert.Equal(0, Trophy(InventoryTrophy.Watch1));
-	}
-
-	[Fact]
-	public void RecordingTheLastNonExtraBird_AchievesAllBirds()
-	{
-		TestGame.StartAfterTutorial(() => {
-			TestGame.Garden();
-			for (int b = 2; b <= 64; b++) PlayerPrefs.SetInt("bird_" + (InventoryBird)b, 2);
-		});
-		TestGame.Run("tap StartButton");
-		for (int i = 0; i < 300 && !TestGame.Birds().Any(b => b.name.StartsWith("Passer_montanus_C")); i++) TestGame.Run("wait 0.1");
-		Assert.Equal(2, Trophy(InventoryTrophy.AllBirds));
-		Assert.StartsWith("view: Capture", TestGame.Run("bird Passer_montanus_C"));
-		Assert.Equal(3, Trophy(InventoryTrophy.AllBirds));
 	}
 
 	[Fact]
@@ -166,7 +152,9 @@ public class RecordsShopTests
 		TestGame.Run("tap StartButton", "wait 3", "tap ItemShopButton");
 		string[] chain = { "BASKET", "BUTTERFLY_NET", "SICKLE", "TROWEL", "POND_WATER" };
 		string[] feeds = { "NUTS", "INSECT", "GRAIN", "WORM", "SMALL_FISH" };
+		BirdInventory bi = TestGame.Get<BirdInventory>();
 		for (int i = 0; i < chain.Length; i++) {
+			Assert.Equal(0, bi.getBirdValue(InventoryBird.Alcedo_atthis_F));   // eats fish only: locked until the last
 			string screen = Buy(chain[i]);
 			Assert.Contains("sprite FeedUnlockPanel/FeedIcon: feed_" + feeds[i], screen);
 			Assert.Equal(2, Item((InventoryItem)Enum.Parse(typeof(InventoryItem), chain[i])));
@@ -174,7 +162,8 @@ public class RecordsShopTests
 		}
 		Assert.Equal(70000 - 100 - 500 - 5000 - 10000 - 50000, TestGame.Get<GameController>().getWatchPoint());
 		Assert.True(TestGame.Get<ViewController>().sceneryObjects[0].GetComponent<MeshRenderer>().enabled);   // the pond
-		Assert.Equal(1, TestGame.Get<BirdInventory>().getBirdValue(InventoryBird.Alcedo_atthis_F));      // eats fish only
+		Assert.Equal(1, bi.getBirdValue(InventoryBird.Alcedo_atthis_F));
+		Assert.Equal(0, bi.getBirdValue(InventoryBird.Terpsiphone_atrocaudata_F));   // an extra bird waits for the ending
 		string panel = TestGame.Run("tap BackButton", "tap MixButton", "tap Feed01Button");
 		Assert.All(feeds, f => Assert.Contains(" " + f + ",", Buttons(panel)));
 	}

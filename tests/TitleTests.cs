@@ -160,14 +160,19 @@ public class TitleTests : IDisposable
 		Assert.True(Host.QuitRequested);
 	}
 
+	// Saved off, the sound and call options silence the game: the record pop-up, the birds' calls, the book.
 	[Fact]
 	public void SoundsPlayOnlyWhileTheSoundOptionIsOn()
 	{
 		TestGame.StartAfterTutorial(() => {
+			TestGame.Garden();
 			PlayerPrefs.SetInt("bird_Passer_montanus_C", 3);
 			PlayerPrefs.SetFloat("option_mute", 0);
+			PlayerPrefs.SetFloat("option_tweet", 0);
 		});
-		Assert.DoesNotContain("sound: okeySE", TestGame.Run("tap StartButton", "wait 3", "tap BookButton", "tap Passer_montanus_C"));
+		Assert.DoesNotContain("sound:", TestGame.Run("tap StartButton", "wait 60", "tap BookButton", "tap Passer_montanus_C"));
+		Assert.Equal(3, TestGame.Get<TrophyInventory>().getTrophyValue(InventoryTrophy.Watch1));   // its pop-up has a sound
+		Assert.True(TestGame.Get<GameController>().getTotalBird() > 2);
 		TestGame.Run("tap DetailPanel/CloseButton", "tap BirdBook/BackButton",
 			"tap OptionButton", "tap SEOnButton", "tap OptionPanel/OkButton", "tap BookButton");
 		Assert.Contains("sound: okeySE", TestGame.Run("tap Passer_montanus_C"));
