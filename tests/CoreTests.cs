@@ -111,8 +111,8 @@ public class CoreTests
 		Assert.Equal("gt", ((GameObject)factory.getGroundReservation(-1)["target"]).name.Substring(0, 2));
 	}
 
-	// The wallpaper's download from a server on this machine (WWW_HOST): the file is saved in the
-	// data folder; a missing one prints the error and saves nothing.
+	// The wallpaper's download (WWW_HOST on this machine) that fails prints the error and saves
+	// nothing; a saved one is the wallpaper test's (OptionsSaveTests).
 	[Fact]
 	public void DownloaderPrintsTheErrorAndSavesNothingWhenTheDownloadFails()
 	{
