@@ -75,7 +75,7 @@ public class Object {
 	internal static void CopyFields(Component src, Component dst, Dictionary<object, object> map) {
 		for (var t = src.GetType(); t != null && !engineBases.Contains(t); t = t.BaseType)
 			foreach (var f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)) {
-				if (t.Namespace != "UnityEngine" && (!f.IsPublic || (f.Attributes & FieldAttributes.NotSerialized) != 0)) continue;
+				if (t.Namespace != "UnityEngine" && (!f.IsPublic || f.IsDefined(typeof(NonSerializedAttribute), false))) continue;
 				var v = MapValue(f.GetValue(src), map);
 				if (v != Keep) f.SetValue(dst, v);
 			}
