@@ -23,12 +23,6 @@ public class BookTests
 		TestGame.Run("tap StartButton", "wait 5");
 	}
 
-	static string[] Buttons(string screen)
-	{
-		string line = screen.Split('\n').First(l => l.StartsWith("buttons: "));
-		return line.Substring(9).Trim().Split(", ");
-	}
-
 	static int Count(string screen, string text) { return Regex.Matches(screen, Regex.Escape(text)).Count; }
 
 	[Fact]
@@ -42,8 +36,8 @@ public class BookTests
 		Assert.Contains("sprite BirdBook/BookGrid/BookPage_0/Parus_minor_M/New: icon_new", s);
 		Assert.Contains("label BirdBook/BookGrid/BookPage_0/Label_Hypsipetes_amaurotis_C: ?????", s);
 		Assert.Equal("blackout(Clone)", TestGame.Find("Hypsipetes_amaurotis_C/Body").renderer.material.mainTexture.name);
-		Assert.Contains("Parus_minor_M", Buttons(s));
-		Assert.DoesNotContain("Hypsipetes_amaurotis_C", Buttons(s));
+		Assert.Contains("Parus_minor_M", TestGame.Buttons(s));
+		Assert.DoesNotContain("Hypsipetes_amaurotis_C", TestGame.Buttons(s));
 		Assert.Contains("label BirdBook/CompRate: 6%", s);   // 4 of the 64 birds before the ending
 		Assert.Null(TestGame.Find("BookPage_8"));
 		Assert.DoesNotContain("Indicate_8", s);
@@ -53,7 +47,7 @@ public class BookTests
 		s = TestGame.Run("tap BookButton");
 		Assert.Contains("label BirdBook/BookGrid/BookPage_0/Label_Hypsipetes_amaurotis_C: ヒヨドリ", s);
 		Assert.Contains("sprite BirdBook/BookGrid/BookPage_0/Hypsipetes_amaurotis_C/New: icon_new", s);
-		Assert.Contains("Hypsipetes_amaurotis_C", Buttons(s));
+		Assert.Contains("Hypsipetes_amaurotis_C", TestGame.Buttons(s));
 		Assert.Contains("label BirdBook/CompRate: 7%", s);
 	}
 
@@ -65,7 +59,7 @@ public class BookTests
 		Assert.Contains("label BirdBook/CompRate: 7%", s);   // 5 of all 70
 		s = TestGame.Run("tap Indicate_8");
 		Assert.Contains("label BirdBook/BookGrid/BookPage_8/Label_Apus_pacificus_C: アマツバメ", s);
-		Assert.DoesNotContain("ButtonRight", Buttons(s));
+		Assert.DoesNotContain("ButtonRight", TestGame.Buttons(s));
 		TestGame.Run("tap Apus_pacificus_C");
 		Assert.IsType<Thumb_Apus_pacificus>(TestGame.Find("DetailPanel/BirdThumb").GetComponent<BirdThumbController>());
 		Assert.Contains("detail bird Apus_pacificus_C: Idle", TestGame.Run("wait 6"));
@@ -76,17 +70,17 @@ public class BookTests
 	{
 		Open();
 		TestGame.Run("tap BookButton");
-		Assert.DoesNotContain("ButtonLeft", Buttons(TestGame.Run("show")));
+		Assert.DoesNotContain("ButtonLeft", TestGame.Buttons(TestGame.Run("show")));
 		string s = TestGame.Run("swipe -300");
 		Assert.Contains("BookPage_1/Label_Zosterops_japonicus_C", s);
 		Assert.DoesNotContain("BookPage_0/", s);
-		Assert.DoesNotContain("Indicate_1", Buttons(s));
-		Assert.Contains("Indicate_0", Buttons(s));
-		Assert.Contains("ButtonLeft", Buttons(s));
+		Assert.DoesNotContain("Indicate_1", TestGame.Buttons(s));
+		Assert.Contains("Indicate_0", TestGame.Buttons(s));
+		Assert.Contains("ButtonLeft", TestGame.Buttons(s));
 		Assert.Contains("BookPage_2/Label_Turdus_chrysolaus_M", TestGame.Run("tap ButtonRight"));
 		s = TestGame.Run("tap Indicate_7");
 		Assert.Contains("BookPage_7/Label_Pitta_nympha_C", s);
-		Assert.DoesNotContain("ButtonRight", Buttons(s));
+		Assert.DoesNotContain("ButtonRight", TestGame.Buttons(s));
 		Assert.Contains("BookPage_6/Label_Lanius_bucephalus_M: モズ ♂", TestGame.Run("tap ButtonLeft"));
 		Assert.Contains("BookPage_5/", TestGame.Run("swipe 300"));
 		Assert.Contains("BookPage_5/", TestGame.Run("swipe 100"));   // less than a quarter screen: stays
@@ -131,11 +125,11 @@ public class BookTests
 		Open(() => PlayerPrefs.SetInt("bird_Tarsiger_cyanurus_F", 2));
 		TestGame.Run("tap BookButton");
 		string s = TestGame.Run("tap Passer_montanus_C");
-		Assert.Contains("SongButton", Buttons(s));
+		Assert.Contains("SongButton", TestGame.Buttons(s));
 		Assert.Equal(1, Count(TestGame.Run("tap SongButton"), "sound: Passer_montanus_C_call"));
 		Assert.Equal(1, Count(TestGame.Run("tap SongButton"), "sound: Passer_montanus_C_call"));
 		// A bird opened next shows its own state, not the sparrow's.
-		Assert.DoesNotContain("SongButton", Buttons(TestGame.Run("tap CloseButton", "tap Tarsiger_cyanurus_F")));
+		Assert.DoesNotContain("SongButton", TestGame.Buttons(TestGame.Run("tap CloseButton", "tap Tarsiger_cyanurus_F")));
 	}
 
 	[Fact]
@@ -147,7 +141,7 @@ public class BookTests
 			PlayerPrefs.SetFloat("option_tweet", 0);
 		});
 		TestGame.Run("tap BookButton");
-		Assert.Contains("SongButton", Buttons(TestGame.Run("tap Hypsipetes_amaurotis_C")));
+		Assert.Contains("SongButton", TestGame.Buttons(TestGame.Run("tap Hypsipetes_amaurotis_C")));
 		Assert.DoesNotContain("_call", TestGame.Run("tap SongButton"));
 	}
 
@@ -172,10 +166,10 @@ public class BookTests
 		Assert.Contains("view: Book  timeScale: 0", s);
 		Assert.Contains("label BirdBook/BookGrid/BookPage_0/Label_Parus_minor_M: シジュウカラ ♂", s);
 		Assert.Null(TestGame.Find("BirdThumb"));
-		Assert.Contains("Indicate_1", Buttons(s));
+		Assert.Contains("Indicate_1", TestGame.Buttons(s));
 		s = TestGame.Run("back");
 		Assert.Contains("view: Game  timeScale: 1", s);
-		Assert.Contains("BookButton", Buttons(s));
+		Assert.Contains("BookButton", TestGame.Buttons(s));
 		Assert.Null(TestGame.Find("BirdBook"));
 		float t = Time.time;
 		TestGame.Run("wait 2");

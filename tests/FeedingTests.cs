@@ -33,12 +33,6 @@ public class FeedingTests
 		Assert.True(TestGame.Birds().Length >= n);
 	}
 
-	static string[] Buttons(string screen)
-	{
-		string line = screen.Split('\n').First(l => l.StartsWith("buttons: "));
-		return line.Substring(9).Trim().Split(", ");
-	}
-
 	static GameController Game { get { return TestGame.Get<GameController>(); } }
 
 	static BirdStatus Status(GameObject bird) { return bird.GetComponent<BirdStatus>(); }
@@ -56,10 +50,10 @@ public class FeedingTests
 
 		// Usable and affordable: NUTS (10). Usable but dearer than 50 WP: WORM (100). Not usable: GRAIN.
 		s = TestGame.Run("tap Feed02Button");
-		Assert.Contains("NUTS", Buttons(s));
-		Assert.DoesNotContain("WORM", Buttons(s));
+		Assert.Contains("NUTS", TestGame.Buttons(s));
+		Assert.DoesNotContain("WORM", TestGame.Buttons(s));
 		Assert.DoesNotContain("sprite FeedPanel/WORM/FeedLock", s);
-		Assert.DoesNotContain("GRAIN", Buttons(s));
+		Assert.DoesNotContain("GRAIN", TestGame.Buttons(s));
 		Assert.Contains("sprite FeedPanel/GRAIN/FeedLock: feed_lock_icon", s);
 
 		s = TestGame.Run("tap NUTS");
@@ -85,7 +79,7 @@ public class FeedingTests
 		string s = TestGame.Run("tap MixButton");
 		Assert.Contains("label FeedDialogPanel/Cost: 10", s);
 		Assert.Contains("sprite FeedDialogPanel/Feed03Button/Background: feed_lock", s);
-		Assert.DoesNotContain("Feed03Button", Buttons(s));
+		Assert.DoesNotContain("Feed03Button", TestGame.Buttons(s));
 
 		s = TestGame.Run("tap Feed02Button", "tap EMPTY");
 		Assert.Contains("sprite FeedDialogPanel/Feed02Button/Background: feed_EMPTY", s);
@@ -101,7 +95,7 @@ public class FeedingTests
 		TestGame.StartAfterTutorial(Garden(100, "BREAD_CRUMB", 100, "item_VAT=2"));
 		s = TestGame.Run("tap StartButton", "wait 3", "tap MixButton");
 		Assert.Contains("sprite FeedDialogPanel/Feed03Button/Background: feed_EMPTY", s);
-		Assert.Contains("Feed03Button", Buttons(s));
+		Assert.Contains("Feed03Button", TestGame.Buttons(s));
 	}
 
 	// The mistake the code checks: trays (saved) that cost more than the watch points held.
@@ -113,7 +107,7 @@ public class FeedingTests
 		EnterWithBirds(2);
 		string s = TestGame.Run("tap MixButton");
 		Assert.Contains("label FeedDialogPanel/Cost: 100", s);
-		Assert.DoesNotContain("OkButton", Buttons(s));
+		Assert.DoesNotContain("OkButton", TestGame.Buttons(s));
 		s = TestGame.Run("tap OkButton");
 		Assert.Contains("view: FeedDialog", s);
 		Assert.Equal(Game.getTotalWatchPoint(), Game.getWatchPoint());
@@ -182,7 +176,8 @@ public class FeedingTests
 	{
 		TestGame.StartAfterTutorial(Garden(0, "BREAD_CRUMB", 100, SparrowsAndStarlings));
 		TestGame.Run("tap StartButton");
-		HashSet<string> acts = new HashSet<string>(), perches = new HashSet<string>(), clips = new HashSet<string>(), landings = new HashSet<string>();
+		HashSet<string> acts = new HashSet<string>(), perches = new HashSet<string>(), clips = new HashSet<string>();
+		HashSet<(GameObject, string)> landings = new HashSet<(GameObject, string)>();
 		bool notes = false, sang = false;
 		string[] clipNames = { "Walk", "Tweet", "SpecialAction", "Habit", "Turn", "Landing" };
 		GameObject first = null;
@@ -193,7 +188,7 @@ public class FeedingTests
 				acts.Add(bc.getActionStatus());
 				string perch = bc.getHitTarget();
 				// Just landed: on the perch it reserved, standing on a branch or the ground as the perch is.
-				if (perch != "" && landings.Add(perch + b.GetHashCode())) {
+				if (perch != "" && landings.Add((b, perch))) {
 					Assert.True(Vector3.Distance(b.transform.position, TestGame.Find(perch).transform.position) < 0.3f);
 					Assert.Equal(perch.StartsWith("bt") ? "Branch" : "Ground", bc.getStandPos());
 				}

@@ -52,6 +52,13 @@ public static class TestGame
 		return ScreenText.Show();
 	}
 
+	// The names on the screen's "buttons:" line.
+	public static string[] Buttons(string screen)
+	{
+		string line = screen.Split('\n').First(l => l.StartsWith("buttons: "));
+		return line.Substring(9).Trim().Split(", ");
+	}
+
 	public static T Get<T>() where T : Component
 	{
 		return GameObject.FindGameObjectWithTag("GameController").GetComponent<T>();
