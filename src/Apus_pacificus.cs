@@ -205,7 +205,7 @@ public class Apus_pacificus : BirdController {
 			Destroy (dropShadow);
 		} else if( actionStatus == "Fly" || actionStatus == "FlyAway" ) {
 			Transform rootTrans = rootBone.transform;
-			if( !firstFly && drink < 2 ) rootBone.transform.localRotation = Quaternion.Euler (rootTrans.localRotation.x, rootTrans.localRotation.y, -7*AngleDir(rootTrans.forward, targetPos, rootTrans.up));
+			if( !firstFly && drink < 2 ) rootBone.transform.localRotation = Quaternion.Euler (rootTrans.localEulerAngles.x, rootTrans.localEulerAngles.y, -7*AngleDir(rootTrans.forward, targetPos - transform.position, rootTrans.up));
 		}
 	}
 	

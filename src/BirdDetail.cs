@@ -739,17 +739,15 @@ public class BirdDetail : MonoBehaviour
             { "Sci", "Pyrrhula pyrrhula" },
             { "Exp", "The female has the buff colored underparts. The throat is not red. Its song is similer to  human whistle." }
         });
-        // The "Name" and "Exp" values in this pair are the same strings as in the Japanese set. A
-        // lookup for these two keys returns identical text whichever language was chosen.
         exps.Add("Pyrrhula_pyrrhula_cassinii_M", new Hash {
-            { "Name", "ベニバラウソ（オス）" },
+            { "Name", "Cassin's Bullfinch (M)" },
             { "Sci", "Pyrrhula pyrrhula cassinii" },
-            { "Exp", "お腹が真っ赤なウソの亜種。オスもメスも、しっぽの裏には白い部分があるぞ。" }
+            { "Exp", "A subspecies of the Bullfinch with a bright red belly. Both the male and the female have white under the tail." }
         });
         exps.Add("Pyrrhula_pyrrhula_cassinii_F", new Hash {
-            { "Name", "ベニバラウソ（メス）" },
+            { "Name", "Cassin's Bullfinch (F)" },
             { "Sci", "Pyrrhula pyrrhula cassinii" },
-            { "Exp", "しっぽの裏の白い部分があればベニバラウソのメスだ。分かりにくい。" }
+            { "Exp", "White under the tail tells the female of this subspecies. Hard to tell apart." }
         });
         exps.Add("Aegithalos_caudatus_C", new Hash {
             { "Name", "Long-tailed Tit" },

@@ -27,9 +27,9 @@ public class BirdThumbController : MonoBehaviour {
         if (this.tweetSE != null) {
             seLength = tweetSE.clip.length;
             sePlayTime = seLength;
-            // oc is only looked up when an AudioSource exists.
-            oc = (OptionController)(GameObject.FindGameObjectWithTag("GameController").GetComponent(typeof(OptionController)));
         }
+        // OnPlayVoice reads the song option before it checks for an AudioSource.
+        oc = (OptionController)(GameObject.FindGameObjectWithTag("GameController").GetComponent(typeof(OptionController)));
         // Subclasses override extInit, so running it after init lets them adjust the base
         // placement, layer and scale.
         init();

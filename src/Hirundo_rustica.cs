@@ -112,10 +112,10 @@ public class Hirundo_rustica : BirdController
 							SpawnBatterfly ();
 					}else{
 						this.turnRadius = 10;
-						// The target is a point 1.5 units along the butterfly's forward vector,
-						// measured from the world origin, not from the butterfly's position. A
-						// turn rate of 10 makes the bird swing toward it sharply.
-						this.targetPos = this.butterfly.transform.forward * 1.5f;
+						// The target is a point 1.5 units ahead of the butterfly along its
+						// forward vector. A turn rate of 10 makes the bird swing toward it
+						// sharply.
+						this.targetPos = this.butterfly.transform.position + this.butterfly.transform.forward * 1.5f;
 						print(this.targetPos);
 						flyingEat = true;
 					}
@@ -173,7 +173,7 @@ public class Hirundo_rustica : BirdController
 				// The banking tilt is skipped until the bird first reaches a target, so the
 				// take-off path stays level.
 				if (!this.firstFly)
-						this.rootBone.transform.localRotation = Quaternion.Euler (rotateBone.localRotation.x, rotateBone.localRotation.y, -5 * AngleDir (rotateBone.forward, this.targetPos, rotateBone.up));
+						this.rootBone.transform.localRotation = Quaternion.Euler (rotateBone.localEulerAngles.x, rotateBone.localEulerAngles.y, -5 * AngleDir (rotateBone.forward, this.targetPos - this.transform.position, rotateBone.up));
 		}
 	}	
 

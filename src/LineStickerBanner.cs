@@ -47,11 +47,11 @@ public class LineStickerBanner : MonoBehaviour
     {
         elapsedTime += Time.deltaTime;
         // Timeout check: elapsedTime resets at each download start, so each request gets its own
-        // 2.5 seconds.
+        // 2.5 seconds; a request that runs out of time gives way to the ad, as an error does.
         if (elapsedTime >= waitTime && isDownloading)
         {
             StopCoroutine("Download");
-            www.Dispose();
+            OnEnableAdMob();
         }
     }
 
@@ -63,9 +63,9 @@ public class LineStickerBanner : MonoBehaviour
         // fallback.
         if (!(array[0] == "0"))
         {
-            // A random line is picked, and that line may be the header line itself; field 0 is the
-            // image URL and field 1 the link URL.
-            banner = array[UnityEngine.Random.Range(0, ((string[])(object)array).Length)].Split(new char[1] { ',' });
+            // A random line after the header line is picked; field 0 is the image URL and field 1
+            // the link URL.
+            banner = array[UnityEngine.Random.Range(1, ((string[])(object)array).Length)].Split(new char[1] { ',' });
             isFirstAccess = false;
             StartCoroutine("Download", (object)banner[0]);
         }
@@ -77,6 +77,7 @@ public class LineStickerBanner : MonoBehaviour
         isDownloading = true;
         www = new WWW(url);
         yield return www;
+        isDownloading = false;
         if (www.error == null)
         {
             Debug.Log((object)RuntimeServices.op_Addition("WWW Ok!: ", www.text));
@@ -97,8 +98,8 @@ public class LineStickerBanner : MonoBehaviour
         else
         {
             // Any download error hides this banner and shows the regular ad instead.
-            OnEnableAdMob();
             Debug.Log((object)RuntimeServices.op_Addition("WWW Error: ", www.error));
+            OnEnableAdMob();
         }
     }
 

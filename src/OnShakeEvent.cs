@@ -27,6 +27,8 @@ public class OnShakeEvent : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
+        // Read again here, once the inspector's interval and kernel width are set.
+        lowPassFilterFactor = accelerometerUpdateInterval / lowPassKernelWidthInSeconds;
         // The threshold is squared once so it can be compared against sqrMagnitude. With 2.0, a
         // deviation of 2 g or more counts as a shake.
         shakeDetectionThreshold *= shakeDetectionThreshold;

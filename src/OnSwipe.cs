@@ -291,8 +291,7 @@ public class OnSwipe : MonoBehaviour
         float z = ((Component)this).transform.localPosition.z;
         Vector3 localPosition = ((Component)this).transform.localPosition;
         obj.from = new Vector3(x, localPosition.y, z);
-        // When p is already the current page, no target is set and the tween keeps its default end
-        // point.
+        // When p is already the current page, the tween slides back to that page's own position.
         if (currentPage < p + 1)
         {
             currentPage = p + 1;
@@ -308,6 +307,10 @@ public class OnSwipe : MonoBehaviour
             float x3 = (0f - pageWidth) * (float)p;
             float z3 = ((Component)this).transform.localPosition.z;
             obj3.to = new Vector3(x3, 0f, z3);
+        }
+        else
+        {
+            tween.to = new Vector3((0f - pageWidth) * (float)p, 0f, ((Component)this).transform.localPosition.z);
         }
         // The target page is shown before it slides in; p out of range throws.
         bookPages[p].SetActive(true);

@@ -36,9 +36,11 @@ public class OnTouchEvent : MonoBehaviour {
             RaycastHit hit = new RaycastHit();
              
 
-            Ray myRay = Camera.main.ScreenPointToRay(fingerPos);
+            Ray myRay;
             if (Camera.main == null)
                  myRay = Camera.current.ScreenPointToRay(fingerPos);
+            else
+                 myRay = Camera.main.ScreenPointToRay(fingerPos);
 
             if (Physics.Raycast(myRay, out hit)) {
                 hit.transform.gameObject.SendMessage("Capture");
@@ -53,10 +55,12 @@ public class OnTouchEvent : MonoBehaviour {
             RaycastHit hit = new RaycastHit();
 
 
-            Ray myRay = Camera.main.ScreenPointToRay(mousePos);
+            Ray myRay;
             GameController gc = null;
             if (Camera.main == null)
                 myRay = Camera.current.ScreenPointToRay(mousePos);
+            else
+                myRay = Camera.main.ScreenPointToRay(mousePos);
 
             if (Physics.Raycast(myRay, out hit)) {
                 print(viewController.getViewState());

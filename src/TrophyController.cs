@@ -136,9 +136,8 @@ public class TrophyController : MonoBehaviour {
 			ti.trophyAwake(InventoryTrophy.Trophy20);
 			ti.trophyUnlock(InventoryTrophy.Trophy20);
 		}
-		// The test is a strict "more than 20", so the twentieth achieved entry is not yet enough;
-		// it takes 21.
-		if(trophyAchieveNum > 20){
+		// The twentieth achieved entry is enough.
+		if(trophyAchieveNum >= 20){
 			ti.trophyAchieve(InventoryTrophy.Trophy20);
 			ti.trophyAwake(InventoryTrophy.AllTrophyAchieve);
 			ti.trophyUnlock(InventoryTrophy.AllTrophyAchieve);

@@ -110,6 +110,10 @@ public class TutorialController : MonoBehaviour {
         "左上のデジスコのアイコンをタップすると、オプションメニューが開くようになったぞ。",
         "操作音を消したり、未確認の鳥に？（はてなマーク）を表示させたりできるからね。",
         "それじゃぁ引き続きよろしく！"};
+    private string[] additional_120_en = {"Excuse me.",
+        "Now a setting window opens by tapping the digital scope icon at the top left.",
+        "You can control sound mode and display unknown mark on the birds.",
+        "Well then, keep up the good work!"};
 	// Use this for initialization
 	public virtual void Start () {
 		// ViewController instanceの取得
@@ -172,6 +176,9 @@ public class TutorialController : MonoBehaviour {
 		// チュートリアルパネルがnon activeならactiveにする
 		int cnt;
 		if(!tutorialPanel.activeInHierarchy) {
+			// A speech that opens the panel starts from its first line, whether the next button or
+			// the Speech call below shows it.
+			this.cnt = 0;
 			// Waits 20 frames before the panel appears, giving the stage and HUD that were just
 			// activated time to set themselves up.
 			for(cnt = 0; cnt < 20; cnt++)
@@ -188,8 +195,7 @@ public class TutorialController : MonoBehaviour {
 			Speech();
 		}
 		// This assignment sets only the local cnt declared above, which shadows the field; the
-		// field's step counter is untouched here, so Prologue starts from whatever the field
-		// already holds.
+		// field's step counter was reset when the panel opened above.
 		if(mode == "Start")
 		cnt = 1;
 		else if(mode == "Epi")
@@ -343,12 +349,15 @@ public class TutorialController : MonoBehaviour {
 		}
 	}
 	public virtual IEnumerator Update_120() {
+		// 言語設定が日本語だったら、それらしいやつで
+		if(language == 0) speech = additional_120;
+		else speech = additional_120_en;
 		// speechを進める
-		if(cnt < additional_120.Length) {
+		if(cnt < speech.Length) {
 			// Pauses game time while the update notice is on screen; the last step sets it back to
 			// 1, so leaving this mode before the end would leave the game frozen.
 			Time.timeScale = 0;
-			speechNext(additional_120);
+			speechNext(speech);
 		} else {
 			Time.timeScale = 1;
 			// ボタンを触れるようにする

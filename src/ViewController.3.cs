@@ -111,7 +111,7 @@ public partial class ViewController : MonoBehaviour
 				// must contain at least two parts.
 				string[] selectBirdString = ((GameObject)preloadBirds[i-1]).name.Split("_"[0]);
 				string selectBirdType = selectBirdString[0] + "_" + selectBirdString[1];
-				birdThumb = (GameObject)Resources.Load("Birds/" + selectBirdType + "/" + preloadBirds[i-1].name);
+				birdThumb = (GameObject)Instantiate(Resources.Load("Birds/" + selectBirdType + "/" + preloadBirds[i-1].name), Vector3.zero, Quaternion.identity);
 				birdStatus = (BirdStatus)birdThumb.transform.GetComponent(typeof(BirdStatus)); 
 				Destroy(birdThumb.GetComponent(typeof(CharacterController)));
 				if(birdThumb.GetComponent(typeof(BirdController))!=null) Destroy(birdThumb.GetComponent(typeof(BirdController)));

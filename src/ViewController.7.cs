@@ -413,7 +413,7 @@ public partial class ViewController : UnityEngine.MonoBehaviour
 					// least one underscore.
 					nameParts = self.preloadBirds[birdIndex - 1].name.Split("_"[0]);
 					folder = RuntimeServices.op_Addition(RuntimeServices.op_Addition(nameParts[0], "_"), nameParts[1]);
-					bird = (GameObject)(Resources.Load(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Birds/", folder), "/"), self.preloadBirds[birdIndex - 1].name)));
+					bird = (GameObject)(GameObject.Instantiate(Resources.Load(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Birds/", folder), "/"), self.preloadBirds[birdIndex - 1].name)), Vector3.zero, Quaternion.identity));
 					status = (BirdStatus)bird.transform.GetComponent(typeof(BirdStatus));
 					UnityEngine.Object.Destroy((UnityEngine.Object)bird.GetComponent(typeof(UnityEngine.CharacterController)));
 					if (bird.GetComponent(typeof(BirdController)) != null)

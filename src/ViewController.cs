@@ -378,6 +378,10 @@ public partial class ViewController : MonoBehaviour {
         if (Time.timeScale == 0 && e.name != "BackButton") {
             yield break;
         }
+        // A view change during a fade is ignored before it touches the state or the panel.
+        if (curtain.GetComponent(typeof(TweenAlpha))as TweenAlpha) {
+            yield break;
+        }
         switch (e.name){
             case "StartButton":
             e.collider.enabled = false;

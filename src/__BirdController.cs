@@ -44,9 +44,10 @@ public class __BirdController : MonoBehaviour
 		this.lifeTime += Time.deltaTime;
 		// The shadow follows x and z but keeps its own height, which was 0.05 when it was spawned.
 		this.dropShadow.transform.position = new Vector3 (this.transform.position.x, this.dropShadow.transform.position.y,this.transform.position.z);
-		this.moveDir = this.transform.TransformDirection (Vector3.forward * 0.5f);
-		// Gravity is added again each frame, and the downward speed resets from scratch, since
-		// moveDir is rebuilt every frame.
+		// The walk is set only on the ground; in the air moveDir is kept, so the downward speed
+		// grows by gravity each frame.
+		if (this.controller.isGrounded)
+			this.moveDir = this.transform.TransformDirection (Vector3.forward * 0.5f);
 		this.moveDir.y = moveDir.y - gravity * Time.deltaTime;
 		this.controller.Move (this.moveDir * Time.deltaTime);
 	}

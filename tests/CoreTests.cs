@@ -35,6 +35,23 @@ public class CoreTests
 
 	static bool Landed(GameObject bird) { return Ctrl(bird).getHitTarget() != ""; }
 
+	// An angle in degrees as -180..180.
+	static float Signed(float a) { a %= 360; return a > 180 ? a - 360 : a < -180 ? a + 360 : a; }
+
+	// Run each frame: while a bird with the `species` controller flies and turns, its root bone
+	// banks to that side. turns[0] counts such frames, turns[1] those banked the other way.
+	static Action Banking(Type species, int[] turns)
+	{
+		float yaw = float.NaN;
+		return () => {
+			GameObject bird = TestGame.Birds().FirstOrDefault(g => g.GetComponent(species) != null);
+			if (bird == null || Ctrl(bird).getActionStatus() != "Fly") { yaw = float.NaN; return; }
+			float turn = Signed(bird.transform.eulerAngles.y - yaw), bank = Signed(bird.transform.Find("Root").localEulerAngles.z);
+			yaw = bird.transform.eulerAngles.y;
+			if (Math.Abs(turn) > 0.5f && Math.Abs(bank) > 0.5f) { turns[0]++; if (Math.Sign(turn) == Math.Sign(bank)) turns[1]++; }
+		};
+	}
+
 	[Fact]
 	public void AShakenBirdFleesAtOnceWithItsMark_AndIsGone()
 	{
@@ -70,9 +87,14 @@ public class CoreTests
 
 	// The swallow's butterfly flies in the butterfly folder: the birds folder holds birds only
 	// (the records and the options read a BirdStatus from each), and a catch achieves the record.
+	// The swallow aims 1.5 ahead of the butterfly (it prints that point), and banks to the side
+	// it turns to.
 	[Fact]
 	public void TheSwallowCatchesAButterflyForItsRecord_ButterfliesStayOutOfTheBirdsFolder()
 	{
+		TextWriter stdout = Console.Out;
+		var printed = new StringWriter();
+		Console.SetOut(printed);
 		TestGame.StartAfterTutorial(() => {
 			PlayerPrefs.SetInt("bird_Hirundo_rustica_C", 1);
 			PlayerPrefs.SetString("currentFeed_0", "INSECT");
@@ -82,13 +104,49 @@ public class CoreTests
 		TestGame.Run("tap StartButton");
 		Transform folder = TestGame.Get<BirdFactory>().birdFolder.transform;
 		bool butterfly = false, strangers = false;
-		Until(() => TestGame.Get<TrophyInventory>().getTrophyValue(InventoryTrophy.Hirundo_rustica) == 3, 600, () => {
-			butterfly |= GameObject.FindGameObjectWithTag("Butterfly") != null;
-			strangers |= folder.Cast<Transform>().Any(t => t.GetComponent<BirdStatus>() == null);
-		});
+		var aims = new System.Collections.Generic.List<float>();
+		int[] turns = new int[2];
+		Action banking = Banking(typeof(Hirundo_rustica), turns);
+		try {
+			Until(() => TestGame.Get<TrophyInventory>().getTrophyValue(InventoryTrophy.Hirundo_rustica) == 3, 600, () => {
+				GameObject b = GameObject.FindGameObjectWithTag("Butterfly");
+				butterfly |= b != null;
+				strangers |= folder.Cast<Transform>().Any(t => t.GetComponent<BirdStatus>() == null);
+				string[] lines = printed.ToString().Split('\n');
+				printed.GetStringBuilder().Clear();
+				string aim = lines.LastOrDefault(l => l.StartsWith("(") && l.Split(',').Length == 3);
+				if (aim != null && b != null) {
+					float[] v = aim.Trim('(', ')', '\r').Split(", ").Select(n => float.Parse(n, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+					aims.Add(Vector3.Distance(new Vector3(v[0], v[1], v[2]), b.transform.position + b.transform.forward * 1.5f));
+				}
+				banking();
+			});
+		} finally {
+			Console.SetOut(stdout);
+		}
 		Assert.Equal(3, TestGame.Get<TrophyInventory>().getTrophyValue(InventoryTrophy.Hirundo_rustica));
 		Assert.True(butterfly);
 		Assert.False(strangers);
+		Assert.NotEmpty(aims);
+		Assert.All(aims, d => Assert.True(d < 0.15f));
+		Assert.True(turns[0] > 10 && turns[1] == 0, turns[1] + " of " + turns[0]);
+	}
+
+	// After the ending the swift comes; in flight it banks to the side it turns to.
+	[Fact]
+	public void TheSwiftBanksToTheSideItTurnsTo()
+	{
+		TestGame.StartAfterTutorial(() => {
+			PlayerPrefs.SetInt("ending", 1);
+			PlayerPrefs.SetInt("bird_Apus_pacificus_C", 1);
+			PlayerPrefs.SetString("currentFeed_0", "INSECT");
+			PlayerPrefs.SetString("currentFeed_1", "GRAIN");
+			PlayerPrefs.SetFloat("feedGage", 100);
+		});
+		TestGame.Run("tap StartButton");
+		int[] turns = new int[2];
+		Until(() => turns[0] > 30, 600, Banking(typeof(Apus_pacificus), turns));
+		Assert.True(turns[0] > 30 && turns[1] == 0, turns[1] + " of " + turns[0]);
 	}
 
 	// Each active perch is handed out once; a freed one comes back; "other than num" is kept.

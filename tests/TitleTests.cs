@@ -74,7 +74,7 @@ public class TitleTests : IDisposable
 	[Fact]
 	public void BannerShowsARandomLineAndItsLinkThenGivesWayToTheAdOnStart()
 	{
-		using (var server = new BannerServer(p => "http://127.0.0.1:" + p + "/img1.png,http://link.example/1\n"
+		using (var server = new BannerServer(p => "1\nhttp://127.0.0.1:" + p + "/img1.png,http://link.example/1\n"
 			+ "http://127.0.0.1:" + p + "/img2.png,http://link.example/2")) {
 			TestGame.Start();
 			string screen = TestGame.Run("tap LineBanner");
@@ -108,14 +108,15 @@ public class TitleTests : IDisposable
 		Assert.False(View().lineBanner.activeSelf);
 	}
 
-	// After 2.5 s of game time the download is stopped: the list that comes later is never used.
+	// After 2.5 s of game time the download is stopped and the ad shows: the list that comes
+	// later is never used.
 	[Fact]
 	public void BannerTimeoutDropsALateList()
 	{
 		var answer = new TaskCompletionSource<bool>();
-		using (var server = new BannerServer(p => "http://127.0.0.1:" + p + "/img1.png,http://link.example/1", answer.Task)) {
+		using (var server = new BannerServer(p => "1\nhttp://127.0.0.1:" + p + "/img1.png,http://link.example/1", answer.Task)) {
 			TestGame.Start();
-			TestGame.Run("wait 3");
+			Assert.Contains("sprite AdMob: ad", TestGame.Run("wait 3"));
 			answer.SetResult(true);
 			string screen = TestGame.Run("wait 1");
 			Assert.Equal(new[] { "/banner.txt" }, server.Requests);

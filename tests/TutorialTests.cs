@@ -56,6 +56,22 @@ public class TutorialTests
 		Assert.Equal(1, TestGame.Get<GameController>().getTutorial());
 	}
 
+	// The ending that follows the prologue in the same run speaks from its first line: every bird
+	// but the starling is recorded, and it is caught after the prologue.
+	[Fact]
+	public void EndingAfterThePrologueSpeaksFromItsFirstLine()
+	{
+		TestGame.Start(() => {
+			for (int b = 2; b <= 64; b++) PlayerPrefs.SetInt("bird_" + (InventoryBird)b, 3);
+			PlayerPrefs.SetInt("bird_" + InventoryBird.Sturnus_cineraceus_F, 1);
+		});
+		TestGame.Run(Steps(ToMix, Mix, Capture, ToBook, ToShake, new[] { "shake" }, ToGame));
+		for (int i = 0; i < 60 && !TestGame.Birds().Any(b => b.name.StartsWith("Sturnus_cineraceus_F")); i++) TestGame.Run("wait 2");
+		TestGame.Run("bird Sturnus_cineraceus_F");
+		Assert.Contains("SpeechLabel: ありがとう！", TestGame.Run("tap CapturePanel/OkButton", "tap NextButton"));
+		Assert.Equal(0, TestGame.Get<GameController>().getEnding());
+	}
+
 	// The back button of the book, shop and records brings the tutorial back (view "TutorialBack"):
 	// the buttons are locked again, and in the shake step a tap on the sparrow sends it away too.
 	[Fact]
