@@ -7,9 +7,9 @@ using UnityScript.Lang;
 
 public partial class ViewController : UnityEngine.MonoBehaviour
 {
-	internal sealed partial class ml : Boo.Lang.GenericGenerator<object>, IEnumerable
+	internal sealed partial class OpenBirdBookGenerator : Boo.Lang.GenericGenerator<object>, IEnumerable
 	{
-		internal ViewController asc;
+		internal ViewController self;
 
 		/// <summary>
 		/// Each enumeration starts a fresh pass over the book from state 0, so reopening the book
@@ -17,7 +17,7 @@ public partial class ViewController : UnityEngine.MonoBehaviour
 		/// </summary>
 		public override IEnumerator<object> GetEnumerator()
 		{
-			return new ViewController.ml.OpenBirdBookEnumerator(asc);
+			return new ViewController.OpenBirdBookGenerator.OpenBirdBookEnumerator(self);
 		}
 
 		[Serializable]
@@ -45,11 +45,7 @@ public partial class ViewController : UnityEngine.MonoBehaviour
 
 			internal IEnumerator indicateEnumerator;
 
-			internal int hiddenX;
-
 			internal Vector3 hiddenPos;
-
-			internal int shownX;
 
 			internal Vector3 shownPos;
 
@@ -178,14 +174,14 @@ public partial class ViewController : UnityEngine.MonoBehaviour
 						if (self.gameController.getEnding()==0)
 						{
 							hiddenPos = self.indicator.transform.localPosition;
-							hiddenPos.x = (float)(hiddenX = -125);
+							hiddenPos.x = -125;
 							self.indicator.transform.localPosition = hiddenPos;
 							indicate.gameObject.SetActive(false);
 							UnityRuntimeServices.Update(indicateEnumerator, indicate);
 							continue;
 						}
 						shownPos = self.indicator.transform.localPosition;
-						shownPos.x = (float)(shownX = -140);
+						shownPos.x = -140;
 						self.indicator.transform.localPosition = shownPos;
 					}
 					indicate.gameObject.SetActive(true);
@@ -268,11 +264,7 @@ public partial class ViewController : UnityEngine.MonoBehaviour
 
 			internal int rendererCount;
 
-			internal int pageZ;
-
 			internal Vector3 pagePos;
-
-			internal int indicateZ;
 
 			internal Vector3 indicatePos;
 
@@ -310,11 +302,11 @@ public partial class ViewController : UnityEngine.MonoBehaviour
 						self.birdBook.SetActive(true);
 						pageNumber = 0;
 						rowCount = 0;
-						birdCount = ((System.Array)self.birds).Length;
+						birdCount = self.birds.Length;
 						// Bird slot 0 is not drawn, so the pages hold birdCount - 1 birds, 8 to a
 						// page. For example, 17 entries give 16 birds and 2 pages.
-						pageTotal = (int)Mathf.Ceil((float)(birdCount - 1) / 8f);
-						bodies = new GameObject[((System.Array)self.bi.birdInventory).Length];
+						pageTotal = (int)Mathf.Ceil((birdCount - 1) / 8f);
+						bodies = new GameObject[self.bi.birdInventory.Length];
 						birdIndex = 1;
 						break;
 				}
@@ -347,9 +339,8 @@ public partial class ViewController : UnityEngine.MonoBehaviour
 				self.bookPages[pageNumber].transform.parent = self.birdBookGrid.transform;
 				self.bookPages[pageNumber].transform.localScale = new UnityEngine.Vector3(1f, 1f, 1f);
 				self.bookPages[pageNumber].transform.localPosition = Vector3.zero;
-				pageZ = 0;
 				pagePos = self.bookPages[pageNumber].transform.localPosition;
-				pagePos.z = pageZ;
+				pagePos.z = 0;
 				self.bookPages[pageNumber].transform.localPosition = pagePos;
 				self.bookPages[pageNumber].name = RuntimeServices.op_Addition("BookPage_", pageNumber);
 				self.indicateButtons[pageNumber] = (GameObject)(ViewController.Instantiate(Resources.Load("GUI/IndicateButton"), Vector3.zero, Quaternion.identity));
@@ -362,10 +353,9 @@ public partial class ViewController : UnityEngine.MonoBehaviour
 				self.indicateButtons[pageNumber].transform.localPosition = Vector3.zero;
 				// Indicator dots are 35 units apart; AddBird centres the bar by offsetting it by
 				// half of pageTotal * 35.
-				self.indicateButtons[pageNumber].transform.localPosition = new UnityEngine.Vector3((float)(35 * pageNumber), 0f, 0f);
-				indicateZ = 0;
+				self.indicateButtons[pageNumber].transform.localPosition = new UnityEngine.Vector3(35 * pageNumber, 0f, 0f);
 				indicatePos = self.indicateButtons[pageNumber].transform.localPosition;
-				indicatePos.z = indicateZ;
+				indicatePos.z = 0;
 				self.indicateButtons[pageNumber].transform.localPosition = indicatePos;
 				self.indicateButtons[pageNumber].name = RuntimeServices.op_Addition("Indicate_", pageNumber);
 				// The dot for the current page is made unclickable. Pages are 1-based in onSwipe
@@ -385,7 +375,7 @@ public partial class ViewController : UnityEngine.MonoBehaviour
 				thumbBackground.transform.localScale = new UnityEngine.Vector3(64f, 25f, 0f);
 				// Odd birds sit at x = -80 and even birds at x = 80. Rows are 130 apart starting
 				// at y = 190, with 4 rows per page, so bird 3 on page 0 is row 1, y = 60.
-				thumbBackground.transform.localPosition = new UnityEngine.Vector3((float)(80 - birdIndex % 2 * 160), (float)(190 - (rowCount - pageNumber * 4) * 130), 0f);
+				thumbBackground.transform.localPosition = new UnityEngine.Vector3(80 - birdIndex % 2 * 160, 190 - (rowCount - pageNumber * 4) * 130, 0f);
 				bird = null;
 				try
 				{
@@ -400,10 +390,10 @@ public partial class ViewController : UnityEngine.MonoBehaviour
 						bird = (GameObject)(GameObject.Instantiate(self.preloadBirds[1], Vector3.zero, Quaternion.identity));
 					}
 					status = (BirdStatus)bird.transform.GetComponent(typeof(BirdStatus));
-					UnityEngine.Object.Destroy((UnityEngine.Object)bird.GetComponent(typeof(UnityEngine.CharacterController)));
+					UnityEngine.Object.Destroy(bird.GetComponent(typeof(UnityEngine.CharacterController)));
 					if (bird.GetComponent(typeof(BirdController)) != null)
 					{
-						UnityEngine.Object.Destroy((UnityEngine.Object)bird.GetComponent(typeof(BirdController)));
+						UnityEngine.Object.Destroy(bird.GetComponent(typeof(BirdController)));
 					}
 				}
 				catch (Exception ex)
@@ -415,17 +405,17 @@ public partial class ViewController : UnityEngine.MonoBehaviour
 					folder = RuntimeServices.op_Addition(RuntimeServices.op_Addition(nameParts[0], "_"), nameParts[1]);
 					bird = (GameObject)(GameObject.Instantiate(Resources.Load(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Birds/", folder), "/"), self.preloadBirds[birdIndex - 1].name)), Vector3.zero, Quaternion.identity));
 					status = (BirdStatus)bird.transform.GetComponent(typeof(BirdStatus));
-					UnityEngine.Object.Destroy((UnityEngine.Object)bird.GetComponent(typeof(UnityEngine.CharacterController)));
+					UnityEngine.Object.Destroy(bird.GetComponent(typeof(UnityEngine.CharacterController)));
 					if (bird.GetComponent(typeof(BirdController)) != null)
 					{
-						UnityEngine.Object.Destroy((UnityEngine.Object)bird.GetComponent(typeof(BirdController)));
+						UnityEngine.Object.Destroy(bird.GetComponent(typeof(BirdController)));
 					}
 					Debug.Log(RuntimeServices.op_Addition("Error: ", ex.Message));
 				}
-				self.birdFeed[birdIndex - 1] = (UnityScript.Lang.Array)atfFeeds();
+				self.birdFeed[birdIndex - 1] = (UnityScript.Lang.Array)GetFeeds();
 				rendererIndex = 0;
 				renderers = bird.GetComponentsInChildren(typeof(SkinnedMeshRenderer));
-				rendererCount = ((System.Array)renderers).Length;
+				rendererCount = renderers.Length;
 				while (rendererIndex < rendererCount)
 				{
 					if (((SkinnedMeshRenderer)renderers[rendererIndex]).gameObject.name == "Body")
@@ -445,7 +435,7 @@ public partial class ViewController : UnityEngine.MonoBehaviour
 				bird.transform.parent = self.bookPages[pageNumber].transform;
 				bird.transform.localScale = new UnityEngine.Vector3(50f, 50f, 50f);
 				bird.transform.localEulerAngles = new UnityEngine.Vector3(5f, 240f, 10f);
-				birdPos = new UnityEngine.Vector3((float)(80 - birdIndex % 2 * 160), (float)(190 - (rowCount - pageNumber * 4) * 130), 0f);
+				birdPos = new UnityEngine.Vector3(80 - birdIndex % 2 * 160, 190 - (rowCount - pageNumber * 4) * 130, 0f);
 				bird.transform.localPosition = new UnityEngine.Vector3(birdPos.x, birdPos.y + 5f, -80f);
 				// The book position is stored on BirdStatus so it can be restored later; the model
 				// sits 5 units above its slot and 80 units in front.
@@ -465,7 +455,7 @@ public partial class ViewController : UnityEngine.MonoBehaviour
 				newIcon.name = "New";
 				newIcon.SetActive(false);
 				sphere = (UnityEngine.SphereCollider)bird.AddComponent(typeof(SphereCollider));
-				((UnityEngine.Collider)sphere).isTrigger = true;
+				sphere.isTrigger = true;
 				sphere.radius = 1f;
 				clickMessage = (UIButtonMessage)bird.AddComponent(typeof(UIButtonMessage));
 				clickMessage.target = self.gameObject;
@@ -489,7 +479,7 @@ public partial class ViewController : UnityEngine.MonoBehaviour
 				}
 				else
 				{
-					((UnityEngine.Collider)sphere).enabled = false;
+					sphere.enabled = false;
 					// The real texture is saved before blacking out so OpenBirdBook can restore it
 					// once the bird is discovered.
 					self.birdTexture[birdIndex] = (UnityEngine.Texture2D)bodies[birdIndex - 1].renderer.material.mainTexture;
@@ -513,7 +503,7 @@ public partial class ViewController : UnityEngine.MonoBehaviour
 				birdIndex++;
 			}
 
-			private object atfFeeds()
+			private object GetFeeds()
 			{
 				return status.getFeeds();
 			}
@@ -524,7 +514,7 @@ public partial class ViewController : UnityEngine.MonoBehaviour
 				{
 					self.bookPages[shownPage].SetActive(true);
 					// Pages are laid side by side, each one screen width apart, for swiping.
-					self.bookPages[shownPage].transform.localPosition = new UnityEngine.Vector3((float)(Screen.width * shownPage), 0f, 0f);
+					self.bookPages[shownPage].transform.localPosition = new UnityEngine.Vector3(Screen.width * shownPage, 0f, 0f);
 					return YieldDefault(4);
 				}
 				self.bookCreation = false;
@@ -585,12 +575,12 @@ public partial class ViewController : UnityEngine.MonoBehaviour
 				{
 					// This runs in order: the captured bird is destroyed, OK is disabled so it
 					// can't be pressed twice, then the panel is hidden.
-					UnityEngine.Object.Destroy((UnityEngine.Object)((BirdStatus)sender.transform.parent.gameObject.GetComponentInChildren(typeof(BirdStatus))).gameObject);
+					UnityEngine.Object.Destroy(((BirdStatus)sender.transform.parent.gameObject.GetComponentInChildren(typeof(BirdStatus))).gameObject);
 					((UnityEngine.Collider)sender.transform.parent.FindChild("OkButton").GetComponent(typeof(UnityEngine.BoxCollider))).enabled = false;
 					self.capturePanel.SetActive(false);
-					// The ending tutorial starts only when trophy slot 43 equals 3 and no ending
+					// The ending tutorial starts only when the AllBirds trophy equals 3 and no ending
 					// has happened yet.
-					if (self.ti.trophyInventory[43] == 3f && self.gameController.getEnding()==0)
+					if (self.ti.trophyInventory[(int)InventoryTrophy.AllBirds] == 3f && self.gameController.getEnding()==0)
 					{
 						self.StartCoroutine_Auto(((TutorialController)self.transform.GetComponent(typeof(TutorialController))).StartTutorial("Ending"));
 						waitForEnding = true;
@@ -603,7 +593,7 @@ public partial class ViewController : UnityEngine.MonoBehaviour
 					{
 						return YieldDefault(2);
 					}
-					birdTotal = ((System.Array)self.preloadBirds).Length;
+					birdTotal = self.preloadBirds.Length;
 					// The last extraBirdNum preloaded birds get their feeds filled in, and the
 					// count is then cleared so this runs once.
 					birdIndex = birdTotal - self.extraBirdNum;
@@ -614,7 +604,7 @@ public partial class ViewController : UnityEngine.MonoBehaviour
 						birdIndex++;
 					}
 					self.setExtraBirdNum(0);
-					((OnSwipe)self.birdBookGrid.GetComponent(typeof(OnSwipe))).setMaxPage((int)Mathf.Ceil((float)(((System.Array)self.birds).Length - 1) / 8f));
+					((OnSwipe)self.birdBookGrid.GetComponent(typeof(OnSwipe))).setMaxPage((int)Mathf.Ceil((self.birds.Length - 1) / 8f));
 					self.StartCoroutine_Auto(((SaveSettingController)self.gameObject.GetComponent(typeof(SaveSettingController))).DataSave());
 				}
 				self.enabledButtons(true);

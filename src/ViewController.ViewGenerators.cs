@@ -5,18 +5,18 @@ using System.Collections.Generic;
 
 public partial class ViewController : MonoBehaviour
 {
-	internal sealed partial class lf : Boo.Lang.GenericGenerator<UnityEngine.Coroutine>
+	internal sealed partial class StartRoutine : Boo.Lang.GenericGenerator<UnityEngine.Coroutine>
 	{
-		internal sealed partial class lg : Boo.Lang.GenericGeneratorEnumerator<UnityEngine.Coroutine>, System.Collections.IEnumerator
+		internal sealed partial class Enumerator : Boo.Lang.GenericGeneratorEnumerator<UnityEngine.Coroutine>, System.Collections.IEnumerator
 		{
-			internal ViewController ank;
-			internal string anc;
-			internal string ane;
-			internal long anf;
-			internal long ang;
-			internal IEnumerator ani;
-			internal Transform anh;
-			internal int anj;
+			internal ViewController owner;
+			internal string version;
+			internal string dateString;
+			internal long oldTicks;
+			internal long newTicks;
+			internal IEnumerator detailEnumerator;
+			internal Transform detail;
+			internal int bLength;
 
 			/// <summary>
 			/// Start-up sequence. It reads settings, caches components, wires the detail labels and
@@ -30,137 +30,137 @@ public partial class ViewController : MonoBehaviour
 				case 1:
 					return false;
 				case 2:
-					return Yield(3, ank.StartCoroutine(ank.loadViewData()));
+					return Yield(3, owner.StartCoroutine(owner.loadViewData()));
 				case 3:
-					ank.blackTexture = (Texture2D)UnityEngine.Object.Instantiate(Resources.Load("Birds/blackout"));
+					owner.blackTexture = (Texture2D)UnityEngine.Object.Instantiate(Resources.Load("Birds/blackout"));
 					YieldDefault(1);
 					return false;
 				default:
 					// On any other platform, platform is left as it was.
 					if (Application.platform == RuntimePlatform.Android)
 					{
-						ank.platform = "Android";
+						owner.platform = "Android";
 					}
 					else
 					{
 						if (Application.platform == RuntimePlatform.IPhonePlayer)
 						{
-							ank.platform = "iPhone";
+							owner.platform = "iPhone";
 						}
 					}
-					anc = ((BundleVersion)ank.gameObject.GetComponent(typeof(BundleVersion))).version;
-					((UILabel)ank.versionLabel.GetComponent(typeof(UILabel))).text = Boo.Lang.Runtime.RuntimeServices.op_Addition("version ", anc);
-					ane = PlayerPrefs.GetString("datetime");
+					version = ((BundleVersion)owner.gameObject.GetComponent(typeof(BundleVersion))).version;
+					((UILabel)owner.versionLabel.GetComponent(typeof(UILabel))).text = Boo.Lang.Runtime.RuntimeServices.op_Addition("version ", version);
+					dateString = PlayerPrefs.GetString("datetime");
 					// With no saved "datetime", diff keeps its current value and no offline time
 					// is computed.
-					if (!string.IsNullOrEmpty(ane))
+					if (!string.IsNullOrEmpty(dateString))
 					{
 						// The saved string must be a plain integer tick count, or Convert.ToInt64
 						// throws.
-						anf = Convert.ToInt64(ane);
-						ang = DateTime.Now.Ticks;
+						oldTicks = Convert.ToInt64(dateString);
+						newTicks = DateTime.Now.Ticks;
 						// DateTime ticks are 100 ns units, so dividing by 10,000,000 gives whole
 						// seconds since the saved time. For example, 600,000,000 ticks is 60
 						// seconds.
-						ank.diff = (ang - anf) / 10000000L;
+						owner.diff = (newTicks - oldTicks) / TimeSpan.TicksPerSecond;
 					}
-					ank.wallpaperShowed = PlayerPrefs.GetInt("wallpaperShowed");
-					if (ank.wallpaperShowed != 0)
+					owner.wallpaperShowed = PlayerPrefs.GetInt("wallpaperShowed");
+					if (owner.wallpaperShowed != 0)
 					{
-						ank.completeButton.SetActive(true);
+						owner.completeButton.SetActive(true);
 					}
-					ank.ssc = (SaveSettingController)ank.transform.GetComponent(typeof(SaveSettingController));
-					ank.gameController = (GameController)ank.transform.GetComponent(typeof(GameController));
-					ank.language = ank.gameController.getLanguage();
-					ank.bi = (BirdInventory)ank.transform.GetComponent(typeof(BirdInventory));
-					ank.birds = ank.bi.birdInventory;
-					ank.ii = (ItemInventory)ank.transform.GetComponent(typeof(ItemInventory));
-					ank.items = ank.ii.itemInventory;
-					ank.itemController = (ItemController)ank.transform.GetComponent(typeof(ItemController));
-					ank.ti = (TrophyInventory)ank.transform.GetComponent(typeof(TrophyInventory));
-					ank.trophies = ank.ti.trophyInventory;
-					ank.trophyController = (TrophyController)ank.transform.GetComponent(typeof(TrophyController));
-					ank.birdDetail = (BirdDetail)ank.transform.GetComponent(typeof(BirdDetail));
+					owner.ssc = (SaveSettingController)owner.transform.GetComponent(typeof(SaveSettingController));
+					owner.gameController = (GameController)owner.transform.GetComponent(typeof(GameController));
+					owner.language = owner.gameController.getLanguage();
+					owner.bi = (BirdInventory)owner.transform.GetComponent(typeof(BirdInventory));
+					owner.birds = owner.bi.birdInventory;
+					owner.ii = (ItemInventory)owner.transform.GetComponent(typeof(ItemInventory));
+					owner.items = owner.ii.itemInventory;
+					owner.itemController = (ItemController)owner.transform.GetComponent(typeof(ItemController));
+					owner.ti = (TrophyInventory)owner.transform.GetComponent(typeof(TrophyInventory));
+					owner.trophies = owner.ti.trophyInventory;
+					owner.trophyController = (TrophyController)owner.transform.GetComponent(typeof(TrophyController));
+					owner.birdDetail = (BirdDetail)owner.transform.GetComponent(typeof(BirdDetail));
 					// Only children with these exact names are bound. Any other child of
 					// detailPanel is skipped, and a missing name leaves its field unset.
-					ani = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(ank.detailPanel.transform);
-					while (ani.MoveNext())
+					detailEnumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(owner.detailPanel.transform);
+					while (detailEnumerator.MoveNext())
 					{
-						object current = ani.Current;
+						object current = detailEnumerator.Current;
 						if (!(current is Transform))
 						{
 							current = Boo.Lang.Runtime.RuntimeServices.Coerce(current, typeof(Transform));
 						}
-						anh = (Transform)current;
-						if (anh.name == "BirdName")
+						detail = (Transform)current;
+						if (detail.name == "BirdName")
 						{
-							ank.birdDetailName = (UILabel)anh.GetComponent(typeof(UILabel));
-							UnityScript.Lang.UnityRuntimeServices.Update(ani, anh);
+							owner.birdDetailName = (UILabel)detail.GetComponent(typeof(UILabel));
+							UnityScript.Lang.UnityRuntimeServices.Update(detailEnumerator, detail);
 						}
-						else if (anh.name == "SciName")
+						else if (detail.name == "SciName")
 						{
-							ank.birdDetailSci = (UILabel)anh.GetComponent(typeof(UILabel));
-							UnityScript.Lang.UnityRuntimeServices.Update(ani, anh);
+							owner.birdDetailSci = (UILabel)detail.GetComponent(typeof(UILabel));
+							UnityScript.Lang.UnityRuntimeServices.Update(detailEnumerator, detail);
 						}
-						else if (anh.name == "Explain")
+						else if (detail.name == "Explain")
 						{
-							ank.birdDetailExp = (UILabel)anh.GetComponent(typeof(UILabel));
-							UnityScript.Lang.UnityRuntimeServices.Update(ani, anh);
+							owner.birdDetailExp = (UILabel)detail.GetComponent(typeof(UILabel));
+							UnityScript.Lang.UnityRuntimeServices.Update(detailEnumerator, detail);
 						}
-						else if (anh.name == "Feed")
+						else if (detail.name == "Feed")
 						{
-							ank.birdDetailFeed = (UILabel)anh.GetComponent(typeof(UILabel));
-							UnityScript.Lang.UnityRuntimeServices.Update(ani, anh);
+							owner.birdDetailFeed = (UILabel)detail.GetComponent(typeof(UILabel));
+							UnityScript.Lang.UnityRuntimeServices.Update(detailEnumerator, detail);
 						}
-						else if (anh.name == "Watch")
+						else if (detail.name == "Watch")
 						{
-							ank.birdDetailWatch = (UILabel)anh.GetComponent(typeof(UILabel));
-							UnityScript.Lang.UnityRuntimeServices.Update(ani, anh);
+							owner.birdDetailWatch = (UILabel)detail.GetComponent(typeof(UILabel));
+							UnityScript.Lang.UnityRuntimeServices.Update(detailEnumerator, detail);
 						}
-						else if (anh.name == "WP")
+						else if (detail.name == "WP")
 						{
-							ank.birdDetailWP = (UILabel)anh.GetComponent(typeof(UILabel));
-							UnityScript.Lang.UnityRuntimeServices.Update(ani, anh);
+							owner.birdDetailWP = (UILabel)detail.GetComponent(typeof(UILabel));
+							UnityScript.Lang.UnityRuntimeServices.Update(detailEnumerator, detail);
 						}
-						else if (anh.name == "RareIcon")
+						else if (detail.name == "RareIcon")
 						{
-							ank.birdDetailRare = (UISprite)anh.GetComponent(typeof(UISprite));
-							UnityScript.Lang.UnityRuntimeServices.Update(ani, anh);
+							owner.birdDetailRare = (UISprite)detail.GetComponent(typeof(UISprite));
+							UnityScript.Lang.UnityRuntimeServices.Update(detailEnumerator, detail);
 						}
-						else if (anh.name == "Season")
+						else if (detail.name == "Season")
 						{
-							ank.birdDetailSeason = (UILabel)anh.GetComponent(typeof(UILabel));
-							UnityScript.Lang.UnityRuntimeServices.Update(ani, anh);
+							owner.birdDetailSeason = (UILabel)detail.GetComponent(typeof(UILabel));
+							UnityScript.Lang.UnityRuntimeServices.Update(detailEnumerator, detail);
 						}
 					}
-					ank.preloadBirds = ank.gameController.getPreloadBirds();
+					owner.preloadBirds = owner.gameController.getPreloadBirds();
 					// There is one slot more than the number of preloaded birds.
-					ank.birdTexture = new Texture2D[ank.preloadBirds.Length + 1];
+					owner.birdTexture = new Texture2D[owner.preloadBirds.Length + 1];
 					// The page count is based on birds.Length - 1, eight entries per page, rounded
 					// up. For example, 17 birds gives 16 / 8 = 2 pages, and 18 birds gives ceil(17
 					// / 8) = 3 pages.
-					anj = ank.birds.Length - 1;
-					ank.bookPages = new GameObject[(int)Mathf.Ceil(anj / 8f)];
+					bLength = owner.birds.Length - 1;
+					owner.bookPages = new GameObject[(int)Mathf.Ceil(bLength / 8f)];
 					// There is one indicator button per book page.
-					ank.indicateButtons = new GameObject[ank.bookPages.Length];
-					ank.onSwipe = (OnSwipe)ank.birdBookGrid.GetComponent(typeof(OnSwipe));
-					ank.birdFeed = new UnityScript.Lang.Array[ank.bi.birdInventory.Length];
-					ank.fi = (FeedInventory)ank.transform.GetComponent(typeof(FeedInventory));
-					ank.feeds = ank.fi.feedInventory;
-					// Tray 2 is tappable only when items[6] is 2. The tray loader later reads this
+					owner.indicateButtons = new GameObject[owner.bookPages.Length];
+					owner.onSwipe = (OnSwipe)owner.birdBookGrid.GetComponent(typeof(OnSwipe));
+					owner.birdFeed = new UnityScript.Lang.Array[owner.bi.birdInventory.Length];
+					owner.fi = (FeedInventory)owner.transform.GetComponent(typeof(FeedInventory));
+					owner.feeds = owner.fi.feedInventory;
+					// Tray 2 is tappable only when the VAT item is 2. The tray loader later reads this
 					// collider state to choose between the EMPTY and lock sprites, so it must be
 					// set first.
-					if (ank.items[6] == 2)
+					if (owner.items[(int)InventoryItem.VAT] == 2)
 					{
-						((BoxCollider)ank.feedButton[2].GetComponent(typeof(BoxCollider))).enabled = true;
-						((BoxCollider)ank.feedDialogButtons[2].GetComponent(typeof(BoxCollider))).enabled = true;
+						((BoxCollider)owner.feedButton[2].GetComponent(typeof(BoxCollider))).enabled = true;
+						((BoxCollider)owner.feedDialogButtons[2].GetComponent(typeof(BoxCollider))).enabled = true;
 					}
 					else
 					{
-						((BoxCollider)ank.feedButton[2].GetComponent(typeof(BoxCollider))).enabled = false;
-						((BoxCollider)ank.feedDialogButtons[2].GetComponent(typeof(BoxCollider))).enabled = false;
+						((BoxCollider)owner.feedButton[2].GetComponent(typeof(BoxCollider))).enabled = false;
+						((BoxCollider)owner.feedDialogButtons[2].GetComponent(typeof(BoxCollider))).enabled = false;
 					}
-					return Yield(2, ank.StartCoroutine(ank.OnSetCurtain()));
+					return Yield(2, owner.StartCoroutine(owner.OnSetCurtain()));
 				}
 			}
 		}
@@ -201,7 +201,7 @@ public partial class ViewController : MonoBehaviour
 
 			/// <summary>
 			/// Refreshes every feed tray and its dialog button from the current feed list, then
-			/// shows scenery object 0 when itemInventory[5] is 2.
+			/// shows scenery object 0 when the POND_WATER item is 2.
 			/// </summary>
 			public override bool MoveNext()
 			{
@@ -264,7 +264,7 @@ public partial class ViewController : MonoBehaviour
 						}
 						index++;
 					}
-					if (owner.ii.itemInventory[5] == 2)
+					if (owner.ii.itemInventory[(int)InventoryItem.POND_WATER] == 2)
 					{
 						owner.ShowSceneryObject(0);
 					}
@@ -815,22 +815,22 @@ public partial class ViewController : MonoBehaviour
 	}
 
 	[Serializable]
-	internal sealed partial class lt : Boo.Lang.GenericGenerator<object>
+	internal sealed partial class AutoWatcherRoutine : Boo.Lang.GenericGenerator<object>
 	{
-		internal ViewController aol;
+		internal ViewController owner;
 
-		public lt(ViewController self_)
+		public AutoWatcherRoutine(ViewController self_)
 		{
-			aol = self_;
+			owner = self_;
 		}
 
 		public override IEnumerator<object> GetEnumerator()
 		{
-			return new lt.lu(aol);
+			return new AutoWatcherRoutine.Enumerator(owner);
 		}
 
 		[Serializable]
-		internal sealed partial class lu : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
+		internal sealed partial class Enumerator : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
 		{
 			internal float aom;
 
@@ -912,11 +912,11 @@ public partial class ViewController : MonoBehaviour
 
 			internal Vector3 apz;
 
-			internal ViewController aqa;
+			internal ViewController owner;
 
-			public lu(ViewController self_)
+			public Enumerator(ViewController self_)
 			{
-				aqa = self_;
+				owner = self_;
 			}
 		}
 	}
