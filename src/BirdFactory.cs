@@ -58,7 +58,7 @@ public class BirdFactory : MonoBehaviour {
 	void spawnRandomBird() {
 		GameObject[] preloads = gameController.getPreloadBirds();
 		List<int> candidates = new List<int>();
-		for (int i = 1; i <= 70 && i - 1 < preloads.Length; i++) {
+		for (int i = 1; i < (int)InventoryBird.COUNT_NUM_BIRDS && i - 1 < preloads.Length; i++) {
 			if (preloads[i - 1] == null || bi.getBirdValue((InventoryBird)i) < 1) continue;
 			BirdStatus s = (BirdStatus)preloads[i - 1].GetComponent(typeof(BirdStatus));
 			if (feedMatches(s.getFeeds())) candidates.Add(i);

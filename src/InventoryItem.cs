@@ -1,8 +1,7 @@
 using System;
 
 /// <summary>
-/// The order sets array indices and the itemInventory size of 10. Appending a new item before
-/// COUNT_NUM_ITEMS also requires resizing that array.
+/// The order sets array indices; COUNT_NUM_ITEMS must stay last, as it sizes itemInventory.
 /// </summary>
 [Serializable]
 public enum InventoryItem

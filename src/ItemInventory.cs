@@ -12,9 +12,8 @@ public class ItemInventory : MonoBehaviour
 	public InventoryItem[] itemDataTypes;
 
 	public void Awake () {
-		// The size 10 covers InventoryItem from DEBUG_ACTION through ROCK, leaving out
-		// COUNT_NUM_ITEMS. Adding an item means raising this number.
-		itemInventory = new int[10];
+		// One slot per InventoryItem from DEBUG_ACTION through ROCK, leaving out COUNT_NUM_ITEMS.
+		itemInventory = new int[(int)InventoryItem.COUNT_NUM_ITEMS];
 
 		// Saveからインベントリを読み込む
 		for(int i = 0; i < itemInventory.Length; i++) {

@@ -33,7 +33,7 @@ public class TrophyController : MonoBehaviour {
 		SetTrophy();
 		// This table is created after SetTrophy and before checkPlayedSE, which fills it from the
 		// saved trophy state; seAchieve needs it to exist first.
-		playedSEInventory = new int[10];
+		playedSEInventory = new int[(int)PlayedSE.COUNT_NUM_SE];
 		checkPlayedSE();
 	}
 

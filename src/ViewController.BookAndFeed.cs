@@ -120,7 +120,7 @@ public partial class ViewController : MonoBehaviour
 		
 			// Feed lists are cached per species so checkUncapturedBirdFeed can compare them with
 			// the trays later without reloading birds.
-			birdFeed[i-1] = (Array)(System.Array)birdStatus.getFeeds();
+			birdFeed[i-1] = birdStatus.getFeeds();
 
 			Component[] bodys = birdThumb.GetComponentsInChildren(typeof(SkinnedMeshRenderer));
 			// Only a child named "Body" is kept; if none exists, birdBodys[i-1] stays null and the

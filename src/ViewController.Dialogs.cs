@@ -259,9 +259,9 @@ public partial class ViewController : MonoBehaviour
 			okButton.enabled = false;
 			capturePanel.SetActive(false);
 			
-			// The ending starts only when trophy 43 is at 3 and the ending flag has not been set
+			// The ending starts only when the AllBirds trophy is at 3 and the ending flag has not been set
 			// yet.
-			if (ti.trophyInventory[43] == 3 && gameController.getEnding() == 0)
+			if (ti.trophyInventory[(int)InventoryTrophy.AllBirds] == 3 && gameController.getEnding() == 0)
 			{
 				StartCoroutine(
 					((TutorialController) transform.GetComponent(typeof(TutorialController))).StartTutorial("Ending"));

@@ -27,7 +27,7 @@ public partial class ViewController : MonoBehaviour
         var watchBirdsTmp = new UnityScript.Lang.Array();
         // Only indices 1 to 70 are checked. Bird i pairs with preloadBirds[i - 1], so the two
         // arrays stay index-aligned.
-        for (var i = 1; i < 71; i++) {
+        for (var i = 1; i < (int)InventoryBird.COUNT_NUM_BIRDS; i++) {
             if (birds[i] > 0) {
                 notBirdingPetList.Push(i);
                 watchBirdsTmp.Push(preloadBirds[i - 1]);

@@ -39,7 +39,7 @@ public partial class ViewController : MonoBehaviour {
 		UnityScript.Lang.Array arrUnlock = new UnityScript.Lang.Array();
 		UnityScript.Lang.Array arrPre = new UnityScript.Lang.Array();
 
-		for(int unlock = 1;unlock < 71;unlock++){
+		for(int unlock = 1;unlock < (int)InventoryBird.COUNT_NUM_BIRDS;unlock++){
 			if(birds[unlock]>0){ //とりあえずフラグで
 				arrUnlock.Push(unlock);
 				arrPre.Push(preloadBirds[unlock-1]);
@@ -533,7 +533,7 @@ public partial class ViewController : MonoBehaviour {
 			}
 		}
 		print(findBirds+"/"+allBirds);
-		((UILabel)bookCompRate.GetComponent(typeof(UILabel))).text = Mathf.FloorToInt(((float)findBirds/(float)allBirds) * 100) + "%";
+		((UILabel)bookCompRate.GetComponent(typeof(UILabel))).text = Mathf.FloorToInt((findBirds/allBirds) * 100) + "%";
 
 		foreach(Transform indicate in indicator.transform){ //インジケータの起動
 			if(indicate.name != "Indicate_8"){ //最終ページ以外

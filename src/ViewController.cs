@@ -193,16 +193,16 @@ public partial class ViewController : MonoBehaviour {
         int bLength = birds.Length - 1;
         // The book holds 8 birds per page and skips one inventory entry. With 41 entries, 40 birds
         // give 5 pages, and with 42 entries, 41 birds give 6 pages, the last one partly filled.
-        bookPages = new GameObject[(int)Mathf.Ceil(bLength / (float)8)];
+        bookPages = new GameObject[(int)Mathf.Ceil(bLength / 8f)];
         indicateButtons = new GameObject[bookPages.Length];
         onSwipe = birdBookGrid.GetComponent(typeof(OnSwipe))as OnSwipe;
         birdFeed = new UnityScript.Lang.Array[bi.birdInventory.Length];
         fi = transform.GetComponent(typeof(FeedInventory))as FeedInventory;
         feeds = fi.feedInventory;
-        // The third feed slot, in both the tray and the dialog, accepts touches only when item 6
+        // The third feed slot, in both the tray and the dialog, accepts touches only when the VAT
         // has the value 2. loadViewData reads this collider state to choose between the EMPTY and
         // lock sprites.
-        if (items[6] == 2) {
+        if (items[(int)InventoryItem.VAT] == 2) {
             (feedButton[2].GetComponent(typeof(BoxCollider))as BoxCollider).enabled = true;
             (feedDialogButtons[2].GetComponent(typeof(BoxCollider))as BoxCollider).enabled = true;
         }
@@ -259,8 +259,8 @@ public partial class ViewController : MonoBehaviour {
             }
             fb++;
         }
-        // Scenery object 0 is shown only when item 5 has the value 2.
-        if (ii.itemInventory[5] == 2) {
+        // Scenery object 0 is shown only when the POND_WATER item has the value 2.
+        if (ii.itemInventory[(int)InventoryItem.POND_WATER] == 2) {
             ShowSceneryObject(0);
         }
         yield return null;
