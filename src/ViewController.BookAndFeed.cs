@@ -109,7 +109,7 @@ public partial class ViewController : MonoBehaviour
 			} catch (System.Exception ignored){
 				// Prefab names are split on "_" and the first two parts form the folder, so a name
 				// must contain at least two parts.
-				string[] selectBirdString = ((GameObject)preloadBirds[i-1]).name.Split("_"[0]);
+				string[] selectBirdString = preloadBirds[i-1].name.Split("_"[0]);
 				string selectBirdType = selectBirdString[0] + "_" + selectBirdString[1];
 				birdThumb = (GameObject)Instantiate(Resources.Load("Birds/" + selectBirdType + "/" + preloadBirds[i-1].name), Vector3.zero, Quaternion.identity);
 				birdStatus = (BirdStatus)birdThumb.transform.GetComponent(typeof(BirdStatus)); 
@@ -435,19 +435,19 @@ public partial class ViewController : MonoBehaviour
 		feedPanel.SetActive(true);
 		selectFeedSlot = e;
 		
-		int dice = 0;
+		int tray = 0;
 		// Maps the tray button to its index in feedOnTray; an unknown name logs and uses tray 0.
 		switch(selectFeedSlot.name) {
-			case "Feed01Button": dice = 0; break;
-			case "Feed02Button": dice = 1; break;
-			case "Feed03Button": dice = 2; break;
+			case "Feed01Button": tray = 0; break;
+			case "Feed02Button": tray = 1; break;
+			case "Feed03Button": tray = 2; break;
 			default: print("Error"); break;
 		}
-		int costa;
-		// costa is the cost of the feed now on this tray; it is subtracted below because choosing
-		// another feed replaces it.
-		if(feedOnTray[dice]!=null)costa = ((FeedStatus)feedPanel.transform.FindChild(feedOnTray[dice].name).GetComponent(typeof(FeedStatus))).cost;
-		else costa = 0;
+		int trayCost;
+		// trayCost is the cost of the feed now on this tray; it is subtracted below because
+		// choosing another feed replaces it.
+		if(feedOnTray[tray]!=null)trayCost = ((FeedStatus)feedPanel.transform.FindChild(feedOnTray[tray].name).GetComponent(typeof(FeedStatus))).cost;
+		else trayCost = 0;
 
 		// Disable UI Event.
 		enabledButtons(false);
@@ -502,7 +502,7 @@ public partial class ViewController : MonoBehaviour
 				int cost = ((FeedStatus)type.gameObject.GetComponent(typeof(FeedStatus))).cost;
 				// Example: total 30, this tray 10, candidate 25 and wp 40 give 45 > 40, so the
 				// candidate is locked. Free feeds are never locked.
-				if(cost + current - costa > wp && cost > 0) {
+				if(cost + current - trayCost > wp && cost > 0) {
 					collider.enabled = false;								
 					// Update the button display.
 					button.enabled = false;
@@ -624,9 +624,9 @@ public partial class ViewController : MonoBehaviour
 		feedDialogPanel.SetActive(true);
 
 		// Differentiated prefab name.
-		string obj = null;
-		if(language == 0) obj = "feed_" + e.name;
-		else obj = "feed_" + e.name + "_eng";
+		string spriteName = null;
+		if(language == 0) spriteName = "feed_" + e.name;
+		else spriteName = "feed_" + e.name + "_eng";
 
 		// Set the icons on the buttons at the FeedPanel visible.
 		int index;
@@ -634,7 +634,7 @@ public partial class ViewController : MonoBehaviour
 		else if(selectFeedSlot.name == "Feed02Button") index = 1;
 		else index = 2;
 		UISprite sprite = (UISprite)feedDialogButtons[index].transform.FindChild("Background").GetComponent(typeof(UISprite));
-		sprite.spriteName = obj;
+		sprite.spriteName = spriteName;
 		
 		// "EMPTY" clears the tray, so it never adds to the cost or the feed match.
 		if(e.name != "EMPTY")feedOnTray[index] = e;

@@ -21,23 +21,21 @@ public partial class ViewController : MonoBehaviour
 		int sum;
 		sum = 0;
 		String[] currentFeed = gameController.getCurrentFeed();
-		System.Int32 feedIndex = 0;
 		// One tray slot per entry of the current feed. An empty or null name is charged 0 WP, and
 		// a locked slot keeps its lock sprite.
-		for (int i = currentFeed.Length; feedIndex < i; ++feedIndex)
+		for (int i = 0; i < currentFeed.Length; ++i)
 		{
-			int i2 = feedIndex;
-			UISprite us = (UISprite) feedDialogButtons[i2].transform.GetComponentInChildren(typeof(UISprite));
+			UISprite us = (UISprite) feedDialogButtons[i].transform.GetComponentInChildren(typeof(UISprite));
 			int cost;
-			if ((currentFeed[i2] != String.Empty) && (currentFeed[i2] != null))
+			if ((currentFeed[i] != String.Empty) && (currentFeed[i] != null))
 			{
-				cost = ((FeedStatus) feedPanel.transform.FindChild(currentFeed[i2]).GetComponent(typeof(FeedStatus))).cost;
+				cost = ((FeedStatus) feedPanel.transform.FindChild(currentFeed[i]).GetComponent(typeof(FeedStatus))).cost;
 				if (this.language == 0)
-					us.spriteName = "feed_"+currentFeed[i2];
+					us.spriteName = "feed_"+currentFeed[i];
 				else	
-					us.spriteName = "feed_"+currentFeed[i2]+"_eng";
+					us.spriteName = "feed_"+currentFeed[i]+"_eng";
 					
-				feedOnTray[i2] = feedPanel.transform.FindChild(currentFeed[i2]).gameObject;
+				feedOnTray[i] = feedPanel.transform.FindChild(currentFeed[i]).gameObject;
 			}
 			else
 			{
@@ -48,7 +46,7 @@ public partial class ViewController : MonoBehaviour
 					else
 						us.spriteName = "feed_EMPTY_eng";
 				}
-				feedOnTray[i2] = null;
+				feedOnTray[i] = null;
 				cost = 0;
 			}
 			sum += cost;
@@ -110,10 +108,8 @@ public partial class ViewController : MonoBehaviour
 		feedDialogPanel.SetActive(false);
 		Time.timeScale = 1;
 		ViewState = "Game";
-		System.Int32 trayIndex = 0;
-		for (int i2 = feedOnTray.Length; trayIndex < i2; ++trayIndex)
+		for (int i = 0; i < feedOnTray.Length; ++i)
 		{
-			int i = trayIndex;
 			UISprite us = (UISprite) feedButton[i].transform.GetComponentInChildren(typeof(UISprite));
 			// Commits the tray to the game controller and charges each feed's cost through
 			// resetFeed. Empty slots are cleared to null so that the feed count-up started below
@@ -224,10 +220,8 @@ public partial class ViewController : MonoBehaviour
 
 	public virtual void refreshLabelText()
 	{
-		System.Int32 birdIndex = 0;
-		for (int i2 = currentBirds.Length; birdIndex < i2; ++birdIndex)
+		for (int i = 0; i < currentBirds.Length; ++i)
 		{
-			int i = birdIndex;
 			if (currentBirds[i] == null)
 				continue;
 	
@@ -385,7 +379,7 @@ public partial class ViewController : MonoBehaviour
 		// Any earlier tween is removed first so that two tweens do not fight over the panel. The
 		// finish callback is the panel name plus "Showed", so a method with that exact name must
 		// exist on this object.
-		UnityEngine.Object.Destroy((TweenPosition) panel.GetComponent(typeof(TweenPosition)));
+		UnityEngine.Object.Destroy(panel.GetComponent(typeof(TweenPosition)));
 		TweenPosition tween = (TweenPosition) panel.AddComponent(typeof(TweenPosition));
 		tween.duration = 0.2f;
 		tween.eventReceiver = gameObject;
@@ -396,7 +390,7 @@ public partial class ViewController : MonoBehaviour
 
 	public virtual void addPanelScaleTween(GameObject panel)
 	{
-		UnityEngine.Object.Destroy((TweenScale) panel.GetComponent(typeof(TweenScale)));
+		UnityEngine.Object.Destroy(panel.GetComponent(typeof(TweenScale)));
 		TweenScale tween = (TweenScale) panel.AddComponent(typeof(TweenScale));
 		tween.duration = 0.1f;
 		tween.eventReceiver = gameObject;
@@ -500,18 +494,16 @@ public partial class ViewController : MonoBehaviour
 		Application.OpenURL("https://m.facebook.com/sharer.php?u=http://www.birdgame.example/toriwatch&t=" + txt);
 	}
 
-	public virtual System.String getFeedItemName(System.String n)
+	public virtual System.String getFeedItemName(System.String key)
 	{
 		String s;
 		if (this.language == 0)
 		{
-			System.String key = n;
 			// Any sprite name that is not listed falls through to the crumbs name.
 			s = key == "feed_NUTS" ? "木の実" : key == "feed_INSECT" ? "昆虫" : key == "feed_GRAIN" ? "穀物" : key == "feed_WORM" ? "イモムシ" : key == "feed_SMALL_FISH" ? "魚介類" : key == "feed_BUSH" ? "草むら" : key == "feed_ROCK" ? "岩のオブジェ" : key == "feed_VAT" ? "調合トレイ" : key == "feed_MICROPHONE" ? "集音機" : "パンくず";
 		}
 		else
 		{
-			System.String key = n;
 			s = key == "feed_NUTS" ? "NUTS" : key == "feed_INSECT" ? "INSECTS" : key == "feed_GRAIN" ? "GRAIN" : key == "feed_WORM" ? "WORMS" : key == "feed_SMALL_FISH" ? "FISH" : key == "feed_BUSH" ? "BUSH" : key == "feed_ROCK" ? "ROCK" : key == "feed_VAT" ? "TRAY" : key == "feed_MICROPHONE" ? "DIRECTIONAL MIC" : "CRUMBS";
 		}
 		return s;

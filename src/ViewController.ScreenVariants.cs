@@ -8,8 +8,8 @@ public partial class ViewController : MonoBehaviour
 {
     public IEnumerator activeAutoWatch()
     {
-        var diff = gameController.getFeedCount();
-        if (!(diff <= 0)) gameController.setFeedCount(this.diff * -0.02f); else yield break;
+        var feedGageCount = gameController.getFeedCount();
+        if (!(feedGageCount <= 0)) gameController.setFeedCount(this.diff * -0.02f); else yield break;
         // The game is paused while the watch session runs.
         Time.timeScale = 0f;
         ViewState = "AutoWatch";
@@ -17,23 +17,23 @@ public partial class ViewController : MonoBehaviour
         enabledButtons(false);
         var autoWatch = 0;
         var maxBirdCount = PlayerPrefs.GetInt("maxBird");
-        var autoWatchCount = Mathf.FloorToInt(this.diff / 100L * (diff / 100f));
+        var autoWatchCount = Mathf.FloorToInt(this.diff / 100L * (feedGageCount / 100f));
         // The number of birds is capped at maxBird plus ten. For example, with maxBird 5, any
         // count above 14 becomes 15.
         if (autoWatchCount > (maxBirdCount + 9)) {
             autoWatchCount = maxBirdCount + 10;
         }
-        var notBirdingPetList = new UnityScript.Lang.Array();
+        var unlockedBirdList = new UnityScript.Lang.Array();
         var watchBirdsTmp = new UnityScript.Lang.Array();
         // Only indices 1 to 70 are checked. Bird i pairs with preloadBirds[i - 1], so the two
         // arrays stay index-aligned.
         for (var i = 1; i < (int)InventoryBird.COUNT_NUM_BIRDS; i++) {
             if (birds[i] > 0) {
-                notBirdingPetList.Push(i);
+                unlockedBirdList.Push(i);
                 watchBirdsTmp.Push(preloadBirds[i - 1]);
             }
         }
-        var notBirdingPet = (InventoryBird[]) notBirdingPetList.ToBuiltin(typeof(InventoryBird));
+        var unlockedBirds = (InventoryBird[]) unlockedBirdList.ToBuiltin(typeof(InventoryBird));
         watchBirds = (GameObject[]) watchBirdsTmp.ToBuiltin(typeof(GameObject));
         var currentFeed = gameController.getCurrentFeed();
         var birdPositionCount = 0;
@@ -41,19 +41,19 @@ public partial class ViewController : MonoBehaviour
         Transform birdBackground = null;
         for (; autoWatch < autoWatchCount; autoWatch++)
         {
-            var num = default(int);
+            var rnd = default(int);
             // Up to six random picks look for a bird whose feed needs are met and whose spawn roll
             // succeeds. After that the first bird in the list is used, so the loop always ends
             // with a valid index.
-            for (var numCount = 0; ; ++numCount)
+            for (var cnt = 0; ; ++cnt)
             {
-				if (numCount > 5)
+				if (cnt > 5)
 				{
-					num = 0;
+					rnd = 0;
 					break;
 				}
-				num = UnityEngine.Random.Range(0, watchBirds.Length);
-                var watchingBirdSource = watchBirds[num];
+				rnd = UnityEngine.Random.Range(0, watchBirds.Length);
+                var watchingBirdSource = watchBirds[rnd];
                 var bird = (BirdStatus) watchingBirdSource.transform.GetComponent(typeof(BirdStatus));
                 var feeds = bird.getFeeds();
                 var currentFeedLength = gameController.getCurrentFeedLength();
@@ -61,7 +61,7 @@ public partial class ViewController : MonoBehaviour
 				{
 					// This counts how many of the bird's feed needs the current feed satisfies. A
 					// count equal to the number of needs means the bird can appear.
-					var conut = 0.0f;
+					var count = 0.0f;
 					// This holds the index of the last feed slot that matched. The same slot
 					// cannot satisfy two needs in a row, so a bird needing two of one feed needs
 					// it in two slots.
@@ -70,14 +70,14 @@ public partial class ViewController : MonoBehaviour
 					{
 						// A DEBUG_ACTION need makes any feed setup count as satisfying this bird.
 						if (feeds[birdFeedIndex] == "DEBUG_ACTION") {
-							conut = 1;
+							count = 1;
 							break;
 						}
 
 						// A bird needing BIRD_CAKE is satisfied whenever at least two feeds are
 						// set, whatever they are.
 						if (feeds[birdFeedIndex] == "BIRD_CAKE" && currentFeedLength >= 2) {
-							conut = 1;
+							count = 1;
 							break;
 						}
 
@@ -85,7 +85,7 @@ public partial class ViewController : MonoBehaviour
 						{
 							if (feeds[birdFeedIndex] == currentFeed[feedIndex] && (feedIndex != diffCheck))
 							{
-								conut += 1;
+								count += 1;
 								diffCheck = feedIndex;
 								break;
 							}
@@ -93,27 +93,26 @@ public partial class ViewController : MonoBehaviour
 					}
 					// A bird with an empty needs list passes here, since a count of zero is not
 					// less than zero.
-					if (conut >= feeds.Length)
+					if (count >= feeds.Length)
 					{
-						var respawnProbability = UnityEngine.Random.Range(0, 1f);
-						var birdsSpeciesCount = bird.getSpawnRate(birdFactory.getBirdsList());
+						var spawnChance = UnityEngine.Random.Range(0, 1f);
+						var spawnRate = bird.getSpawnRate(birdFactory.getBirdsList());
 						// A spawn rate of zero never lets the bird through. Otherwise the rate is
 						// the chance of passing. For example, a rate of 0.3 passes when the roll
 						// falls below 0.3.
-						if (birdsSpeciesCount != 0 && birdsSpeciesCount > respawnProbability)
+						if (spawnRate != 0 && spawnRate > spawnChance)
 						{
 							break;
 						}
 					}
 				}
             }
-            var waiting = (GameObject) GameObject.Instantiate(watchBirds[num], Vector3.zero, Quaternion.identity);
+            var waiting = (GameObject) GameObject.Instantiate(watchBirds[rnd], Vector3.zero, Quaternion.identity);
             var waitingBird = (BirdStatus) waiting.transform.GetComponent(typeof(BirdStatus));
             GameObject waitingBirdBody = null;
             var skinnedMeshRenderers = waiting.GetComponentsInChildren(typeof(SkinnedMeshRenderer));
-			var i2 = 0;
-            for (var size = skinnedMeshRenderers.Length; i2 < size; i2++) {
-                if (((SkinnedMeshRenderer)skinnedMeshRenderers[i2]).gameObject.name == "Body") waitingBirdBody = ((SkinnedMeshRenderer)skinnedMeshRenderers[i2]).gameObject;
+            for (var i = 0; i < skinnedMeshRenderers.Length; i++) {
+                if (((SkinnedMeshRenderer)skinnedMeshRenderers[i]).gameObject.name == "Body") waitingBirdBody = ((SkinnedMeshRenderer)skinnedMeshRenderers[i]).gameObject;
             }
             // The first maxBird birds go into the 3D scene. The rest are laid out on the results
             // panel, two to a row.
@@ -144,15 +143,15 @@ public partial class ViewController : MonoBehaviour
                 // Idle.
                 GameObject.Destroy((CharacterController) waiting.GetComponent(typeof(CharacterController)));
                 if (waiting.GetComponent(typeof(BirdController))) GameObject.Destroy((BirdController) waiting.GetComponent(typeof(BirdController)));
-                var enumerator43 = UnityRuntimeServices.GetEnumerator(grid.transform);
-                while (enumerator43.MoveNext()) {
-                    var transform2 = (Transform) enumerator43.Current;
-                    if (transform2.name == ("BirdPoint_" + gridIndex)) {
-                        ((UILabel)transform2.GetComponent(typeof(UILabel))).text = waitingBird.wp.ToString();
-                        UnityRuntimeServices.Update(enumerator43, transform2);
-                    } else if (transform2.name == ("BirdBG_" + gridIndex)) {
-                        birdBackground = transform2;
-                        UnityRuntimeServices.Update(enumerator43, transform2);
+                var rowEnumerator = UnityRuntimeServices.GetEnumerator(grid.transform);
+                while (rowEnumerator.MoveNext()) {
+                    var child = (Transform) rowEnumerator.Current;
+                    if (child.name == ("BirdPoint_" + gridIndex)) {
+                        ((UILabel)child.GetComponent(typeof(UILabel))).text = waitingBird.wp.ToString();
+                        UnityRuntimeServices.Update(rowEnumerator, child);
+                    } else if (child.name == ("BirdBG_" + gridIndex)) {
+                        birdBackground = child;
+                        UnityRuntimeServices.Update(rowEnumerator, child);
                     }
                 }
                 // Only birds seen more than once show their name, in the language chosen. Others
@@ -174,13 +173,13 @@ public partial class ViewController : MonoBehaviour
             // bird. For example, with maxBird 5 and 8 birds, 3 go on the panel, so the empty
             // right-hand slot of the last row is hidden.
             if (((autoWatch == (autoWatchCount - 1)) && ((autoWatchCount - maxBirdCount) % 2) == 1)) {
-                var enumerator36 = UnityRuntimeServices.GetEnumerator(grid.transform);
-                while (enumerator36.MoveNext()) {
-                    var transform = (Transform) enumerator36.Current;
-                    if ((((((transform.name == "BirdBG_1") || (transform.name == "BirdName_1")) || (transform.name == "BirdPoint_1")) || (transform.name == "WP_1")) || (transform.name == "Background_1")))
+                var rowEnumerator = UnityRuntimeServices.GetEnumerator(grid.transform);
+                while (rowEnumerator.MoveNext()) {
+                    var child = (Transform) rowEnumerator.Current;
+                    if ((((((child.name == "BirdBG_1") || (child.name == "BirdName_1")) || (child.name == "BirdPoint_1")) || (child.name == "WP_1")) || (child.name == "Background_1")))
                     {
-                        transform.gameObject.SetActive(false);
-                        UnityRuntimeServices.Update(enumerator36, transform);
+                        child.gameObject.SetActive(false);
+                        UnityRuntimeServices.Update(rowEnumerator, child);
                     }
                 }
             }
@@ -209,16 +208,16 @@ public partial class ViewController : MonoBehaviour
         var point = gameController.getWatchPoint();
         for (var itemIndex = 0; itemIndex < itemRows.Length; itemIndex++)
         {
-            var obj = itemRows[itemIndex];
+            var row = itemRows[itemIndex];
             var item = itemController.getItem((InventoryItem)(itemIndex + 1));
-            var transform = obj.transform.FindChild("PurchaseButton");
-            var lockIcon = (UISprite)obj.transform.FindChild("LockIcon").GetComponent(typeof(UISprite));
-            var button = (BoxCollider) transform.GetComponent(typeof(BoxCollider));
+            var button = row.transform.FindChild("PurchaseButton");
+            var lockIcon = (UISprite)row.transform.FindChild("LockIcon").GetComponent(typeof(UISprite));
+            var collider = (BoxCollider) button.GetComponent(typeof(BoxCollider));
             // The purchase button and lock icon start disabled, then each state below turns on
             // only what it needs.
-            button.enabled = false;
+            collider.enabled = false;
             lockIcon.enabled = false;
-            var itemHelpButton = obj.transform.FindChild("HelpButton");
+            var itemHelpButton = row.transform.FindChild("HelpButton");
             if (!object.Equals(item["Dtl"], ""))
             {
 				((UIButtonMessage) itemHelpButton.GetComponent(typeof(UIButtonMessage))).target = gameObject;
@@ -237,20 +236,20 @@ public partial class ViewController : MonoBehaviour
             }
             else if (items[itemIndex + 1] == 1)
             {
-                ((UIButtonMessage) transform.GetComponent(typeof(UIButtonMessage))).target = gameObject;
+                ((UIButtonMessage) button.GetComponent(typeof(UIButtonMessage))).target = gameObject;
                 int cost = Convert.ToInt32(item["Cost"]);
                 if (point >= cost)
-                    button.enabled = true;
+                    collider.enabled = true;
             }
             else if (items[itemIndex + 1] == 2)
             {
-                ((UIButton)transform.GetComponent(typeof(UIButton))).disabledColor = new Color32(255, 255, 255, byte.MaxValue);
-                var buttonSprite = (UISprite)transform.GetComponentInChildren(typeof(UISprite));
+                ((UIButton)button.GetComponent(typeof(UIButton))).disabledColor = new Color32(255, 255, 255, byte.MaxValue);
+                var buttonSprite = (UISprite)button.GetComponentInChildren(typeof(UISprite));
                 buttonSprite.spriteName = "btn_bought";
             }
             // The row is turned off and on again so its changed widgets are redrawn.
-            obj.SetActive(false);
-            obj.SetActive(true);
+            row.SetActive(false);
+            row.SetActive(true);
             // One row is refreshed per frame.
             yield return null;
         }
@@ -275,12 +274,12 @@ public partial class ViewController : MonoBehaviour
             yield return null;
         }
         gameObject.SendMessage("PlayTrophyAchieveSE");
-        var trophy2 = trophyController.getTrophy(trop);
+        var trophy = trophyController.getTrophy(trop);
         trophyAchievePanel.SetActive(true);
         if (language == 0)
-            trophyAchievePanelLabel.text = "観察記録：" + trophy2["Title"];
+            trophyAchievePanelLabel.text = "観察記録：" + trophy["Title"];
         else
-            trophyAchievePanelLabel.text = "Achieved：" + trophy2["Title"];
+            trophyAchievePanelLabel.text = "Achieved：" + trophy["Title"];
         // WaitForSeconds runs on scaled time, so this wait only ends while the game is not paused.
         yield return new WaitForSeconds(5f);
         trophyAchievePanel.SetActive(false);
