@@ -45,7 +45,7 @@ public class BirdDetail : MonoBehaviour
         // Requires a GameController on this same GameObject. The lookup does not search parents,
         // children or the rest of the scene, so a GameController placed anywhere else is not found
         // here.
-        gc = (GameController)((Component)(object)this).gameObject.GetComponent(typeof(GameController));
+        gc = (GameController)gameObject.GetComponent(typeof(GameController));
         // Must come after gc is assigned, because SetExp reads the language from gc on its first
         // line.
         SetExp();

@@ -40,7 +40,7 @@ public class BirdThumbController : MonoBehaviour {
     }
 
     public virtual void init () {
-        UnityEngine.Object.Destroy((UIButtonMessage)(transform.GetComponent(typeof(UIButtonMessage))));
+        UnityEngine.Object.Destroy(transform.GetComponent(typeof(UIButtonMessage)));
         delta = ((ViewController)(GameObject.FindGameObjectWithTag("GameController").GetComponent(typeof(ViewController)))).delta;
         BirdStatus b = (BirdStatus) (transform.GetComponent(typeof(BirdStatus)));
         this.gameObject.layer = 16;
@@ -145,7 +145,7 @@ public class BirdThumbController : MonoBehaviour {
     public virtual IEnumerator Walk () {
         this.animation.wrapMode = WrapMode.Once;
         {
-            int i = (int)0;
+            int i = 0;
 
             while (i < 3) {
 
@@ -163,7 +163,7 @@ public class BirdThumbController : MonoBehaviour {
         this.animation.wrapMode = WrapMode.Once;
         string action;
         // HabitAction2 is picked half the time, and only when the model has that clip.
-        if (UnityEngine.Random.Range(0, 2) == 0 && (bool)(this.animation.GetClip("HabitAction2"))) {
+        if (UnityEngine.Random.Range(0, 2) == 0 && this.animation.GetClip("HabitAction2")) {
             action = "HabitAction2";
         }
         else
@@ -194,7 +194,7 @@ public class BirdThumbController : MonoBehaviour {
         }
         this.animation.wrapMode = WrapMode.Once;
         {
-            int i = (int)0;
+            int i = 0;
             while (i < 3) {
                 yield return StartCoroutine(AnimationExtensions.Play(this.animation,"Tweet",false,delegate {
                     ++i;

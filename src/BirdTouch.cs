@@ -19,9 +19,9 @@ public class BirdTouch : MonoBehaviour {
     public virtual void Capture (InventoryBird type) {
         // Toggles pause: 1 becomes 0, and any other scale, paused or not, is reset to 1.
         if (Time.timeScale == 1) {
-            Time.timeScale = (float)0;
+            Time.timeScale = 0f;
         } else {
-            Time.timeScale = (float)1;
+            Time.timeScale = 1f;
         }
     }
     public virtual void Main () {

@@ -22,10 +22,10 @@ public class ButterflyController : UnityEngine.MonoBehaviour
 
 	public virtual void Start()
 	{
-		((UnityEngine.Component)this).gameObject.layer = 18;
-		((UnityEngine.Component)this).gameObject.tag = "Butterfly";
-		controller = (UnityEngine.CharacterController)((UnityEngine.Component)this.transform).GetComponent(typeof(UnityEngine.CharacterController));
-		((UnityEngine.Component)this).animation.wrapMode = WrapMode.Loop;
+		this.gameObject.layer = 18;
+		this.gameObject.tag = "Butterfly";
+		controller = (UnityEngine.CharacterController)this.transform.GetComponent(typeof(UnityEngine.CharacterController));
+		this.animation.wrapMode = WrapMode.Loop;
 	}
 
 	public virtual void Update()

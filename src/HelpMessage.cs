@@ -26,15 +26,13 @@ public class HelpMessage : MonoBehaviour
 
     public virtual void Start()
     {
-        var num=0;
-        var s=helpText;
-        int num2=((System.Array)(object)s).Length;
-        while (num<num2)
+        var i=0;
+        while (i<helpText.Length)
         {
             // Each note gets one extra newline, so notes are separated by a blank line, and text
             // already in the label stays in front.
-            help.text=RuntimeServices.op_Addition(help.text,RuntimeServices.op_Addition(s[num],"\n"));
-            num++;
+            help.text=RuntimeServices.op_Addition(help.text,RuntimeServices.op_Addition(helpText[i],"\n"));
+            i++;
         }
     }
 

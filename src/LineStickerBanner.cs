@@ -39,8 +39,8 @@ public class LineStickerBanner : MonoBehaviour
 
     public virtual void Start()
     {
-        StartCoroutine("Download", (object)adData);
-        Debug.Log((object)RuntimeServices.op_Addition(RuntimeServices.op_Addition((object)Screen.width, "/"), (object)Screen.height));
+        StartCoroutine("Download", adData);
+        Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Screen.width, "/"), Screen.height));
     }
 
     public virtual void Update()
@@ -57,17 +57,17 @@ public class LineStickerBanner : MonoBehaviour
 
     public virtual void ParseBannerData(string text)
     {
-        var array = text.Split(new char[1] { '\n' });
-        Debug.Log((object)array[0]);
+        var lines = text.Split(new char[1] { '\n' });
+        Debug.Log(lines[0]);
         // A first line of "0" means no banner is shown and nothing else happens, not even the ad
         // fallback.
-        if (!(array[0] == "0"))
+        if (!(lines[0] == "0"))
         {
             // A random line after the header line is picked; field 0 is the image URL and field 1
             // the link URL.
-            banner = array[UnityEngine.Random.Range(1, ((string[])(object)array).Length)].Split(new char[1] { ',' });
+            banner = lines[UnityEngine.Random.Range(1, lines.Length)].Split(new char[1] { ',' });
             isFirstAccess = false;
-            StartCoroutine("Download", (object)banner[0]);
+            StartCoroutine("Download", banner[0]);
         }
     }
 
@@ -80,32 +80,32 @@ public class LineStickerBanner : MonoBehaviour
         isDownloading = false;
         if (www.error == null)
         {
-            Debug.Log((object)RuntimeServices.op_Addition("WWW Ok!: ", www.text));
+            Debug.Log(RuntimeServices.op_Addition("WWW Ok!: ", www.text));
             if (isFirstAccess)
             {
                 ParseBannerData(www.text);
             }
             else
             {
-                ((Component)this).collider.enabled = true;
+                collider.enabled = true;
                 // The sprite is cut from a fixed 640 by 100 area at the texture's origin, whatever
                 // the downloaded size.
                 targetSp.sprite = Sprite.Create(www.textureNonReadable, new Rect(0f, 0f, 640f, 100f), Vector2.zero, 1.36f);
-                Debug.Log((object)targetSp.sprite.rect.width);
+                Debug.Log(targetSp.sprite.rect.width);
             }
-            Debug.Log((object)"Download finished");
+            Debug.Log("Download finished");
         }
         else
         {
             // Any download error hides this banner and shows the regular ad instead.
-            Debug.Log((object)RuntimeServices.op_Addition("WWW Error: ", www.error));
+            Debug.Log(RuntimeServices.op_Addition("WWW Error: ", www.error));
             OnEnableAdMob();
         }
     }
 
     public virtual void OnLinkButton()
     {
-        Debug.Log((object)"SSSSSSSS");
+        Debug.Log("SSSSSSSS");
         // Field 1 of the chosen line; banner is only set once a list line has been parsed.
         Application.OpenURL(banner[1]);
     }
@@ -115,7 +115,7 @@ public class LineStickerBanner : MonoBehaviour
         isDownloading = false;
         admob.SetActive(true);
         www.Dispose();
-        ((Component)this).gameObject.SetActive(false);
+        gameObject.SetActive(false);
     }
 
     public virtual void Main()

@@ -47,20 +47,20 @@ public class OnSwipe : MonoBehaviour
 
     public virtual void Start()
     {
-        viewController = (ViewController)(object)gameController.GetComponent(typeof(ViewController));
+        viewController = (ViewController)gameController.GetComponent(typeof(ViewController));
         // One page is one screen width, read once here, so later resolution changes are not
         // followed.
         pageWidth = Screen.width;
         bookPages = viewController.getBookPages();
-        if (((GameController)(object)gameController.GetComponent(typeof(GameController))).getEnding() == 0)
+        if (((GameController)gameController.GetComponent(typeof(GameController))).getEnding() == 0)
         {
             // Before the ending, pages kept for extra birds are hidden, eight birds per page
             // rounded up: 20 pages and 9 extra birds give 20 - 2 = 18.
-            maxPage = (int)((float)((System.Array)(object)viewController.bookPages).Length - Mathf.Ceil((float)viewController.getExtraBirdNum() / 8f));
+            maxPage = (int)(viewController.bookPages.Length - Mathf.Ceil(viewController.getExtraBirdNum() / 8f));
         }
         else
         {
-            maxPage = ((System.Array)(object)viewController.bookPages).Length;
+            maxPage = viewController.bookPages.Length;
         }
     }
 
@@ -106,17 +106,15 @@ public class OnSwipe : MonoBehaviour
             }
             if (touch.phase == TouchPhase.Moved)
             {
-                Vector2 position = touch.position;
                 // Positive defX means the finger moved left, toward the next page.
-                defX = oldX - position.x;
+                defX = oldX - touch.position.x;
                 // Moves of 8 pixels or less per frame are not treated as a swipe.
                 if (IsSwipe())
                 {
                     isSwipe = true;
-                    float x = ((Component)this).transform.localPosition.x - defX;
-                    Vector3 val = ((Component)this).transform.localPosition;
-                    val.x = x;
-                    ((Component)this).transform.localPosition = val;
+                    Vector3 position = transform.localPosition;
+                    position.x -= defX;
+                    transform.localPosition = position;
                     if (defX > 0f)
                     {
                         if (currentPage < maxPage)
@@ -150,42 +148,29 @@ public class OnSwipe : MonoBehaviour
         if (!isScroll)
         {
             oldPage = currentPage;
-            tween = (TweenPosition)(object)((Component)this).gameObject.AddComponent(typeof(TweenPosition));
+            tween = (TweenPosition)gameObject.AddComponent(typeof(TweenPosition));
             tween.method = UITweener.Method.EaseOut;
             tween.duration = 0.1f;
-            tween.eventReceiver = ((Component)this).gameObject;
+            tween.eventReceiver = gameObject;
             tween.callWhenFinished = "removeTween";
-            TweenPosition obj = tween;
-            float x = ((Component)this).transform.localPosition.x;
-            float z = ((Component)this).transform.localPosition.z;
-            Vector3 localPosition = ((Component)this).transform.localPosition;
-            obj.from = new Vector3(x, localPosition.y, z);
+            tween.from = transform.localPosition;
             // Page change threshold is a quarter screen: on page 3 at width 1000, x must reach
             // -1750 or less to go forward and -2250 or more to go back.
-            float num = (float)Screen.width * 0.25f - pageWidth * (float)(currentPage - 1);
-            float num2 = (float)Screen.width * -0.25f - pageWidth * (float)(currentPage - 1);
-            if (((Component)this).transform.localPosition.x <= num2)
+            float backThreshold = Screen.width * 0.25f - pageWidth * (currentPage - 1);
+            float nextThreshold = Screen.width * -0.25f - pageWidth * (currentPage - 1);
+            if (transform.localPosition.x <= nextThreshold)
             {
                 currentPage++;
-                TweenPosition obj2 = tween;
-                float x2 = (0f - pageWidth) * (float)(currentPage - 1);
-                float z2 = ((Component)this).transform.localPosition.z;
-                obj2.to = new Vector3(x2, 0f, z2);
+                tween.to = new Vector3((0f - pageWidth) * (currentPage - 1), 0f, transform.localPosition.z);
             }
-            else if (((Component)this).transform.localPosition.x >= num)
+            else if (transform.localPosition.x >= backThreshold)
             {
                 currentPage--;
-                TweenPosition obj3 = tween;
-                float x3 = (0f - pageWidth) * (float)(currentPage - 1);
-                float z3 = ((Component)this).transform.localPosition.z;
-                obj3.to = new Vector3(x3, 0f, z3);
+                tween.to = new Vector3((0f - pageWidth) * (currentPage - 1), 0f, transform.localPosition.z);
             }
             else
             {
-                TweenPosition obj4 = tween;
-                float x4 = (0f - pageWidth) * (float)(currentPage - 1);
-                float z4 = ((Component)this).transform.localPosition.z;
-                obj4.to = new Vector3(x4, 0f, z4);
+                tween.to = new Vector3((0f - pageWidth) * (currentPage - 1), 0f, transform.localPosition.z);
             }
             // Swiping back from page 1 clamps to page 1 at x = 0.
             if (currentPage == 0)
@@ -197,7 +182,7 @@ public class OnSwipe : MonoBehaviour
             if (currentPage == maxPage + 1)
             {
                 currentPage = maxPage;
-                tween.to = new Vector3((float)(-pageWidth) * (float)(maxPage - 1), 0f, 0f);
+                tween.to = new Vector3(-pageWidth * (maxPage - 1), 0f, 0f);
             }
         }
     }
@@ -211,25 +196,25 @@ public class OnSwipe : MonoBehaviour
     public virtual void removeTween()
     {
         // Every tween ends here, so each is destroyed after one use before the next is added.
-        Destroy((UnityEngine.Object)tween);
-        IEnumerator enumerator = UnityRuntimeServices.GetEnumerator((object)indicator.transform);
+        Destroy(tween);
+        IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(indicator.transform);
         while (enumerator.MoveNext())
         {
             object current = enumerator.Current;
-            Transform val = (Transform)(current as Transform ?? RuntimeServices.Coerce(current, typeof(Transform)));
+            Transform indicate = (Transform)(current as Transform ?? RuntimeServices.Coerce(current, typeof(Transform)));
             // Active indicator buttons are made clickable again and toggled off and on to refresh
             // their look.
-            if (((Component)val).gameObject.activeInHierarchy)
+            if (indicate.gameObject.activeInHierarchy)
             {
-                ((Collider)(BoxCollider)(object)((Component)val).GetComponent(typeof(BoxCollider))).enabled = true;
-                UnityRuntimeServices.Update(enumerator, (object)val);
-                ((Component)val).gameObject.SetActive(false);
-                UnityRuntimeServices.Update(enumerator, (object)val);
-                ((Component)val).gameObject.SetActive(true);
-                UnityRuntimeServices.Update(enumerator, (object)val);
+                ((BoxCollider)indicate.GetComponent(typeof(BoxCollider))).enabled = true;
+                UnityRuntimeServices.Update(enumerator, indicate);
+                indicate.gameObject.SetActive(false);
+                UnityRuntimeServices.Update(enumerator, indicate);
+                indicate.gameObject.SetActive(true);
+                UnityRuntimeServices.Update(enumerator, indicate);
             }
         }
-        ((Collider)(BoxCollider)(object)indicateButtons[currentPage - 1].GetComponent(typeof(BoxCollider))).enabled = false;
+        ((BoxCollider)indicateButtons[currentPage - 1].GetComponent(typeof(BoxCollider))).enabled = false;
         indicateButtons[currentPage - 1].SetActive(false);
         indicateButtons[currentPage - 1].SetActive(true);
         if (currentPage >= maxPage)
@@ -255,14 +240,14 @@ public class OnSwipe : MonoBehaviour
 
     public virtual void OnClickIndicator(GameObject e)
     {
-        ((Collider)(BoxCollider)(object)e.transform.GetComponent(typeof(BoxCollider))).enabled = false;
+        ((BoxCollider)e.transform.GetComponent(typeof(BoxCollider))).enabled = false;
         // Indicator names must carry the 0-based page index after the first underscore, as in
         // "x_3"; other names throw on parse.
-        var array = e.name.Split(new char[1] { '_' });
+        var parts = e.name.Split(new char[1] { '_' });
         // Disabled before scrolling so a swipe release during the tween does not start a second
         // one.
         isScroll = true;
-        Scroll(int.Parse(array[1]));
+        Scroll(int.Parse(parts[1]));
     }
 
     public virtual void OnClickRightButton(GameObject e)
@@ -281,36 +266,26 @@ public class OnSwipe : MonoBehaviour
     public virtual void Scroll(int p)
     {
         oldPage = currentPage;
-        tween = (TweenPosition)(object)((Component)this).gameObject.AddComponent(typeof(TweenPosition));
+        tween = (TweenPosition)gameObject.AddComponent(typeof(TweenPosition));
         tween.method = UITweener.Method.EaseOut;
         tween.duration = 0.2f;
-        tween.eventReceiver = ((Component)this).gameObject;
+        tween.eventReceiver = gameObject;
         tween.callWhenFinished = "removeTween";
-        TweenPosition obj = tween;
-        float x = ((Component)this).transform.localPosition.x;
-        float z = ((Component)this).transform.localPosition.z;
-        Vector3 localPosition = ((Component)this).transform.localPosition;
-        obj.from = new Vector3(x, localPosition.y, z);
+        tween.from = transform.localPosition;
         // When p is already the current page, the tween slides back to that page's own position.
         if (currentPage < p + 1)
         {
             currentPage = p + 1;
-            TweenPosition obj2 = tween;
-            float x2 = (0f - pageWidth) * (float)p;
-            float z2 = ((Component)this).transform.localPosition.z;
-            obj2.to = new Vector3(x2, 0f, z2);
+            tween.to = new Vector3((0f - pageWidth) * p, 0f, transform.localPosition.z);
         }
         else if (currentPage > p + 1)
         {
             currentPage = p + 1;
-            TweenPosition obj3 = tween;
-            float x3 = (0f - pageWidth) * (float)p;
-            float z3 = ((Component)this).transform.localPosition.z;
-            obj3.to = new Vector3(x3, 0f, z3);
+            tween.to = new Vector3((0f - pageWidth) * p, 0f, transform.localPosition.z);
         }
         else
         {
-            tween.to = new Vector3((0f - pageWidth) * (float)p, 0f, ((Component)this).transform.localPosition.z);
+            tween.to = new Vector3((0f - pageWidth) * p, 0f, transform.localPosition.z);
         }
         // The target page is shown before it slides in; p out of range throws.
         bookPages[p].SetActive(true);

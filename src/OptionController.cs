@@ -49,7 +49,7 @@ public class OptionController : MonoBehaviour
 
     public virtual void Start()
     {
-        vc = (ViewController)(object)((Component)this).gameObject.GetComponent(typeof(ViewController));
+        vc = (ViewController)gameObject.GetComponent(typeof(ViewController));
         CheckOptionSetting();
     }
 
@@ -65,7 +65,7 @@ public class OptionController : MonoBehaviour
         option_ubm = PlayerPrefs.GetInt("option_ubm", -1);
         option_tweet = PlayerPrefs.GetFloat("option_tweet", -1f);
         // Any positive saved value counts as on and is rounded to 1.
-        if (option_mute > 0f || (double)option_mute == -1.0)
+        if (option_mute > 0f || option_mute == -1f)
         {
             SoundOn();
             option_mute = 1f;
@@ -86,7 +86,7 @@ public class OptionController : MonoBehaviour
             // Saved negatives are reset to 0 so only 0 or 1 are stored.
             option_ubm = 0;
         }
-        if (option_tweet > 0f || (double)option_tweet == -1.0)
+        if (option_tweet > 0f || option_tweet == -1f)
         {
             TweetOn();
             option_tweet = 1f;
@@ -111,16 +111,16 @@ public class OptionController : MonoBehaviour
 
     public virtual void OptionPanelShowed()
     {
-        ((Collider)okButton).enabled = true;
-        ((Collider)closeButton).enabled = true;
-        ((Component)okButton).gameObject.SetActive(false);
-        ((Component)okButton).gameObject.SetActive(true);
+        okButton.enabled = true;
+        closeButton.enabled = true;
+        okButton.gameObject.SetActive(false);
+        okButton.gameObject.SetActive(true);
     }
 
     public virtual void OnCloseOption(GameObject e)
     {
-        ((Collider)okButton).enabled = false;
-        ((Collider)closeButton).enabled = false;
+        okButton.enabled = false;
+        closeButton.enabled = false;
         optionPanel.SetActive(false);
         vc.enabledButtons(true);
         Time.timeScale = 1f;
@@ -131,14 +131,14 @@ public class OptionController : MonoBehaviour
     {
         NGUITools.soundVolume = option_mute;
         // Every child of birdsFolder must have a BirdStatus component or this throws.
-        IEnumerator enumerator = UnityRuntimeServices.GetEnumerator((object)birdsFolder.transform);
+        IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(birdsFolder.transform);
         while (enumerator.MoveNext())
         {
             object current = enumerator.Current;
-            Transform val = (Transform)(current as Transform ?? RuntimeServices.Coerce(current, typeof(Transform)));
-            BirdStatus component = (BirdStatus)(object)((Component)val).GetComponent(typeof(BirdStatus));
-            UnityRuntimeServices.Update(enumerator, (object)val);
-            component.setUnknownOption(option_ubm);
+            Transform bird = (Transform)(current as Transform ?? RuntimeServices.Coerce(current, typeof(Transform)));
+            BirdStatus status = (BirdStatus)bird.GetComponent(typeof(BirdStatus));
+            UnityRuntimeServices.Update(enumerator, bird);
+            status.setUnknownOption(option_ubm);
         }
         // Only this path writes the options to PlayerPrefs.
         PlayerPrefs.SetFloat("option_mute", option_mute);
@@ -153,77 +153,65 @@ public class OptionController : MonoBehaviour
     public virtual void SoundOn()
     {
         option_mute = 1f;
-        ((Collider)seOnButton).enabled = false;
-        ((Collider)seOffButton).enabled = true;
+        seOnButton.enabled = false;
+        seOffButton.enabled = true;
         // The check mark is moved onto the chosen button, then 40 local units left of it.
-        seCheck.transform.position = ((Component)seOnButton).transform.position;
-        Transform transform = seCheck.transform;
+        seCheck.transform.position = seOnButton.transform.position;
         Vector3 localPosition = seCheck.transform.localPosition;
-        float x = localPosition.x - 40f;
-        Vector3 localPosition2 = seCheck.transform.localPosition;
-        float z = localPosition2.z;
-        transform.localPosition = new Vector3(x, localPosition2.y, z);
-        ((Component)seOnButton).gameObject.SetActive(false);
-        ((Component)seOnButton).gameObject.SetActive(true);
-        ((Component)seOffButton).gameObject.SetActive(false);
-        ((Component)seOffButton).gameObject.SetActive(true);
+        localPosition.x -= 40f;
+        seCheck.transform.localPosition = localPosition;
+        seOnButton.gameObject.SetActive(false);
+        seOnButton.gameObject.SetActive(true);
+        seOffButton.gameObject.SetActive(false);
+        seOffButton.gameObject.SetActive(true);
     }
 
     public virtual void SoundOff()
     {
         option_mute = 0f;
-        ((Collider)seOnButton).enabled = true;
-        ((Collider)seOffButton).enabled = false;
+        seOnButton.enabled = true;
+        seOffButton.enabled = false;
         // The check mark is moved onto the chosen button, then 40 local units left of it.
-        seCheck.transform.position = ((Component)seOffButton).transform.position;
-        Transform transform = seCheck.transform;
+        seCheck.transform.position = seOffButton.transform.position;
         Vector3 localPosition = seCheck.transform.localPosition;
-        float x = localPosition.x - 40f;
-        Vector3 localPosition2 = seCheck.transform.localPosition;
-        float z = localPosition2.z;
-        transform.localPosition = new Vector3(x, localPosition2.y, z);
-        ((Component)seOnButton).gameObject.SetActive(false);
-        ((Component)seOnButton).gameObject.SetActive(true);
-        ((Component)seOffButton).gameObject.SetActive(false);
-        ((Component)seOffButton).gameObject.SetActive(true);
+        localPosition.x -= 40f;
+        seCheck.transform.localPosition = localPosition;
+        seOnButton.gameObject.SetActive(false);
+        seOnButton.gameObject.SetActive(true);
+        seOffButton.gameObject.SetActive(false);
+        seOffButton.gameObject.SetActive(true);
     }
 
     public virtual void UnidentifyOn()
     {
         option_ubm = 1;
-        ((Collider)unidentifiedOn).enabled = false;
-        ((Collider)unidentifiedOff).enabled = true;
+        unidentifiedOn.enabled = false;
+        unidentifiedOff.enabled = true;
         // The check mark is moved onto the chosen button, then 40 local units left of it.
-        ubmCheck.transform.position = ((Component)unidentifiedOn).transform.position;
-        Transform transform = ubmCheck.transform;
+        ubmCheck.transform.position = unidentifiedOn.transform.position;
         Vector3 localPosition = ubmCheck.transform.localPosition;
-        float x = localPosition.x - 40f;
-        Vector3 localPosition2 = ubmCheck.transform.localPosition;
-        float z = localPosition2.z;
-        transform.localPosition = new Vector3(x, localPosition2.y, z);
-        ((Component)unidentifiedOn).gameObject.SetActive(false);
-        ((Component)unidentifiedOn).gameObject.SetActive(true);
-        ((Component)unidentifiedOff).gameObject.SetActive(false);
-        ((Component)unidentifiedOff).gameObject.SetActive(true);
+        localPosition.x -= 40f;
+        ubmCheck.transform.localPosition = localPosition;
+        unidentifiedOn.gameObject.SetActive(false);
+        unidentifiedOn.gameObject.SetActive(true);
+        unidentifiedOff.gameObject.SetActive(false);
+        unidentifiedOff.gameObject.SetActive(true);
     }
 
     public virtual void UnidentifyOff()
     {
         option_ubm = 0;
-        ((Collider)unidentifiedOn).enabled = true;
-        ((Collider)unidentifiedOff).enabled = false;
+        unidentifiedOn.enabled = true;
+        unidentifiedOff.enabled = false;
         // The check mark is moved onto the chosen button, then 40 local units left of it.
-        ubmCheck.transform.position = ((Component)unidentifiedOff).transform.position;
-        Transform transform = ubmCheck.transform;
+        ubmCheck.transform.position = unidentifiedOff.transform.position;
         Vector3 localPosition = ubmCheck.transform.localPosition;
-        float x = localPosition.x - 40f;
-        Vector3 localPosition2 = ubmCheck.transform.localPosition;
-        float z = localPosition2.z;
-        transform.localPosition = new Vector3(x, localPosition2.y, z);
-        ((Component)unidentifiedOn).gameObject.SetActive(false);
-        ((Component)unidentifiedOn).gameObject.SetActive(true);
-        ((Component)unidentifiedOff).gameObject.SetActive(false);
-        ((Component)unidentifiedOff).gameObject.SetActive(true);
+        localPosition.x -= 40f;
+        ubmCheck.transform.localPosition = localPosition;
+        unidentifiedOn.gameObject.SetActive(false);
+        unidentifiedOn.gameObject.SetActive(true);
+        unidentifiedOff.gameObject.SetActive(false);
+        unidentifiedOff.gameObject.SetActive(true);
     }
 
     public virtual int GetOptionUBM()
@@ -234,39 +222,33 @@ public class OptionController : MonoBehaviour
     public virtual void TweetOn()
     {
         option_tweet = 1f;
-        ((Collider)tweetOnButton).enabled = false;
-        ((Collider)tweetOffButton).enabled = true;
+        tweetOnButton.enabled = false;
+        tweetOffButton.enabled = true;
         // The check mark is moved onto the chosen button, then 40 local units left of it.
-        tweetCheck.transform.position = ((Component)tweetOnButton).transform.position;
-        Transform transform = tweetCheck.transform;
+        tweetCheck.transform.position = tweetOnButton.transform.position;
         Vector3 localPosition = tweetCheck.transform.localPosition;
-        float x = localPosition.x - 40f;
-        Vector3 localPosition2 = tweetCheck.transform.localPosition;
-        float z = localPosition2.z;
-        transform.localPosition = new Vector3(x, localPosition2.y, z);
-        ((Component)tweetOnButton).gameObject.SetActive(false);
-        ((Component)tweetOnButton).gameObject.SetActive(true);
-        ((Component)tweetOffButton).gameObject.SetActive(false);
-        ((Component)tweetOffButton).gameObject.SetActive(true);
+        localPosition.x -= 40f;
+        tweetCheck.transform.localPosition = localPosition;
+        tweetOnButton.gameObject.SetActive(false);
+        tweetOnButton.gameObject.SetActive(true);
+        tweetOffButton.gameObject.SetActive(false);
+        tweetOffButton.gameObject.SetActive(true);
     }
 
     public virtual void TweetOff()
     {
         option_tweet = 0f;
-        ((Collider)tweetOnButton).enabled = true;
-        ((Collider)tweetOffButton).enabled = false;
+        tweetOnButton.enabled = true;
+        tweetOffButton.enabled = false;
         // The check mark is moved onto the chosen button, then 40 local units left of it.
-        tweetCheck.transform.position = ((Component)tweetOffButton).transform.position;
-        Transform transform = tweetCheck.transform;
+        tweetCheck.transform.position = tweetOffButton.transform.position;
         Vector3 localPosition = tweetCheck.transform.localPosition;
-        float x = localPosition.x - 40f;
-        Vector3 localPosition2 = tweetCheck.transform.localPosition;
-        float z = localPosition2.z;
-        transform.localPosition = new Vector3(x, localPosition2.y, z);
-        ((Component)tweetOnButton).gameObject.SetActive(false);
-        ((Component)tweetOnButton).gameObject.SetActive(true);
-        ((Component)tweetOffButton).gameObject.SetActive(false);
-        ((Component)tweetOffButton).gameObject.SetActive(true);
+        localPosition.x -= 40f;
+        tweetCheck.transform.localPosition = localPosition;
+        tweetOnButton.gameObject.SetActive(false);
+        tweetOnButton.gameObject.SetActive(true);
+        tweetOffButton.gameObject.SetActive(false);
+        tweetOffButton.gameObject.SetActive(true);
     }
 
     public virtual float GetOptionMute()

@@ -156,7 +156,7 @@ public class TrophyController : MonoBehaviour {
 			// Each PlayedSE name from index 1 on must also exist in InventoryTrophy, or Enum.Parse
 			// throws an ArgumentException and Start stops here.
 			InventoryTrophy trophy = (InventoryTrophy)System.Enum.Parse(typeof(InventoryTrophy), temp);
-			if(ti.getTrophyValue((InventoryTrophy)trophy)==3) playedSEInventory[i] = 1;
+			if(ti.getTrophyValue(trophy)==3) playedSEInventory[i] = 1;
 			print(playedSEInventory[i]);
 		}
 	}

@@ -500,7 +500,7 @@ public class TutorialController : MonoBehaviour {
 		bird = (GameObject)Instantiate (Resources.Load("Birds/Passer_montanus/Passer_montanus_C"),
 		                                spawnPoint.transform.position, Quaternion.identity);
 		// components
-		Destroy((BirdController)bird.GetComponent (typeof(BirdController)));
+		Destroy(bird.GetComponent (typeof(BirdController)));
 		// The usual bird behaviour is swapped for the tutorial one so the bird stays until the
 		// tour tells it to leave.
 		bird.AddComponent(typeof(TutorialBirdController));

@@ -31,21 +31,20 @@ public class WidgetPos : UnityEngine.MonoBehaviour
 		// which must then exist.
 		if (xScale == 0f && yScale == 0f)
 		{
-			UnityEngine.Transform background;
-			xScale = (background = this.transform.FindChild("Background").transform).localScale.x;
+			UnityEngine.Transform background = this.transform.FindChild("Background");
+			xScale = background.localScale.x;
 			yScale = background.localScale.y;
 		}
 		// The usable width is capped at 480, so on wider screens a left or right widget sits 240
 		// from centre rather than at the edge.
 		if (Screen.width <= 480)
 		{
-			sWidth = (float)Screen.width;
+			sWidth = Screen.width;
 		}
 		else
 		{
 			sWidth = 480f;
 		}
-		HorizontalPos horizontalPos = this.horizontalPos;
 		if (horizontalPos == HorizontalPos.Left)
 		{
 			Vector3 localPosition = this.transform.localPosition;
@@ -72,32 +71,31 @@ public class WidgetPos : UnityEngine.MonoBehaviour
 			localPosition.x = xOffset;
 			this.transform.localPosition = localPosition;
 		}
-		VerticalPos verticalPos = this.verticalPos;
 		if (verticalPos == VerticalPos.Top)
 		{
-			Vector3 localPosition2 = this.transform.localPosition;
+			Vector3 localPosition = this.transform.localPosition;
 			// Vertical placement uses the full screen height without a cap, unlike the horizontal
 			// placement.
-			localPosition2.y = (float)Screen.height * 0.5f - yScale * 0.5f + yOffset;
-			this.transform.localPosition = localPosition2;
+			localPosition.y = Screen.height * 0.5f - yScale * 0.5f + yOffset;
+			this.transform.localPosition = localPosition;
 		}
 		else if (verticalPos == VerticalPos.Middle)
 		{
-			Vector3 localPosition2 = this.transform.localPosition;
-			localPosition2.y = yOffset;
-			this.transform.localPosition = localPosition2;
+			Vector3 localPosition = this.transform.localPosition;
+			localPosition.y = yOffset;
+			this.transform.localPosition = localPosition;
 		}
 		else if (verticalPos == VerticalPos.Bottom)
 		{
-			Vector3 localPosition2 = this.transform.localPosition;
-			localPosition2.y = (float)(-Screen.height) * 0.5f + yScale * 0.5f + yOffset;
-			this.transform.localPosition = localPosition2;
+			Vector3 localPosition = this.transform.localPosition;
+			localPosition.y = -Screen.height * 0.5f + yScale * 0.5f + yOffset;
+			this.transform.localPosition = localPosition;
 		}
 		else
 		{
-			Vector3 localPosition2 = this.transform.localPosition;
-			localPosition2.y = yOffset;
-			this.transform.localPosition = localPosition2;
+			Vector3 localPosition = this.transform.localPosition;
+			localPosition.y = yOffset;
+			this.transform.localPosition = localPosition;
 		}
 	}
 

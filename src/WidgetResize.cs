@@ -9,9 +9,8 @@ public class WidgetResize : UnityEngine.MonoBehaviour
 	{
 		// The height is the screen height minus 150; a screen shorter than 150 gives a negative
 		// scale.
-		float num = (float)(Screen.height - 150);
 		Vector3 localScale = this.transform.localScale;
-		localScale.y = num;
+		localScale.y = Screen.height - 150;
 		this.transform.localScale = localScale;
 	}
 
