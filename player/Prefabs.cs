@@ -10,7 +10,7 @@ namespace Player
 {
 	public static class Prefabs
 	{
-		// Every clip a bird script or the thumbnail plays, by name (Walk is longer, as in the plan).
+		// Every clip a bird script or the thumbnail plays, by name (Walk is longer).
 		static readonly string[] BirdClips = { "Idle", "Walk", "Fly", "Glide", "Landing", "Tweet", "SpecialAction",
 			"SpecialAction2", "Habit", "HabitAction", "Turn", "FlyAway", "Sleep", "Flap", "Drink", "Hanging" };
 

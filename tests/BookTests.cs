@@ -1,4 +1,4 @@
-// The bird book and the bird detail (issue 9), driven through the player's commands.
+// The bird book and the bird detail, driven through the player's commands.
 using System;
 using System.Linq;
 using System.Text.RegularExpressions;

@@ -1,4 +1,4 @@
-// The base (issues 2-5): the birds' life, the factory's rules and the own helper classes, driven
+// The base: the birds' life, the factory's rules and the own helper classes, driven
 // through the real scene.
 using System;
 using System.Collections;

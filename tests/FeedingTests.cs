@@ -1,4 +1,4 @@
-// Feeding and the birds on stage (issue 8), driven through the player after the tutorial.
+// Feeding and the birds on stage, driven through the player after the tutorial.
 using System;
 using System.Collections.Generic;
 using System.Linq;

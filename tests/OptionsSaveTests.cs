@@ -1,4 +1,4 @@
-// Options, saving and coming back, the update notice, the wallpaper and the ending (issue 11),
+// Options, saving and coming back, the update notice, the wallpaper and the ending,
 // played with the player's commands on prepared saves.
 using System;
 using System.IO;

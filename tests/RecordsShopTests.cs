@@ -1,4 +1,4 @@
-// Records (trophies) and the item shop, run from the player (issue 10).
+// Records (trophies) and the item shop, run from the player.
 using System;
 using System.IO;
 using System.Linq;

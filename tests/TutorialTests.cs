@@ -1,4 +1,4 @@
-// The tutorial (issue 7): the prologue from a fresh save to the game, played with the player's commands.
+// The tutorial: the prologue from a fresh save to the game, played with the player's commands.
 using System.Linq;
 using Player;
 using UnityEngine;
