@@ -78,11 +78,11 @@ public class GameController : MonoBehaviour {
         // If no version key is stored yet, this defaults to "1.1.6". A first run only counts as
         // unchanged when the bundle version equals that string.
         string previousVersion = PlayerPrefs.GetString("BundleVersion", "1.1.6");
-        string presentVerison = ((BundleVersion)gameObject.GetComponent(typeof(BundleVersion))).version;
+        string presentVersion = ((BundleVersion)gameObject.GetComponent(typeof(BundleVersion))).version;
 
-        if (previousVersion != presentVerison){
+        if (previousVersion != presentVersion){
             sameVersion = false;
-            PlayerPrefs.SetString("BundleVersion", presentVerison);
+            PlayerPrefs.SetString("BundleVersion", presentVersion);
         }else{
             sameVersion = true;
         }

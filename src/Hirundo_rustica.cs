@@ -37,9 +37,8 @@ public class Hirundo_rustica : BirdController
 	public override void  extInit (){
 		// Each bird starts at a random height between 0.5 and 6, and its spawn target is kept as
 		// the place it returns to for landing.
-		float py = UnityEngine.Random.Range (0.5f, 6.0f);
 		Vector3 tmpV = this.transform.position;
-		tmpV.y = py;
+		tmpV.y = UnityEngine.Random.Range (0.5f, 6.0f);
 		this.transform.position = tmpV;
 		this.firstPos = this.targetPos;
 		this.turnRadius = UnityEngine.Random.Range (4.0f, 6.0f);

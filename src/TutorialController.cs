@@ -389,8 +389,8 @@ public class TutorialController : MonoBehaviour {
 		feedButton.enabled = true;
 		mixButton.enabled = true;
 		optionButton.enabled = true;
-		foreach(BoxCollider up in snsButtons)
-			up.enabled = true;
+		foreach(BoxCollider collider in snsButtons)
+			collider.enabled = true;
 		// Each button object is switched off and on again after its collider changes, which makes
 		// the NGUI button refresh its look for the new enabled state.
 		birdBookButton.gameObject.SetActive(false);
@@ -688,15 +688,15 @@ public class TutorialController : MonoBehaviour {
 		((OnShakeEvent)gc.GetComponent(typeof(OnShakeEvent))).enabled = true;
 		((OnTouchEvent)gc.GetComponent(typeof(OnTouchEvent))).enabled = true;
 		print("SHAKE");
-		float cnt = 0;
+		float elapsed = 0;
 		BirdStatus birdStatus = null;
 		// birdがいる限りは待つ
 		while(bird){
-			cnt += Time.deltaTime; print(cnt);
+			elapsed += Time.deltaTime; print(elapsed);
 			// After 30 seconds with the bird still present, the bird is told it was shaken and is
 			// sent toward one of the first two fly-away points, so the step cannot hang if the
 			// player never shakes the device.
-			if(cnt > 30f && birdStatus == null){
+			if(elapsed > 30f && birdStatus == null){
 				gc.setFlyAwayPos(((OnTouchEvent)gc.GetComponent(typeof(OnTouchEvent))).flyAwayPos[Random.Range(0, 2)].transform.position);
 				birdStatus = (BirdStatus)bird.GetComponent(typeof(BirdStatus));
 				birdStatus.setShaked(true);

@@ -336,8 +336,7 @@ public partial class ViewController : MonoBehaviour {
 					collider.enabled = true;
 				}
             }else if(items[t+1] == 2){ //購入済み
-				UIButton button2 = (button.GetComponent(typeof(UIButton)) as UIButton); 
-				button2.disabledColor = new Color32(255,255,255,255);
+				(button.GetComponent(typeof(UIButton)) as UIButton).disabledColor = new Color32(255,255,255,255);
 				UISprite sprite = button.GetComponentInChildren(typeof(UISprite)) as UISprite;
 				sprite.spriteName = "btn_bought";
 			}
